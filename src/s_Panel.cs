@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// HUD buttons. Each action does nothing if its target singleton does not exist yet.
+/// </summary>
+public class s_Panel : MonoBehaviour
+{
+    public static s_Panel instance;
+    public s_Button buttonPause;
+    public s_Button buttonShuffle;
+    public s_Button buttonTasks;
+
+    // Use this for initialization
+    void Start()
+    {
+		instance = this;
+	}
+
+	public void Pause()
+    {
+		//открыть окно IGM
+		s_IGM currentIGM = s_IGM.instance;
+		if (currentIGM != null)
+			currentIGM.Open();
+    }
+
+    public void Shuffle()
+    {
+        s_Shuffle ss = s_Shuffle.instance;
+        if (ss != null)
+        {
+            ss.DoShuffle();
+        }
+    }
+
+    public void Tasks()
+    {
+        s_Popup sp = s_Popup.instance;
+        if (sp != null)
+        {
+            sp.Open();
+        }
+    }
+}
