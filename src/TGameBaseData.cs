@@ -8,7 +8,9 @@ public enum TGamePlay
 {
 	Three_of_five,
     Three_of_five_instance,
-	Two_of_three
+	Two_of_three,
+	total,
+	Three_of_seven_instance
 }
 
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using F = s_Func;
 
 /// <summary>
 /// Curves from the bonus orb toward the golem's attack target, hits it, follows it briefly, then

@@ -223,7 +223,7 @@ public class s_Awards : MonoBehaviour {
     /// Shows at most one popup per call; further medals are picked up when that popup's FinishEvent
     /// calls this again.
     /// </summary>
-    public static void CheckForNewAwards(GameObject prefab)
+    public static void CheckForNewAwards(GameObject prefab = null)
     {
         if (!s_Common.isNewAwardNow)
         {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using F = s_Func;
 
 /// <summary>
 /// Bonus projectile on a Bezier curve to a target cell, with a displacement sprite drawn in a

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using System.Collections.Generic;
+using F = s_Func;
 
 /// <summary>
 /// One lightning arc to a random nearest same-colour tile; it kills that tile and spawns the next

@@ -1,4 +1,5 @@
 using UnityEngine;
+using F = s_Func;
 
 /// <summary>
 /// One-shot explosion: clears cells on Explode, runs a drop check after dropDelay and destroys

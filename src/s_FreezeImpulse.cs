@@ -1,4 +1,5 @@
 using UnityEngine;
+using F = s_Func;
 
 /// <summary>
 /// Flies from the golem's mouth along Bezier arcs, freezing one target per hop until hops, columns

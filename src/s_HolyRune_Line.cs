@@ -1,4 +1,5 @@
 using UnityEngine;
+using F = s_Func;
 
 public class s_HolyRune_Line : MonoBehaviour {
 

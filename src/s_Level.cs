@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using F = s_Func;
 
 public class s_Level : MonoBehaviour
 {

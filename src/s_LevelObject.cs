@@ -1,4 +1,5 @@
 using UnityEngine;
+using F = s_Func;
 
 /// <summary>
 /// A board piece that tracks its own bounce, selection, kill, freeze and drop state on top of the

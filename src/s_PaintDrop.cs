@@ -1,4 +1,5 @@
 using UnityEngine;
+using F = s_Func;
 
 /// <summary>
 /// Flies to a tile, repaints it to newKind, and runs matching once the last drop of a batch lands.

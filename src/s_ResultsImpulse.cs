@@ -1,4 +1,5 @@
 using UnityEngine;
+using F = s_Func;
 
 /// <summary>
 /// Rune that flies along a quadratic Bézier from the rune count to a task stage and on arrival

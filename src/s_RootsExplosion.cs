@@ -1,4 +1,5 @@
 using UnityEngine;
+using F = s_Func;
 
 public class s_RootsExplosion : s_Object {
 	private s_RootsAnim sRoots;

@@ -3,6 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Xml;
 using TMPro;
+using F = s_Func;
 
 public class s_TextData
 {

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using TMPro;
+using F = s_Func;
 
 /// <summary>
 /// Level countdown clock: ticks s_Player.time down once a second and ends the level when the shown

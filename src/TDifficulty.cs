@@ -1,0 +1,9 @@
+/// <summary>
+/// Indexes saveData.data, completedDifficulties and the second index of s_LevelsData.levels.
+/// </summary>
+public enum TDifficulty
+{
+	NORMAL,
+	HARD,
+	HARDCORE
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Mouse button numbers for Input.GetMouseButton*.
+/// </summary>
+public enum TMouseButtons
+{
+	Left,
+	Right,
+	Middle
+}

@@ -1,0 +1,29 @@
+/// <summary>
+/// Task values per level and difficulty: levels[level 0..59, TDifficulty]. Built here, since the
+/// map, shop and level read it before any level object exists.
+/// </summary>
+public static class s_LevelsData
+{
+	public static TLevelData[,] levels = new TLevelData[60, 3];
+
+	/// <summary>
+	/// Rune targets t, 2t, 3t grow with the level and the difficulty. Levels 4, 8 and 12 of each
+	/// location (12 levels a location) carry the bonus task; task_1 is its count, a score on
+	/// location 2.
+	/// </summary>
+	static s_LevelsData()
+	{
+		for (int level = 0; level < 60; level++)
+		{
+			int location = level / 12;
+			int local = level % 12;
+			for (int d = 0; d < 3; d++)
+			{
+				int t = 3 + level / 6 + d;
+				int count = 5 + local / 4 + 2 * d;
+				levels[level, d] = new TLevelData(new int[] { t, 2 * t, 3 * t }, local % 4 == 3,
+					location == 2 ? count * 1000 : count);
+			}
+		}
+	}
+}
