@@ -60,6 +60,11 @@ namespace UnityEngine
 
 		ClipPlayer P => player ??= new ClipPlayer();
 
+		// Host-facing: the clip played each time the object becomes active (Unity's "Play Automatically").
+		public string defaultClip;
+
+		internal override void OnLive() { if (defaultClip != null) Play(defaultClip); }
+
 		public bool Play(string animation)
 		{
 			P.Play(animation);
@@ -82,6 +87,11 @@ namespace UnityEngine
 		internal bool unscaled;
 
 		ClipPlayer P => player ??= new ClipPlayer();
+
+		// Host-facing: the default state, entered each time the object becomes active.
+		public string defaultClip;
+
+		internal override void OnLive() { if (defaultClip != null) Play(defaultClip); }
 
 		public float speed { get; set; } = 1;
 

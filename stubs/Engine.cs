@@ -361,6 +361,8 @@ namespace UnityEngine
 			if (map.TryGetValue(v, out var m)) return m;
 			if (v is Object) return v;
 			var t = v.GetType();
+			// an inspector listener (a method of a component in the tree) calls the clone's method
+			if (v is Delegate d && d.Target is Object o && map.TryGetValue(o, out var nt)) return Delegate.CreateDelegate(t, nt, d.Method);
 			if (v is Array a)
 			{
 				var n = (Array)a.Clone();

@@ -99,6 +99,9 @@ namespace UnityEngine
 		// Lets an Animator run in unscaled time (it keeps running while Time.timeScale is 0).
 		public static void Unscaled(Animator animator) => animator.unscaled = true;
 
+		// A placeholder sound asset: a name and a length; nothing is heard.
+		public static AudioClip Sound(string name, float length) => new AudioClip(name, length);
+
 		// ---- state ----
 
 		// All live GameObjects, the DontDestroyOnLoad ones too, in creation order.
