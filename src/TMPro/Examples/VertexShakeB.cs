@@ -142,7 +142,7 @@ namespace TMPro.Examples
                         // 9.5 and 10.5.
                         float randomScale = UnityEngine.Random.Range(.95f, 1.05f);
 
-                        Matrix4x4 matrix = Matrix4x4.TRS(Vector3.one, Quaternion.identity, (Vector3.one * randomScale));
+                        Matrix4x4 matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, (Vector3.one * randomScale));
 
                         copyOfVertices[materialIndex][vertexIndex + 0] = matrix.MultiplyPoint3x4(copyOfVertices[materialIndex][vertexIndex + 0]);
                         copyOfVertices[materialIndex][vertexIndex + 1] = matrix.MultiplyPoint3x4(copyOfVertices[materialIndex][vertexIndex + 1]);
@@ -163,7 +163,7 @@ namespace TMPro.Examples
                         copyOfVertices[materialIndex][vertexIndex + 2] -= referenceCenter;
                         copyOfVertices[materialIndex][vertexIndex + 3] -= referenceCenter;
 
-                        matrix = Matrix4x4.TRS(Vector3.one, lineRotation, Vector3.one);
+                        matrix = Matrix4x4.TRS(Vector3.zero, lineRotation, Vector3.one);
 
                         copyOfVertices[materialIndex][vertexIndex + 0] = matrix.MultiplyPoint3x4(copyOfVertices[materialIndex][vertexIndex + 0]);
                         copyOfVertices[materialIndex][vertexIndex + 1] = matrix.MultiplyPoint3x4(copyOfVertices[materialIndex][vertexIndex + 1]);
