@@ -19,7 +19,8 @@ public static class Program
 	static readonly string[] Usage =
 	{
 		"options: --cheats --language XX --system-language NAME --low-quality --all-symbols --external-sound",
-		"         --external-texts --last-player --many-instances --data DIR --seed N [commands file]",
+		"         --external-texts --last-player --many-instances --shader-not-supported --data DIR --seed N",
+		"         [commands file]",
 		"commands: click NAME | hover NAME | key Cancel|Return | type TEXT | drag NAME DX DY | wheel N",
 		"          wait SECONDS | screen | quit",
 	};
@@ -40,6 +41,7 @@ public static class Program
 				case "--external-texts": s_Common.loadLocalizationFromExternalFile = true; break;
 				case "--last-player": s_Common.forceLoadLastPlayer = true; break;
 				case "--many-instances": s_Common.forceOneInstance = false; break;
+				case "--shader-not-supported": Scenes.ShaderNotSupported = true; break;
 				case "--data": EngineHost.DataPath = Path.GetFullPath(args[++i]); break;
 				case "--seed": EngineHost.Seed(int.Parse(args[++i])); break;
 				case "--help": foreach (var l in Usage) Console.WriteLine(l); return 0;
@@ -67,6 +69,7 @@ public static class Program
 		EngineHost.RegisterScene("ChangeResolution", Build(Scenes.ChangeResolution));
 		EngineHost.RegisterScene("Splash", Build(Scenes.Splash));
 		EngineHost.RegisterScene("Loading", Build(Scenes.Loading));
+		EngineHost.RegisterScene("MainMenu", Build(Scenes.MainMenu));
 	}
 
 	static Action Build(Action scene) => () => { Scenes.Extras.Clear(); scene(); };
