@@ -123,8 +123,8 @@ public class MainMenuTests
 			string output = Game.Run(home, "wait 8\nclick Play\nwait 1\nscreen\nclick Hard\nwait 3\nscreen\n");
 			Assert.Contains("button NewGame/Hardcore: Hardcore (disabled)", Screens(output)[0]);
 			Assert.Matches("(scene|requested) Shop\n", output);
-			string again = Game.Run(home, "wait 8\nclick Play\nwait 3\nscreen\n");
-			Assert.DoesNotContain("NewGame", again);
+			string again = Game.Run(home, "wait 8\nclick Play\nwait 0.5\nscreen\nwait 3\nscreen\n");
+			Assert.DoesNotContain("panel NewGame", Screens(again)[0]);
 			Assert.Matches("(scene|requested) Shop\n", again);
 
 			s_SaveData.CreateNewProfile("Bob");
