@@ -214,10 +214,16 @@ public static partial class Scenes
 		p.txtTask_0b = Text("task", bonus, 0, 1.2f).gameObject;
 		p.task_0_stage1 = Stage(bonus, "stage", 0, earned);
 		p.txtTask_1 = Text("task_1", bonus, 0, -0.6f).gameObject;
-		earned.Add(p.task0_medal_0 = Obj("medal", runes, 2.5f, 1.2f));
-		earned.Add(p.task0_medal_1 = Obj("medal", bonus, 2.5f, 1.2f));
-		earned.Add(p.task1_medal = Obj("medal_task", bonus, 2.5f, -0.6f));
-		foreach (var m in earned.Skip(4)) Sprite(m, "medal");
+		GameObject Medal(string name, GameObject parent, float y)
+		{
+			var m = Obj(name, parent, 2.5f, y);
+			Sprite(m, "medal");
+			earned.Add(m);
+			return m;
+		}
+		p.task0_medal_0 = Medal("medal", runes, 1.2f);
+		p.task0_medal_1 = Medal("medal", bonus, 1.2f);
+		p.task1_medal = Medal("medal_task", bonus, -0.6f);
 		var best = p.bestPanelObj = Obj("best", go, 0, -1.6f);
 		p.bestPanel_title = Text("title", best, 0, 0.4f);
 		p.bestPanel_runes = Text("runes", best, 0, 0);
