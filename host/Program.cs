@@ -67,6 +67,7 @@ public static class Program
 		EngineHost.RegisterScene("ChangeResolution", Build(Scenes.ChangeResolution));
 		EngineHost.RegisterScene("Splash", Build(Scenes.Splash));
 		EngineHost.RegisterScene("Loading", Build(Scenes.Loading));
+		EngineHost.RegisterScene("Intro", Build(Scenes.Intro));
 	}
 
 	static Action Build(Action scene) => () => { Scenes.Extras.Clear(); scene(); };
