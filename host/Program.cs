@@ -70,6 +70,7 @@ public static class Program
 		EngineHost.RegisterScene("Splash", Build(Scenes.Splash));
 		EngineHost.RegisterScene("Loading", Build(Scenes.Loading));
 		EngineHost.RegisterScene("MainMenu", Build(Scenes.MainMenu));
+		EngineHost.RegisterScene("Intro", Build(Scenes.Intro));
 		EngineHost.RegisterScene("Shop", Build(Scenes.Shop));
 	}
 
