@@ -14,9 +14,13 @@ public class s_ShopAndMap : MonoBehaviour
 	public s_Map sMap;
 	public s_MapPreview sMapPreview;
 
+	/// <summary>
+	/// The save is brought into the state the shop's guide starts from before the shop shows it.
+	/// </summary>
 	void Awake()
 	{
 		instance = this;
+		s_Tutorial.PrepareShopForTutorial();
 	}
 
 	void Start()

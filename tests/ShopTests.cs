@@ -6,11 +6,12 @@ public class ShopTests
 {
 	static string[] Screens(string output) => output.Split("scene ").Skip(1).ToArray();
 
-	/// <summary>A profile, loaded by the menu, with the difficulty chosen, the first levels completed and the given coins.</summary>
+	/// <summary>A profile, loaded by the menu, with the difficulty chosen, the tutorials off, the first levels completed and the given coins.</summary>
 	static void Profile(int completed, int coins)
 	{
 		s_SaveData.CreateNewProfile("Ann");
 		s_Player.saveData.difficultyWasChosen = true;
+		s_Player.saveData.tutorial = false;
 		for (int i = 0; i < completed; i++) s_Player.saveData.data[0].levels[i] = 2;
 		s_Player.saveData.data[0].coins = coins;
 		s_SaveData.SaveCurrentProfile();

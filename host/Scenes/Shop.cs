@@ -24,14 +24,8 @@ public static partial class Scenes
 		Sprite(impulse.gameObject, "upgrade_impulse");
 		Obj<s_ShopPrefabs>("ShopPrefabs").pShopUpgradeImpulse = impulse.gameObject;
 		ShopPanel(sm);
-		var tutorials = Obj<s_TutorialsList>("TutorialsList");
-		tutorials.tutorials = new[] { TTutorialName.ShopFirst, TTutorialName.ShopSecond, TTutorialName.ShopThird }.Select(n =>
-		{
-			var t = Obj<s_Tutorial>(n.ToString(), tutorials.gameObject, active: false);
-			t.tutorialName = n;
-			return t;
-		}).ToArray();
 		Map(prefabs, sm);
+		ShopTutorials(sm.shopObj.GetComponent<s_Shop>(), sm.sMap);
 	}
 
 	static void ShopPanel(s_ShopAndMap sm)
