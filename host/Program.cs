@@ -19,7 +19,8 @@ public static class Program
 	static readonly string[] Usage =
 	{
 		"options: --cheats --language XX --system-language NAME --low-quality --all-symbols --external-sound",
-		"         --external-texts --last-player --many-instances --data DIR --seed N [commands file]",
+		"         --external-texts --last-player --many-instances --data DIR --seed N",
+		"         --level N (0..59: start in that level with the last profile, or a new one) [commands file]",
 		"commands: click NAME | hover NAME | key Cancel|Return | type TEXT | drag NAME DX DY | wheel N",
 		"          wait SECONDS | screen | quit",
 	};
@@ -27,6 +28,7 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		TextReader input = Console.In;
+		int level = -1;
 		for (int i = 0; i < args.Length; i++)
 		{
 			switch (args[i])
@@ -42,12 +44,15 @@ public static class Program
 				case "--many-instances": s_Common.forceOneInstance = false; break;
 				case "--data": EngineHost.DataPath = Path.GetFullPath(args[++i]); break;
 				case "--seed": EngineHost.Seed(int.Parse(args[++i])); break;
+				case "--level": level = Math.Clamp(int.Parse(args[++i]), 0, 59); break;
 				case "--help": foreach (var l in Usage) Console.WriteLine(l); return 0;
 				default: input = new StreamReader(args[i]); break;
 			}
 		}
 		Register();
-		EngineHost.Start("Boot", typeof(s_Common).Assembly);
+		s_LevelsList.loadLevel = level % 12;
+		EngineHost.Start(level < 0 ? "Boot" : "Location_" + level / 12, typeof(s_Common).Assembly);
+		if (level >= 0) LoadProfile();
 		string line;
 		while (!EngineHost.QuitRequested && (line = input.ReadLine()) != null)
 		{
@@ -67,6 +72,19 @@ public static class Program
 		EngineHost.RegisterScene("ChangeResolution", Build(Scenes.ChangeResolution));
 		EngineHost.RegisterScene("Splash", Build(Scenes.Splash));
 		EngineHost.RegisterScene("Loading", Build(Scenes.Loading));
+		for (int i = 0; i < 5; i++)
+		{
+			int location = i;
+			EngineHost.RegisterScene("Location_" + location, Build(() => Scenes.Location(location)));
+		}
+	}
+
+	/// <summary>For --level: the last profile, else a new one (the level starts with the next frame).</summary>
+	static void LoadProfile()
+	{
+		SaveData data = File.Exists(s_SaveData.lastProfile) ? s_SaveData.LoadProfileData(s_SaveData.lastProfile) : null;
+		if (data != null) s_Player.saveData = data;
+		else s_SaveData.CreateNewProfile(s_TextData.player);
 	}
 
 	static Action Build(Action scene) => () => { Scenes.Extras.Clear(); scene(); };

@@ -19,6 +19,7 @@ public class s_Object : MonoBehaviour
 	public int defence;
 
 	public SpriteRenderer sprRend;
+	// the type's overlay (special glow, ice, roots), shown for every type but the plain rune
 	public GameObject fx0;
 	public GameObject shadowObj;
 	public Vector2 startLocalPos;
@@ -26,38 +27,113 @@ public class s_Object : MonoBehaviour
 	// Kill borrows a pooled s_KilledObject animation.
 	public bool defaultKillAnimation;
 
+	// the piece's art by type and colour: art[type * 6 + kind]
+	public Sprite[] art;
+
+	/// <summary>
+	/// Called once a cell has its place on the board: the rest position is taken from where it
+	/// stands.
+	/// </summary>
 	public void InitializeObject()
 	{
-		throw new System.NotImplementedException();
+		tr = transform;
+		startLocalPos = tr.localPosition;
+		if (sprRend == null)
+		{
+			sprRend = GetComponent<SpriteRenderer>();
+		}
 	}
 
+	/// <summary>
+	/// Takes on the look and kind of iObj (a piece or a prefab): type, colour, defence, art and
+	/// overlay. The object is not moved.
+	/// </summary>
 	public virtual void AssignObject(s_Object iObj)
 	{
-		throw new System.NotImplementedException();
+		type = iObj.type;
+		kind = iObj.kind;
+		defence = iObj.defence;
+		if (iObj.art != null && iObj.art.Length > 0)
+		{
+			art = iObj.art;
+		}
+		if (sprRend != null && iObj.sprRend != null)
+		{
+			sprRend.sprite = iObj.sprRend.sprite;
+		}
+		if (fx0 != null)
+		{
+			fx0.SetActive(iObj.fx0 != null && iObj.fx0.activeSelf);
+		}
 	}
 
+	/// <summary>
+	/// Changes the type and keeps the colour. The level's per-type counters are left to the
+	/// callers.
+	/// </summary>
 	public void AssignType(TObjectType iType)
 	{
-		throw new System.NotImplementedException();
+		type = iType;
+		UpdateArt();
 	}
 
 	public void AssignKind(int iKind)
 	{
-		throw new System.NotImplementedException();
+		kind = iKind;
+		UpdateArt();
+	}
+
+	void UpdateArt()
+	{
+		int i = (int)type * 6 + kind;
+		if (sprRend != null && art != null && i >= 0 && i < art.Length)
+		{
+			sprRend.sprite = art[i];
+		}
+		if (fx0 != null)
+		{
+			fx0.SetActive(type != TObjectType.Rune);
+		}
 	}
 
 	public void RandomizeType(bool iOnlyBonuses)
 	{
-		throw new System.NotImplementedException();
+		RandomizeType(iOnlyBonuses, false);
 	}
 
+	/// <summary>
+	/// Rolls a type from the level's chances (a bonus rune only, with iPurpleImpulse any of the four
+	/// with equal chance) and counts it in the level's per-type counters.
+	/// </summary>
 	public void RandomizeType(bool iOnlyBonuses, bool iPurpleImpulse)
 	{
-		throw new System.NotImplementedException();
+		s_Level level = s_Level.instance;
+		AssignType(iPurpleImpulse ? level.GetRandomBonusTypeForPurpleImpulse() : level.GetRandomObjectType(iOnlyBonuses));
+		switch (type)
+		{
+			case TObjectType.SpecialRune: level.specialRunesCount++; break;
+			case TObjectType.Lava: level.lavaObjectsCount++; break;
+			case TObjectType.Rock: level.rockObjectsCount++; break;
+			case TObjectType.SpiderObject: level.spiderObjectsCount++; break;
+		}
 	}
 
+	/// <summary>
+	/// Moves the shadow away from the light, further the further the piece is from it, up to
+	/// levObjectsShadowMaxDistance.
+	/// </summary>
 	public void CalculateShadow(Vector2 iLightPos)
 	{
-		throw new System.NotImplementedException();
+		if (shadowObj == null)
+		{
+			return;
+		}
+		Vector3 d = (tr.position - (Vector3)iLightPos) * s_Const.levObjectsShadowOffsetSpeed;
+		float len = Vector2.Distance(tr.position, iLightPos) * s_Const.levObjectsShadowOffsetSpeed;
+		if (len > s_Const.levObjectsShadowMaxDistance)
+		{
+			d = d * (s_Const.levObjectsShadowMaxDistance / len);
+		}
+		shadowObj.transform.localPosition = new Vector3(d.x, d.y, 0f);
 	}
 }

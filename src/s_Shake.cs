@@ -1,12 +1,51 @@
 using UnityEngine;
 
 /// <summary>
-/// Screen shake.
+/// Screen shake of the object it sits on, around its rest position.
 /// </summary>
 public class s_Shake : MonoBehaviour
 {
-	public void DoShake(float iP1, float iP2, float iP3, float iP4, float iP5)
+	Vector3 startPos;
+	float amplitude, frequency, duration, fade, timeCounter;
+	bool isShaking;
+
+	/// <summary>
+	/// Shakes by iAmplitude tenths of a unit (times iStrength percent) at iFrequency radians a second
+	/// for iDuration seconds, dying away over the last iFade seconds. A new shake replaces the one
+	/// running.
+	/// </summary>
+	public void DoShake(float iAmplitude, float iFrequency, float iDuration, float iStrength, float iFade)
 	{
-		throw new System.NotImplementedException();
+		if (!isShaking)
+		{
+			startPos = transform.localPosition;
+		}
+		amplitude = iAmplitude * 0.1f * iStrength / 100f;
+		frequency = iFrequency;
+		duration = iDuration;
+		fade = iFade;
+		timeCounter = 0f;
+		isShaking = true;
+	}
+
+	void Update()
+	{
+		if (!isShaking)
+		{
+			return;
+		}
+		timeCounter += Time.deltaTime;
+		if (timeCounter >= duration)
+		{
+			isShaking = false;
+			transform.localPosition = startPos;
+			return;
+		}
+		float k = amplitude;
+		if (fade > 0f && duration - timeCounter < fade)
+		{
+			k *= (duration - timeCounter) / fade;
+		}
+		transform.localPosition = startPos + new Vector3(Mathf.Sin(timeCounter * frequency) * k, Mathf.Cos(timeCounter * frequency * 1.3f) * k, 0f);
 	}
 }

@@ -398,7 +398,7 @@ namespace UnityEngine
 					var ft = f.FieldType;
 					object v = null;
 					if (ft == typeof(string)) v = "";
-					else if (ft.IsArray) v = Array.CreateInstance(ft.GetElementType(), 0);
+					else if (ft.IsArray && ft.GetArrayRank() == 1) v = Array.CreateInstance(ft.GetElementType(), 0);
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(ft);
 					else if (ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && !Plain(ft) && depth < 7
 						&& ft.GetConstructor(Type.EmptyTypes) != null)

@@ -15,6 +15,9 @@ public static partial class Scenes
 		Clip("Fade_in_startlevel", 0.5f, (0.5f, "OnShow"));
 		Clip("button_click_0", 0.2f);
 		Clip("award_new", 3f, (3f, "FinishEvent"));
+		Clip("levCompleteTxt_show_0", 1.5f, (1.5f, "StartIdleAnim"));
+		Clip("levCompleteTxt_idle_0", 1f);
+		Clip("levCompleteTxt_hide_0", 0.5f);
 	}
 
 	/// <summary>The boot scene: s_LoadSoundData and the s_Audio that the sounds are loaded into, kept for the whole run.</summary>
@@ -154,7 +157,7 @@ public static partial class Scenes
 		return prefabs;
 	}
 
-	/// <summary>s_CommonPrefabs: the button template, the 15 messages and the new-award popup.</summary>
+	/// <summary>s_CommonPrefabs: the button template, the 15 messages, the new-award popup and the level-complete text.</summary>
 	static s_CommonPrefabs CommonPrefabs(GameObject prefabs)
 	{
 		var cp = Obj<s_CommonPrefabs>("CommonPrefabs");
@@ -178,7 +181,18 @@ public static partial class Scenes
 		m.shaderNotSupported = Message(prefabs, "shaderNotSupported", false, s => s.Close, null, s => s.Close);
 		cp.messages = m;
 		cp.pNewAward = NewAward(prefabs);
+		cp.pLevelComplete = LevelComplete(prefabs);
 		return cp;
+	}
+
+	/// <summary>The "level complete" text shown when a level's time is out (s_LevelComplete).</summary>
+	static GameObject LevelComplete(GameObject prefabs)
+	{
+		var lc = Obj<s_LevelComplete>("LevelComplete", prefabs);
+		Set(lc, "txt", Text("txt", lc.gameObject));
+		Set(lc, "fx", Obj<ParticleSystem>("fx", lc.gameObject));
+		Set(lc, "anim", Animation(lc.gameObject));
+		return lc.gameObject;
 	}
 
 	/// <summary>A message prefab: the paper scroll, its text and one or two buttons owned by the message.</summary>
