@@ -86,7 +86,8 @@ public class s_Object : MonoBehaviour
 	void UpdateArt()
 	{
 		int i = (int)type * 6 + kind;
-		if (sprRend != null && art != null && i >= 0 && i < art.Length)
+		// kind 9 (not yet filled) has no art
+		if (sprRend != null && art != null && kind < 6 && i < art.Length)
 		{
 			sprRend.sprite = art[i];
 		}

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using TMPro;
 using UnityEngine;
 
 /// <summary>
@@ -102,9 +101,9 @@ public static partial class Scenes
 		Enum.GetNames(typeof(TObjectType)).SelectMany(t => Colours.Select(c => Art(t + "_" + c))).ToArray();
 
 	/// <summary>A piece: its sprite, a shadow child and an inactive overlay child (fx0).</summary>
-	static T Piece<T>(string name, GameObject parent, float x, float y, Sprite[] art, TObjectType type = TObjectType.Rune, int kind = 0, bool active = true) where T : s_Object
+	static T Piece<T>(string name, GameObject parent, float x, float y, Sprite[] art, TObjectType type = TObjectType.Rune, int kind = 0) where T : s_Object
 	{
-		var p = Obj<T>(name, parent, x, y, active);
+		var p = Obj<T>(name, parent, x, y);
 		p.sprRend = p.gameObject.AddComponent<SpriteRenderer>();
 		p.art = art;
 		p.type = type;
