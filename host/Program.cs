@@ -19,7 +19,7 @@ public static class Program
 	static readonly string[] Usage =
 	{
 		"options: --cheats --language XX --system-language NAME --low-quality --all-symbols --external-sound",
-		"         --external-texts --last-player --many-instances --data DIR --seed N",
+		"         --external-texts --last-player --many-instances --shader-not-supported --data DIR --seed N",
 		"         --level N (0..59: start in that level with the last profile, or a new one) [commands file]",
 		"commands: click NAME | hover NAME | key Cancel|Return | type TEXT | drag NAME DX DY | wheel N",
 		"          wait SECONDS | screen | quit",
@@ -42,6 +42,7 @@ public static class Program
 				case "--external-texts": s_Common.loadLocalizationFromExternalFile = true; break;
 				case "--last-player": s_Common.forceLoadLastPlayer = true; break;
 				case "--many-instances": s_Common.forceOneInstance = false; break;
+				case "--shader-not-supported": Scenes.ShaderNotSupported = true; break;
 				case "--data": EngineHost.DataPath = Path.GetFullPath(args[++i]); break;
 				case "--seed": EngineHost.Seed(int.Parse(args[++i])); break;
 				case "--level": level = Math.Clamp(int.Parse(args[++i]), 0, 59); break;
@@ -50,7 +51,7 @@ public static class Program
 			}
 		}
 		Register();
-		s_LevelsList.loadLevel = level % 12;
+		if (level >= 0) s_LevelsList.loadLevel = level % 12;
 		EngineHost.Start(level < 0 ? "Boot" : "Location_" + level / 12, typeof(s_Common).Assembly);
 		if (level >= 0) LoadProfile();
 		string line;
@@ -72,6 +73,9 @@ public static class Program
 		EngineHost.RegisterScene("ChangeResolution", Build(Scenes.ChangeResolution));
 		EngineHost.RegisterScene("Splash", Build(Scenes.Splash));
 		EngineHost.RegisterScene("Loading", Build(Scenes.Loading));
+		EngineHost.RegisterScene("MainMenu", Build(Scenes.MainMenu));
+		EngineHost.RegisterScene("Intro", Build(Scenes.Intro));
+		EngineHost.RegisterScene("Shop", Build(Scenes.Shop));
 		for (int i = 0; i < 5; i++)
 		{
 			int location = i;
