@@ -23,10 +23,11 @@ public class IntroTests
 			Assert.Contains(Dialog2, s[3]);
 			Assert.DoesNotContain("panel Intro/Background", s[3]);
 			Assert.Contains("Shop/ContinueClick/clickToContinue: Click to continue", s[3]);
-			Assert.Contains("requested Location_0\n", s[4]);
+			Assert.StartsWith("Location_0\n", s[4]);
+			Assert.Contains("LevelButton: 1\n", s[4]);
 
 			string skipped = Game.Run(home, "wait 8\nclick Play\nwait 3\nclick Skip\nwait 3\nscreen\n");
-			Assert.Contains("requested Location_0\n", skipped);
+			Assert.Contains("scene Location_0\n", skipped);
 		}
 	}
 }

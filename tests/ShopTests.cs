@@ -43,7 +43,8 @@ public class ShopTests
 			Assert.Contains("text Map/LevelPanel/bonus/task_1: Feed 5 spiders to the frog\n", s[4]);
 			Assert.Contains("text Map/LevelPanel/title: Swamp: level 14 of 60\n", s[5]);
 			Assert.Contains("text Map/LevelPanel/runes/stage_2/txt: 15\n", s[5]);
-			Assert.Contains("requested Location_1", s[6]);
+			Assert.StartsWith("Location_1\n", s[6]);
+			Assert.Contains("LevelButton: 14\n", s[6]);
 
 			s = Screens(Game.Run(home, "wait 8\nclick Play\nwait 3\nscreen\nkey Esc\nwait 3\nscreen\n"));
 			Assert.Contains("text Shop/coins: 2\n", s[0]);
