@@ -53,6 +53,8 @@ public class s_Common : MonoBehaviour
 				return !(isLevelPanelNow || isMapAnimNow);
 			case TCheckMouseBlock.ChooseProfile:
 				return !isEnterNameNow;
+			case TCheckMouseBlock.IGM:
+				return !isOptionsNow;
 		}
 		return true;
 	}

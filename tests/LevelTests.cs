@@ -92,10 +92,20 @@ public class LevelTests
 		Assert.NotEmpty(Moves(b, true));
 	}
 
+	/// <summary>A new home with a profile (the one --level loads) whose tutorials are off.</summary>
+	static TempHome Home()
+	{
+		var home = new TempHome();
+		s_SaveData.CreateNewProfile("Ann");
+		s_Player.saveData.tutorial = false;
+		s_SaveData.SaveCurrentProfile();
+		return home;
+	}
+
 	[Fact]
 	public void StartsWithItsAnimation_ThenTimeRunsAndInputOpens_OnABoardWithoutMatchesButWithAMove()
 	{
-		using (var home = new TempHome())
+		using (var home = Home())
 		{
 			string[] screens = Game.Run(home, "wait 1\nclick cell_2_3\nscreen\nwait 3\nclick cell_2_3\nscreen\n", "--level", "0").Split("scene Location_0");
 			Assert.Equal("1:00", Time(screens[1]));
@@ -109,7 +119,7 @@ public class LevelTests
 	[Fact]
 	public void SwapThatMatches_KillsTheLine_RefillsTheBoard_ScoresAndCollectsSpecialRunes()
 	{
-		using (var home = new TempHome())
+		using (var home = Home())
 		using (var s = new Session(home))
 		{
 			var b = Board(s.Screen("wait 4"));
@@ -129,7 +139,7 @@ public class LevelTests
 	[Fact]
 	public void ChainedMatchesRaiseTheComboUntilItsTextShows()
 	{
-		using (var home = new TempHome())
+		using (var home = Home())
 		using (var s = new Session(home))
 		{
 			string screen = s.Screen("wait 4");
@@ -146,7 +156,7 @@ public class LevelTests
 	[Fact]
 	public void SwapThatMatchesNothing_GoesBack()
 	{
-		using (var home = new TempHome())
+		using (var home = Home())
 		using (var s = new Session(home))
 		{
 			string before = s.Screen("wait 4");
@@ -163,7 +173,7 @@ public class LevelTests
 	[Fact]
 	public void AfterThreeIdleSecondsTheHintShowsAMove_ASwapHidesIt()
 	{
-		using (var home = new TempHome())
+		using (var home = Home())
 		using (var s = new Session(home))
 		{
 			string screen = s.Screen("wait 7");
@@ -177,7 +187,7 @@ public class LevelTests
 	[Fact]
 	public void ShuffleButton_GivesTheMovablePiecesNewColours()
 	{
-		using (var home = new TempHome())
+		using (var home = Home())
 		using (var s = new Session(home))
 		{
 			string before = s.Screen("wait 4");
@@ -190,7 +200,7 @@ public class LevelTests
 	[Fact]
 	public void TasksAndTheLevelNumberOpenTheGoals_WhichStopTheTimeUntilClosed()
 	{
-		using (var home = new TempHome())
+		using (var home = Home())
 		using (var s = new Session(home))
 		{
 			string open = s.Screen("wait 4\nclick Tasks\nwait 0.5");
@@ -208,9 +218,8 @@ public class LevelTests
 	[Fact]
 	public void PauseMenu_StopsTime_ContinueResumes_ReplayRestarts_ExitGoesToTheShop()
 	{
-		using (var home = new TempHome())
+		using (var home = Home())
 		{
-			s_SaveData.CreateNewProfile("Ann");
 			s_Player.saveData.data[0].levels[0] = 2;
 			s_SaveData.SaveCurrentProfile();
 			using (var s = new Session(home))
@@ -236,7 +245,7 @@ public class LevelTests
 	[Fact]
 	public void WhenTheTimeRunsOut_LevelCompleteShowsAndTheResultsOpen()
 	{
-		using (var home = new TempHome())
+		using (var home = Home())
 		{
 			string screen = Game.Run(home, "wait 70\nscreen\n", "--level", "0");
 			Assert.Contains("text LevelComplete(Clone)/txt: Level complete!", screen);

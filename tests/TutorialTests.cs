@@ -43,4 +43,55 @@ public class TutorialTests
 			Assert.DoesNotContain("Tutorials", s[5]);
 		}
 	}
+
+	const string Level0 = "text Game/LevelsList/Level_0/Level_0/Stage_";
+
+	static string Line(string screen, string start) => screen.Split('\n').FirstOrDefault(l => l.StartsWith(start));
+
+	static string Rows(string screen) => string.Join("\n", screen.Split('\n').Where(l => l.StartsWith("row ")));
+
+	/// <summary>
+	/// Level 1 of a new profile: the tutorial opens after the start animation with the time held; a
+	/// click moves on; other cells and the Shuffle button are blocked; the laid-out move, the drop
+	/// with its forced colours (cyan, green, cyan in row 0), clicks, Tasks, a click in the goals and
+	/// Close lead through the stages to the end, and the time runs again.
+	/// </summary>
+	[Fact]
+	public void Level0_StagesWaitForTheirActions_ForcedDropColours_TimeHeld()
+	{
+		using (var home = new TempHome())
+		{
+			var s = Screens(Game.Run(home, "wait 3\nscreen\nclick cell_0_0\nwait 1\nclick Shuffle\nwait 1\nclick cell_0_0\nwait 2\nscreen\n"
+				+ "click cell_4_3\nwait 1\nclick cell_4_4\nwait 0.2\nscreen\nwait 3\nscreen\nclick cell_0_0\nwait 1\nclick cell_0_0\nwait 1\nclick cell_0_0\nwait 1\n"
+				+ "click Tasks\nwait 1\nclick Close\nwait 1\nscreen\nclick cell_0_0\nwait 1\nclick Close\nwait 2\nscreen\n", "--level", "0"));
+			Assert.Contains(Level0 + "0/panel/txt: Welcome! Match three runes of one colour to clear them.\n", s[0]);
+			Assert.Contains(Level0 + "1/panel/txt: Click this rune.\n", s[1]);
+			Assert.Contains("arrows: Game/LevelsList/Level_0/cell_4_3\n", s[1]);
+			Assert.DoesNotContain("selected", s[1]);
+			Assert.Equal(Rows(s[0]), Rows(s[1]));
+			Assert.Equal("text Gui/Watches/timeTxt: 1:00", Line(s[1], "text Gui/Watches"));
+			Assert.Contains(Level0 + "3/panel/txt: Well done! New runes fall from above.\n", s[2]);
+			Assert.Contains(Level0 + "4/", s[3]);
+			Assert.Equal("C. G. C.", Line(s[3], "row 0: ").Substring(13, 8));
+			Assert.Contains(Level0 + "8/panel/txt: These are your goals for this level.\n", s[4]);
+			Assert.Contains("panel Popup/PopupWindow\n", s[4]);
+			Assert.DoesNotContain("Stage_", s[5]);
+			Assert.DoesNotContain("PopupWindow", s[5]);
+			Assert.NotEqual("text Gui/Watches/timeTxt: 1:00", Line(s[5], "text Gui/Watches"));
+		}
+	}
+
+	/// <summary>The tutorial box of the pause menu's options ends the running tutorial, and the choice is kept.</summary>
+	[Fact]
+	public void TutorialOffInOptions_EndsTheRunningTutorial()
+	{
+		using (var home = new TempHome())
+		{
+			var s = Screens(Game.Run(home, "wait 3\nkey Esc\nwait 1\nclick Options\nwait 1\nclick TutorialBox\nwait 0.5\nscreen\nclick Apply\nwait 1\nclick Continue\nwait 1\nclick cell_0_0\nwait 0.5\nscreen\n", "--level", "0"));
+			Assert.Contains("checkbox TutorialBox: off", s[0]);
+			Assert.DoesNotContain("Stage_", s[0]);
+			Assert.Contains("selected 0,0", s[1]);
+			Assert.DoesNotContain("Stage_", Game.Run(home, "wait 3\nscreen\n", "--level", "0"));
+		}
+	}
 }

@@ -157,7 +157,7 @@ public static partial class Scenes
 		return prefabs;
 	}
 
-	/// <summary>s_CommonPrefabs: the button template, the 15 messages, the new-award popup and the level-complete text.</summary>
+	/// <summary>s_CommonPrefabs: the button template, the 15 messages, the new-award popup, the level-complete text and the hint tutorial.</summary>
 	static s_CommonPrefabs CommonPrefabs(GameObject prefabs)
 	{
 		var cp = Obj<s_CommonPrefabs>("CommonPrefabs");
@@ -181,6 +181,7 @@ public static partial class Scenes
 		m.shaderNotSupported = Message(prefabs, "shaderNotSupported", false, s => s.Close, null, s => s.Close);
 		cp.messages = m;
 		cp.pNewAward = NewAward(prefabs);
+		cp.pHintTutorial = HintTutorial(prefabs);
 		cp.pLevelComplete = LevelComplete(prefabs);
 		return cp;
 	}
@@ -211,6 +212,8 @@ public static partial class Scenes
 		msg.paperScroll = paper;
 		msg.button0 = Button(twoButtons ? "Yes" : "Continue", go, go, twoButtons ? -1.3f : 0, -1.2f, yes(msg));
 		if (twoButtons) msg.button1 = Button("No", go, go, 1.3f, -1.2f, no(msg));
+		// a message over a running tutorial (the pause menu's Replay or Exit) still takes its answer
+		foreach (var b in new[] { msg.button0, msg.button1 }) if (b != null) b.ignoreTutorial = true;
 		if (escape != null) msg.onEscape.AddListener(escape(msg));
 		return go;
 	}

@@ -20,8 +20,6 @@ public static partial class Scenes
 		Clip("enterName_open", 0.3f, (0.3f, "OpenEvent"));
 		Clip("newGame_open", 0.4f, (0.4f, "OpenEvent"));
 		Clip("newGame_close", 0.3f, (0.3f, "CloseEvent"));
-		Clip("options_open", 0.4f, (0.4f, "OpenEvent"));
-		Clip("options_close", 0.3f, (0.3f, "CloseEvent"));
 		Clip("credits_open", 0.5f, (0.5f, "OnShowEvent"));
 		Clip("credits_closed", 0.5f);
 		Clip("awards_open", 0.6f, (0.3f, "MiddleEvent"), (0.6f, "OpenEvent"));
@@ -138,8 +136,11 @@ public static partial class Scenes
 		return ng;
 	}
 
-	static s_Options Options()
+	/// <summary>The options panel; the one of a level (no difficulty boxes) opens over the pause menu.</summary>
+	static s_Options Options(bool difficulty = true)
 	{
+		Clip("options_open", 0.4f, (0.4f, "OpenEvent"));
+		Clip("options_close", 0.3f, (0.3f, "CloseEvent"));
 		var op = Obj<s_Options>("Options", active: false);
 		var go = op.gameObject;
 		Panels.Add("Options");
@@ -156,15 +157,18 @@ public static partial class Scenes
 		op.tutorialCheckBox = CheckBox(op, "TutorialBox", TCheckBoxName.Tutorial, 2, 1.2f, () => "");
 		op.fullscreenCheckBox = CheckBox(op, "FullscreenBox", TCheckBoxName.Fullscreen, 2, 0.5f, () => Screen.fullScreen ? " (full screen)" : " (window)");
 		op.cursorCheckBox = CheckBox(op, "CursorBox", TCheckBoxName.Cursor, 2, -0.2f, () => Cursor.visible ? " (system cursor)" : " (game cursor)");
-		op.txtDifficulty = Text("txtDifficulty", go, -4, -1.1f).gameObject;
-		op.txtNormal = Text("txtNormal", go, -5, -1.9f).gameObject;
-		op.txtHard = Text("txtHard", go, -1, -1.9f).gameObject;
-		op.txtHardcore = Text("txtHardcore", go, 3, -1.9f).gameObject;
-		op.hardcoreAvaliableColor = white;
-		op.hardcoreNotAvaliableColor = new Color(0.5f, 0.5f, 0.5f, 1);
-		op.normalCheckBox = CheckBox(op, "NormalBox", TCheckBoxName.Normal, -3.5f, -1.9f, () => "");
-		op.hardCheckBox = CheckBox(op, "HardBox", TCheckBoxName.Hard, 0.5f, -1.9f, () => "");
-		op.hardcoreCheckBox = CheckBox(op, "HardcoreBox", TCheckBoxName.Hardcore, 4.5f, -1.9f, () => "");
+		if (difficulty)
+		{
+			op.txtDifficulty = Text("txtDifficulty", go, -4, -1.1f).gameObject;
+			op.txtNormal = Text("txtNormal", go, -5, -1.9f).gameObject;
+			op.txtHard = Text("txtHard", go, -1, -1.9f).gameObject;
+			op.txtHardcore = Text("txtHardcore", go, 3, -1.9f).gameObject;
+			op.hardcoreAvaliableColor = white;
+			op.hardcoreNotAvaliableColor = new Color(0.5f, 0.5f, 0.5f, 1);
+			op.normalCheckBox = CheckBox(op, "NormalBox", TCheckBoxName.Normal, -3.5f, -1.9f, () => "");
+			op.hardCheckBox = CheckBox(op, "HardBox", TCheckBoxName.Hard, 0.5f, -1.9f, () => "");
+			op.hardcoreCheckBox = CheckBox(op, "HardcoreBox", TCheckBoxName.Hardcore, 4.5f, -1.9f, () => "");
+		}
 		op.buttonApply = Button("Apply", go, go, 0, -3.5f, op.Close);
 		return op;
 	}

@@ -84,4 +84,71 @@ public static partial class Scenes
 				Step(TTutorialAction.BuyUpgrade, anyButton: true)),
 		};
 	}
+
+	/// <summary>A scene object's component of type T (the HUD panel, the pop-up).</summary>
+	static T SceneComponent<T>() where T : Component => EngineHost.SceneObjects().Select(g => g.GetComponent<T>()).First(c => c != null);
+
+	static s_LevelObject Cell(GameObject level, int x, int y) => level.transform.Find("cell_" + x + "_" + y).GetComponent<s_LevelObject>();
+
+	/// <summary>
+	/// The tutorials of the location's levels, each under its level (so only the shown level's
+	/// one starts; s_Game opens it when the start animation ends). Level 0 lays out a first move:
+	/// red runes at (2,4), (3,4) and (4,3), blue at (4,4).
+	/// </summary>
+	static void LevelTutorials(s_LevelsList list)
+	{
+		PauseOptions();
+		var clicks = new[] { Click, Click, Click };
+		foreach (var go in list.levels)
+		{
+			int level = go.GetComponent<s_LevelOptions>().level;
+			switch (level)
+			{
+				case 0:
+					foreach (var (x, y, c) in new[] { (2, 4, 0), (3, 4, 0), (4, 3, 0), (4, 4, 1) }) Cell(go, x, y).AssignKind(c);
+					var drops = new[] { (2, 5), (3, 3), (4, 5) }.Select(d => new TTutorialDropColor { pX = d.Item1, pY = 0, color = d.Item2 }).ToArray();
+					Tutorial(TTutorialName.Level_0, go, true, Click,
+						Step(TTutorialAction.ObjectClick, true, false, Cell(go, 4, 3)),
+						Step(TTutorialAction.ObjectClick, true, false, Cell(go, 4, 4)),
+						s => { Step(TTutorialAction.DropObjects)(s); s.forceDropColors = drops; },
+						Click, Click, Click,
+						Step(TTutorialAction.ButtonClick, true, false, SceneComponent<s_Panel>().buttonTasks),
+						Click,
+						Step(TTutorialAction.ButtonClick, true, false, SceneComponent<s_Popup>().buttonClose));
+					break;
+				case 1: Tutorial(TTutorialName.Level_1, go, true, clicks); break;
+				case 2: Tutorial(TTutorialName.Level_2, go, true, clicks); break;
+				case 5: Tutorial(TTutorialName.Level_5, go, true, clicks); break;
+				case 6: Tutorial(TTutorialName.Level_6, go, true, clicks); break;
+				case 7: Tutorial(TTutorialName.Level_7, go, true, clicks); break;
+				case 10: Tutorial(TTutorialName.Level_10, go, true, clicks); break;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The pause menu's Options button also opens a level's options panel (no difficulty boxes),
+	/// whose tutorial box ends a running tutorial; the pause menu and the panel work over a running
+	/// tutorial, in unscaled time.
+	/// </summary>
+	static void PauseOptions()
+	{
+		var igm = SceneComponent<s_IGM>();
+		var options = Options(false);
+		EngineHost.Unscaled(options.anim);
+		igm.sButtonOptions.onClick.AddListener(options.Open);
+		foreach (var b in EngineHost.SceneObjects().Select(g => g.GetComponent<s_Button>()))
+			if (b != null && (b.owner == igm.gameObject || b.owner == options.gameObject)) b.ignoreTutorial = b.unscaledMode = true;
+	}
+
+	/// <summary>
+	/// The hint tutorial prefab, opened when a golem's freeze leaves no move: click Shuffle (its
+	/// s_Tutorial binds the HUD's button; the arrow stands over it), then two clicks.
+	/// </summary>
+	static s_Tutorial HintTutorial(GameObject prefabs) => Tutorial(TTutorialName.Hint_Tutorial, prefabs, true, s =>
+	{
+		Step(TTutorialAction.ButtonClick)(s);
+		s.sBtn = new s_Button[1];
+		Sprite(Obj("arrow", s.gameObject, -7.2f, -3.9f), "tutorial_arrow");
+	}, Click, Click);
 }
