@@ -20,7 +20,8 @@ public static class Program
 	{
 		"options: --cheats --language XX --system-language NAME --low-quality --all-symbols --external-sound",
 		"         --external-texts --last-player --many-instances --shader-not-supported --data DIR --seed N",
-		"         --level N (0..59: start in that level with the last profile, or a new one) [commands file]",
+		"         --level N (0..59: start in that level with the last profile, or a new one)",
+		"         --editor N (0..59: that level's board in the level editor) [commands file]",
 		"commands: click NAME | hover NAME | key Cancel|Return | type TEXT | drag NAME DX DY | wheel N",
 		"          wait SECONDS | screen | quit",
 	};
@@ -46,6 +47,7 @@ public static class Program
 				case "--data": EngineHost.DataPath = Path.GetFullPath(args[++i]); break;
 				case "--seed": EngineHost.Seed(int.Parse(args[++i])); break;
 				case "--level": level = Math.Clamp(int.Parse(args[++i]), 0, 59); break;
+				case "--editor": level = Math.Clamp(int.Parse(args[++i]), 0, 59); Scenes.LevelEditor = true; break;
 				case "--help": foreach (var l in Usage) Console.WriteLine(l); return 0;
 				default: input = new StreamReader(args[i]); break;
 			}

@@ -94,6 +94,7 @@ public static partial class Scenes
 		Obj<s_Shuffle>("Shuffler");
 		Obj<s_Algorithms>("Algorithms");
 		Obj<s_Location>("Location").location = location;
+		if (LevelEditor) Editor(prefabs, art);
 	}
 
 	/// <summary>Placeholder art of every piece: "Rune_R", "SpecialRune_B", ... (art[type * 6 + colour]).</summary>
