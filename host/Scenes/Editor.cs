@@ -33,7 +33,7 @@ public static partial class Scenes
 			e.gameObject.AddComponent<SpriteRenderer>().sprite = o.sprRend.sprite;
 			return e;
 		})).ToList();
-		for (int d = 1; d <= 3; d++)
+		for (int d = 1; d <= 2; d++)
 		{
 			var e = Obj<s_EditorObject>("platform_" + d, go, 6.4f + (d - 1) * 0.6f, 4.5f - 8 * 0.9f);
 			e.platformLink = Obj<s_Platform>("platform_" + d, prefabs);
