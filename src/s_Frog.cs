@@ -1,7 +1,9 @@
+using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// The frog that eats spiders (bonus task 0).
+/// The frog that eats spiders (bonus task 0): a spider that reaches its row is eaten once the board
+/// is still, and counts toward the task.
 /// </summary>
 public class s_Frog : MonoBehaviour
 {
@@ -12,13 +14,53 @@ public class s_Frog : MonoBehaviour
 
 	public Animation anim;
 
+	// spiders eaten / spiders to feed
+	public TextMeshPro txt;
+
+	int spidersFed;
+
 	void Awake()
 	{
 		instance = this;
 	}
 
+	void Start()
+	{
+		txt.text = spidersFed + "/" + s_LevelOptions.instance.task1value;
+	}
+
+	void Update()
+	{
+		s_Level level = s_Level.instance;
+
+		if (!s_Common.isFinishingLevel && level.CanDoSomething())
+		{
+			level.CheckBottomSpiders();
+		}
+	}
+
 	public void PickSpider(int iX)
 	{
-		throw new System.NotImplementedException();
+		s_Level.instance.Level[iX, row].Kill(false, false);
+
+		s_Player.Score((int)TScore.frogFeed);
+		s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_spider_feed);
+
+		spidersFed++;
+		txt.text = spidersFed + "/" + s_LevelOptions.instance.task1value;
+
+		if (spidersFed >= s_LevelOptions.instance.task1value)
+		{
+			s_Player.task1Completed = true;
+		}
+
+		// Award 5 counts the spiders fed in one level.
+		if (spidersFed > s_Player.saveData.maxSpidersKilled)
+		{
+			s_Player.saveData.maxSpidersKilled = spidersFed;
+			s_Awards.CheckForNewAwards(null);
+		}
+
+		s_Tutorial.CheckForTutorialAction(TTutorialAction.FrogFeed);
 	}
 }

@@ -1,7 +1,12 @@
+using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// The ice golem of bonus task 4.
+/// The ice golem of bonus task 4. It comes in from the right at the level's intervals, freezes
+/// runes from its mouth, and leaves; while it stands, the orb's bonuses attack it. task_1 hits
+/// beat it for good.
+/// Stages: 0 held (before Initialize, for a tutorial, or beaten), 10 away, 11 coming in,
+/// 1 standing, 12 leaving.
 /// </summary>
 public class s_IceGolem : MonoBehaviour
 {
@@ -10,11 +15,28 @@ public class s_IceGolem : MonoBehaviour
 	public Transform attackTarget;
 	public Transform mouthAttackPointTr;
 
+	// hits / hits to beat it
+	public TextMeshPro txt;
+
 	public int animStage;
 	public float delayCounter;
 
 	// seconds the golem has been on the level
 	public int timeForAward;
+
+	Transform tr;
+
+	// where it stands, and where it waits off the screen
+	Vector3 inPos;
+	Vector3 outPos;
+
+	// coming in and leaving take 2 s each
+	float moveSpeed = 0.5f;
+
+	int hits;
+	int freezesLeft;
+
+	TIceGolemOptions options;
 
 	void Awake()
 	{
@@ -23,21 +45,177 @@ public class s_IceGolem : MonoBehaviour
 
 	public void Initialize()
 	{
-		throw new System.NotImplementedException();
+		tr = transform;
+		options = s_LevelOptions.instance.iceGolemOptions;
+
+		inPos = tr.position;
+		outPos = inPos + new Vector3(10f, 0, 0);
+		tr.position = outPos;
+
+		hits = 0;
+		timeForAward = 0;
+		txt.text = hits + "/" + s_LevelOptions.instance.task1value;
+
+		delayCounter = options.startDelay;
+		animStage = 10;
 	}
 
 	public void SetStartPositionForTutorial()
 	{
-		throw new System.NotImplementedException();
+		tr.position = outPos;
+
+		// The tutorial's GolemComig stage brings it in (stage 11).
+		animStage = 0;
 	}
 
 	public bool CanAttack()
 	{
-		throw new System.NotImplementedException();
+		return animStage == 1;
 	}
 
 	public void GetAttacked()
 	{
-		throw new System.NotImplementedException();
+		hits++;
+		txt.text = hits + "/" + s_LevelOptions.instance.task1value;
+
+		s_Player.Score((int)TScore.golemAttack);
+
+		// Several attacks may be in flight; only the hit that reaches the count beats it.
+		if (hits == s_LevelOptions.instance.task1value)
+		{
+			s_Player.task1Completed = true;
+
+			// Award 6: the quickest win, lower is better.
+			if (timeForAward < s_Player.saveData.iceGolemKillTime)
+			{
+				s_Player.saveData.iceGolemKillTime = timeForAward;
+				s_Awards.CheckForNewAwards(null);
+			}
+
+			s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_iceGolem_defeat);
+
+			animStage = 12;
+			delayCounter = 0;
+		}
+
+		s_Tutorial.CheckForTutorialAction(TTutorialAction.GolemGetAttacked);
+	}
+
+	void Update()
+	{
+		switch (animStage)
+		{
+			case 10:
+
+				if (!s_Common.isStartGameAnimNow && s_Tutorial.CanGolemAttack())
+				{
+					delayCounter -= Time.deltaTime;
+				}
+
+				if (delayCounter <= 0)
+				{
+					animStage = 11;
+					delayCounter = 0;
+
+					s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_iceGolem_move);
+				}
+
+			break;
+
+			case 11:
+
+				if (Move(outPos, inPos))
+				{
+					freezesLeft = options.freezingRepeatCount;
+					delayCounter = Random.Range(options.freezingInterval.A, options.freezingInterval.B);
+					animStage = 1;
+				}
+
+			break;
+
+			case 1:
+
+				if (!s_Common.isFinishingLevel && s_Tutorial.CanGolemAttack())
+				{
+					delayCounter -= Time.deltaTime;
+				}
+
+				if (delayCounter <= 0)
+				{
+					if (freezesLeft > 0)
+					{
+						freezesLeft--;
+						delayCounter = Random.Range(options.freezingInterval.A, options.freezingInterval.B);
+
+						Freeze();
+					}
+					else
+					{
+						animStage = 12;
+						delayCounter = 0;
+
+						s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_iceGolem_move);
+					}
+				}
+
+			break;
+
+			case 12:
+
+				if (Move(inPos, outPos))
+				{
+					if (hits >= s_LevelOptions.instance.task1value)
+					{
+						animStage = 0;
+					}
+					else
+					{
+						delayCounter = Random.Range(options.comingInterval.A, options.comingInterval.B);
+						animStage = 10;
+					}
+				}
+
+			break;
+		}
+	}
+
+	// Coming in or leaving; true on arrival.
+	bool Move(Vector3 iFrom, Vector3 iTo)
+	{
+		delayCounter += Time.deltaTime * moveSpeed;
+		tr.position = Vector3.Lerp(iFrom, iTo, delayCounter);
+
+		return delayCounter >= 1;
+	}
+
+	void Freeze()
+	{
+		s_Level level = s_Level.instance;
+
+		if (level.freezeObjectsCount >= options.maxFreezedObjectsOnLevel)
+		{
+			return;
+		}
+
+		// The first target is a plain rune in the column nearest the golem; the impulse hops left
+		// from there. A tutorial may name the targets.
+		TPoint target = level.GetRandomPoint(true, -1, level.width - 1, false, 0);
+		TPoint tutTarget = s_Tutorial.GetNextGolemTarget();
+		if (tutTarget.X != -1 && tutTarget.Y != -1)
+		{
+			target = tutTarget;
+		}
+
+		if (target != null)
+		{
+			GameObject impulseObj = Instantiate(s_Prefabs.instance.effects.pFreezeImpulse) as GameObject;
+			impulseObj.transform.parent = level.transform;
+			impulseObj.transform.position = mouthAttackPointTr.position;
+			impulseObj.name = "freezeImpulseObj";
+
+			impulseObj.GetComponent<s_FreezeImpulse>().StartMoving(target, options.maxFreezingAtOnce);
+
+			s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_iceGolem_startFreezeing);
+		}
 	}
 }
