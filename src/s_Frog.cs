@@ -2,8 +2,8 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// The frog that eats spiders (bonus task 0): a spider that reaches its row is eaten once the board
-/// is still, and counts toward the task.
+/// The frog that eats spiders (bonus task 0): s_Level.CheckBottomSpiders hands it a spider that has
+/// reached its row; each one eaten counts toward the task.
 /// </summary>
 public class s_Frog : MonoBehaviour
 {
@@ -27,16 +27,6 @@ public class s_Frog : MonoBehaviour
 	void Start()
 	{
 		txt.text = spidersFed + "/" + s_LevelOptions.instance.task1value;
-	}
-
-	void Update()
-	{
-		s_Level level = s_Level.instance;
-
-		if (!s_Common.isFinishingLevel && level.CanDoSomething())
-		{
-			level.CheckBottomSpiders();
-		}
 	}
 
 	public void PickSpider(int iX)
