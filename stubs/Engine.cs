@@ -317,7 +317,7 @@ namespace UnityEngine
 			copy.transform.localRotation = rotation ?? src.transform.rotation;
 			var pairs = new List<KeyValuePair<object, object>>(map);
 			foreach (var p in pairs)
-				if (p.Key is Component c && !(c is Transform)) CopyFields(c.GetType(), c, p.Value, map);
+				if (p.Key is Component c && !(c is Transform)) CopyFields(c.GetType(), c, p.Value, map, true);
 			foreach (var p in pairs)
 				if (p.Key is Component c && !(c is Transform)) ((Component)p.Value).Cloned(c);
 			Activate(copy);
@@ -344,12 +344,14 @@ namespace UnityEngine
 		}
 
 		// Every instance field of the class and its bases (the engine's own bookkeeping and
-		// [NonSerialized] state excepted), with references into the cloned tree remapped.
-		static void CopyFields(Type type, object from, object to, Dictionary<object, object> map)
+		// [NonSerialized] state excepted), with references into the cloned tree remapped. Of a
+		// component only the serialized ones (public or [SerializeField]): the others keep the values
+		// the clone was made with, as in Unity.
+		static void CopyFields(Type type, object from, object to, Dictionary<object, object> map, bool component = false)
 		{
 			for (var t = type; t != null && t != typeof(object) && t != typeof(MonoBehaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
 				foreach (var f in t.GetFields(Declared))
-					if (!f.IsNotSerialized) f.SetValue(to, Remap(f.GetValue(from), map));
+					if (!f.IsNotSerialized && (!component || f.IsPublic || f.IsDefined(typeof(SerializeField)))) f.SetValue(to, Remap(f.GetValue(from), map));
 		}
 
 		static bool Plain(Type t) => t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Delegate).IsAssignableFrom(t)

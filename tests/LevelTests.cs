@@ -12,11 +12,11 @@ using Xunit;
 public class LevelTests
 {
 	/// <summary>A running game: each call types commands and returns what they printed.</summary>
-	sealed class Session : IDisposable
+	internal sealed class Session : IDisposable
 	{
 		readonly Process p;
 
-		public Session(TempHome home) { p = Game.Start(home, "--level", "0"); }
+		public Session(TempHome home, int level = 0) { p = Game.Start(home, "--level", level.ToString()); }
 
 		public string Screen(string commands)
 		{
@@ -35,13 +35,13 @@ public class LevelTests
 		}
 	}
 
-	static string[][] Board(string screen) =>
+	internal static string[][] Board(string screen) =>
 		screen.Split('\n').Where(l => l.StartsWith("row ")).Select(l => l.Substring(l.IndexOf(':') + 1).Trim().Split(' ')).ToArray();
 
-	static string Rows(string screen) => string.Join("\n", screen.Split('\n').Where(l => l.StartsWith("row ")));
+	internal static string Rows(string screen) => string.Join("\n", screen.Split('\n').Where(l => l.StartsWith("row ")));
 
-	/// <summary>The cells in lines of three or more of one colour.</summary>
-	static HashSet<(int x, int y)> Matched(string[][] b)
+	/// <summary>The cells in lines of three or more of one colour (lava, rock and walls never match).</summary>
+	internal static HashSet<(int x, int y)> Matched(string[][] b)
 	{
 		var res = new HashSet<(int, int)>();
 		for (int y = 0; y < 8; y++)
@@ -49,40 +49,40 @@ public class LevelTests
 				foreach (var (dx, dy) in new[] { (1, 0), (0, 1) })
 				{
 					int n = 0;
-					while (x + dx * n < 8 && y + dy * n < 8 && b[y][x][0] != '-' && b[y + dy * n][x + dx * n][0] == b[y][x][0]) n++;
+					while (x + dx * n < 8 && y + dy * n < 8 && "-lkw".IndexOf(b[y + dy * n][x + dx * n][1]) < 0 && b[y + dy * n][x + dx * n][0] == b[y][x][0]) n++;
 					for (int i = 0; n >= 3 && i < n; i++) res.Add((x + dx * i, y + dy * i));
 				}
 		return res;
 	}
 
-	static string[][] Swapped(string[][] b, (int x0, int y0, int x1, int y1) m)
+	internal static string[][] Swapped(string[][] b, (int x0, int y0, int x1, int y1) m)
 	{
 		var c = b.Select(r => (string[])r.Clone()).ToArray();
 		(c[m.y0][m.x0], c[m.y1][m.x1]) = (c[m.y1][m.x1], c[m.y0][m.x0]);
 		return c;
 	}
 
-	/// <summary>Swaps of two neighbours of different colours that make a match (or, with false, make none).</summary>
-	static List<(int x0, int y0, int x1, int y1)> Moves(string[][] b, bool matching)
+	/// <summary>Swaps of two movable neighbours (not walls, roots or ice) of different colours that make a match (or, with false, make none).</summary>
+	internal static List<(int x0, int y0, int x1, int y1)> Moves(string[][] b, bool matching)
 	{
 		var res = new List<(int, int, int, int)>();
 		for (int y = 0; y < 8; y++)
 			for (int x = 0; x < 8; x++)
 				foreach (var m in new[] { (x, y, x + 1, y), (x, y, x, y + 1) })
-					if (m.Item3 < 8 && m.Item4 < 8 && b[y][x][0] != '-' && b[m.Item4][m.Item3][0] != '-' && b[y][x][0] != b[m.Item4][m.Item3][0]
+					if (m.Item3 < 8 && m.Item4 < 8 && "-wrf".IndexOf(b[y][x][1]) < 0 && "-wrf".IndexOf(b[m.Item4][m.Item3][1]) < 0 && b[y][x][0] != b[m.Item4][m.Item3][0]
 						&& Matched(Swapped(b, m)).Count > 0 == matching)
 						res.Add(m);
 		return res;
 	}
 
-	static string Click((int x0, int y0, int x1, int y1) m) => $"click cell_{m.x0}_{m.y0}\nclick cell_{m.x1}_{m.y1}";
+	internal static string Click((int x0, int y0, int x1, int y1) m) => $"click cell_{m.x0}_{m.y0}\nclick cell_{m.x1}_{m.y1}";
 
-	static string Value(string screen, string label) =>
+	internal static string Value(string screen, string label) =>
 		screen.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.StartsWith(label))?.Substring(label.Length);
 
-	static int Score(string screen) => int.Parse(Value(screen, "text Game/Score/scoreTxt: "));
+	internal static int Score(string screen) => int.Parse(Value(screen, "text Game/Score/scoreTxt: "));
 
-	static string Time(string screen) => Value(screen, "text Gui/Watches/timeTxt: ");
+	internal static string Time(string screen) => Value(screen, "text Gui/Watches/timeTxt: ");
 
 	static void AssertStill(string screen)
 	{

@@ -77,7 +77,7 @@ public static partial class Scenes
 		game.scorePanel.scoreTxt = Text("scoreTxt", game.scorePanel.gameObject, 0, 0, "0");
 		Sprite(game.underlaySimple = Obj("underlaySimple", game.gameObject, BoardX), "underlay_simple");
 		Sprite(game.underlayLight = Obj("underlayLight", game.gameObject, BoardX, 0, false), "underlay_light");
-		Obj("Task1_" + location, game.gameObject, active: false);
+		Task1(location, game.gameObject, prefabs);
 		var list = Obj<s_LevelsList>("LevelsList", game.gameObject);
 		list.levels = new GameObject[12];
 		for (int i = 0; i < 12; i++) list.levels[i] = Level(list.gameObject, location * 12 + i, art);
@@ -137,7 +137,7 @@ public static partial class Scenes
 			cell.defaultKillAnimation = true;
 			Box(cell.gameObject, CellSize, CellSize);
 		}
-		Obj("Platforms", go);
+		LevelBonus(go, opt, number);
 		level.shuffleDummyTr = Obj("ShuffleDummy", go, BoardX).transform;
 		Extras.Add((go, () => BoardText(level)));
 		return go;
@@ -236,7 +236,8 @@ public static partial class Scenes
 		e.pAsteroidExplosion = Explosion("asteroidExplosion", TExplosionKind.Asteroid);
 		e.pSpecialRunesKiller = Obj<s_SpecialRunesKiller>("specialRunesKiller", prefabs).gameObject;
 		e.pSpecialRunesKillerExplosion = Explosion("specialRunesKillerExplosion", TExplosionKind.SpecialRunesKiller);
-		e.pTimeImpulse = Plain("timeImpulse");
+		e.pTimeImpulse = Obj<s_TimeRune_Impulse>("timeImpulse", prefabs).gameObject;
+		e.pTimeImpulse.GetComponent<s_TimeRune_Impulse>().upgrade = 6;
 		e.pScoreImpulse = Obj<s_ScoreImpulse>("scoreImpulse", prefabs).gameObject;
 		var bonus = Obj<s_BonusImpulse>("bonusImpulse", prefabs);
 		bonus.tr = bonus.transform;
@@ -270,7 +271,7 @@ public static partial class Scenes
 		e.pLavaObjectExplosion = lava.gameObject;
 		e.pRockObjectExplosion = Plain("rockObjectExplosion");
 		e.pWallObjectExplosions = new[] { Plain("wallExplosion_0"), Plain("wallExplosion_1"), Plain("wallExplosion_2"), Plain("wallExplosion_3") };
-		e.pPlatformExplosions = new GameObject[0];
+		e.pPlatformExplosions = new[] { Plain("platformExplosion_0"), Plain("platformExplosion_1") };
 		var roots = Piece<s_RootsExplosion>("rootsObjectExplosion", prefabs, 0, 0, art, TObjectType.RootedObject);
 		var rootsAnim = roots.fx0.AddComponent<s_RootsAnim>();
 		rootsAnim.commonTr = Sprite(Obj("common", roots.fx0), "roots_common").transform;
