@@ -2,10 +2,11 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// The ice golem of bonus task 4. It comes in from the right at the level's intervals, freezes
-/// runes from its mouth, and leaves; while it stands, the orb's bonuses attack it. task_1 hits
-/// beat it for good.
-/// Stages: 0 held (before Initialize, for a tutorial, or beaten), 10 away, 11 coming in,
+/// The ice golem of bonus task 4. It comes in from the right after the level's start delay and
+/// stands by the board: every comingInterval it attacks, freezingRepeatCount times freezingInterval
+/// apart, freezing runes from its mouth. While it stands the orb's bonuses hit it; task_1 hits beat
+/// it, and it leaves.
+/// Stages: 0 held (before Initialize, for a tutorial, or beaten), 10 waiting to come, 11 coming in,
 /// 1 standing, 12 leaving.
 /// </summary>
 public class s_IceGolem : MonoBehaviour
@@ -142,19 +143,17 @@ public class s_IceGolem : MonoBehaviour
 
 				if (delayCounter <= 0)
 				{
+					Freeze();
+
+					freezesLeft--;
 					if (freezesLeft > 0)
 					{
-						freezesLeft--;
 						delayCounter = Random.Range(options.freezingInterval.A, options.freezingInterval.B);
-
-						Freeze();
 					}
 					else
 					{
-						animStage = 12;
-						delayCounter = 0;
-
-						s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_iceGolem_move);
+						freezesLeft = options.freezingRepeatCount;
+						delayCounter = Random.Range(options.comingInterval.A, options.comingInterval.B);
 					}
 				}
 
@@ -164,15 +163,7 @@ public class s_IceGolem : MonoBehaviour
 
 				if (Move(inPos, outPos))
 				{
-					if (hits >= s_LevelOptions.instance.task1value)
-					{
-						animStage = 0;
-					}
-					else
-					{
-						delayCounter = Random.Range(options.comingInterval.A, options.comingInterval.B);
-						animStage = 10;
-					}
+					animStage = 0;
 				}
 
 			break;
