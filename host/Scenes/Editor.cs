@@ -46,9 +46,9 @@ public static partial class Scenes
 		editor.chosenTr = Sprite(Obj("chosen", go, active: false), "editor_chosen").transform;
 		Button("New", null, go, 7.9f, -4.6f, editor.New, 1.2f, 0.6f).txt.text = "New";
 		Extras.Add((go, () => "palette " + string.Join(" ", entries.Select(e => e.name))));
-		Extras.Add((go, () => "defence" + string.Concat(s_Level.instance.Level.Cast<s_LevelObject>().Where(c => c.defence > 0).Select(c => " " + c.pX + "," + c.pY + ":" + c.defence))));
-		Extras.Add((go, () => "platforms" + string.Concat((s_Platforms.instance?.Platforms?.Cast<s_Platform>() ?? new s_Platform[0])
-			.Where(q => q != null && q.gameObject.activeSelf).Select(q => " " + q.name + ":" + q.defence))));
+		Extras.Add((go, () => "editor defence" + string.Concat(s_Level.instance.Level.Cast<s_LevelObject>().Where(c => c.defence > 0).Select(c => " " + c.pX + "," + c.pY + ":" + c.defence))));
+		Extras.Add((go, () => "editor platforms" + string.Concat(Enumerable.Range(0, 64).Where(i => s_Platforms.PlatformInThisCoord(i % 8, i / 8))
+			.Select(i => " " + i % 8 + "," + i / 8 + ":" + s_Platforms.instance.Platforms[i % 8, i / 8].defence))));
 		Extras.Add((editor.chosenTr.gameObject, () => "chosen " + editor.GetNearestEditorObjByMousePos(editor.chosenTr.position).name));
 	}
 }
