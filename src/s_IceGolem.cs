@@ -6,7 +6,7 @@ using UnityEngine;
 /// stands by the board: every comingInterval it attacks, freezingRepeatCount times freezingInterval
 /// apart, freezing runes from its mouth. While it stands the orb's bonuses hit it; task_1 hits beat
 /// it, and it leaves.
-/// Stages: 0 held (before Initialize, for a tutorial, or beaten), 10 waiting to come, 11 coming in,
+/// Stages: 0 held (before Initialize, or beaten), 10 waiting to come, 11 coming in,
 /// 1 standing, 12 leaving.
 /// </summary>
 public class s_IceGolem : MonoBehaviour
@@ -65,8 +65,9 @@ public class s_IceGolem : MonoBehaviour
 	{
 		tr.position = outPos;
 
-		// The tutorial's GolemComig stage brings it in (stage 11).
-		animStage = 0;
+		// It waits off the board until the tutorial lets it attack, then comes (GolemComig).
+		delayCounter = options.startDelay;
+		animStage = 10;
 	}
 
 	public bool CanAttack()
@@ -119,6 +120,7 @@ public class s_IceGolem : MonoBehaviour
 					delayCounter = 0;
 
 					s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_iceGolem_move);
+					s_Tutorial.CheckForTutorialAction(TTutorialAction.GolemComig);
 				}
 
 			break;

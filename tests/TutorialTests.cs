@@ -94,4 +94,30 @@ public class TutorialTests
 			Assert.DoesNotContain("Stage_", Game.Run(home, "wait 3\nscreen\n", "--level", "0"));
 		}
 	}
+
+	/// <summary>
+	/// Level 10 (one move on its board): the golem waits until the tutorial brings it in, then
+	/// freezes the two runes of that move, its forced targets; the tutorial ends with the freeze,
+	/// and as no move is left the hint tutorial opens: Shuffle mixes the board, two clicks end it.
+	/// </summary>
+	[Fact]
+	public void Level9_GolemComesAndFreezesTheLastMove_HintTutorialFollows()
+	{
+		using (var home = new TempHome())
+		{
+			var s = Screens(Game.Run(home, "wait 3\nscreen\nclick cell_0_0\nwait 1\nclick cell_0_0\nwait 4\nscreen\nclick cell_0_0\nwait 10\nscreen\n"
+				+ "click Shuffle\nwait 2\nscreen\nclick cell_0_0\nwait 1\nclick cell_0_0\nwait 1\nscreen\n", "--level", "9"));
+			Assert.Contains("Level_9/Stage_0/panel/txt: The golem is back.\n", s[0]);
+			Assert.Contains("golem away\n", s[0]);
+			Assert.Contains("Level_9/Stage_3/", s[1]);
+			Assert.Contains("golem standing\n", s[1]);
+			Assert.Equal("row 2: Y. G. B.", Line(s[1], "row 2: ").Substring(0, 15));
+			Assert.Contains("text Hint_Tutorial(Clone)/Stage_0/panel/txt: No moves left! Click Shuffle to mix the runes.\n", s[2]);
+			Assert.DoesNotContain("Level_9/Stage_", s[2]);
+			Assert.Equal("row 2: Yf Gf B.", Line(s[2], "row 2: ").Substring(0, 15));
+			Assert.Contains("Hint_Tutorial(Clone)/Stage_1/", s[3]);
+			Assert.NotEqual(Rows(s[2]), Rows(s[3]));
+			Assert.DoesNotContain("Stage_", s[4]);
+		}
+	}
 }

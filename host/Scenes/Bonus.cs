@@ -35,15 +35,21 @@ public static partial class Scenes
 				break;
 			case 4:
 				task.AddComponent<s_Task1_4>();
-				var golem = Obj<s_IceGolem>("IceGolem", game, 7.8f, 0);
-				golem.transform.parent = task.transform;
-				Sprite(golem.gameObject, "ice_golem");
-				golem.attackTarget = Obj("attackTarget", golem.gameObject).transform;
-				golem.mouthAttackPointTr = Obj("mouth", golem.gameObject, -0.5f, 1).transform;
-				golem.txt = txt;
-				Extras.Add((task, () => golem.CanAttack() ? "golem standing" : "golem away"));
+				Golem(task, txt);
 				break;
 		}
+	}
+
+	/// <summary>The ice golem under parent, standing right of the board.</summary>
+	static void Golem(GameObject parent, TMPro.TextMeshPro txt)
+	{
+		var golem = Obj<s_IceGolem>("IceGolem", null, 7.8f, 0);
+		golem.transform.parent = parent.transform;
+		Sprite(golem.gameObject, "ice_golem");
+		golem.attackTarget = Obj("attackTarget", golem.gameObject).transform;
+		golem.mouthAttackPointTr = Obj("mouth", golem.gameObject, -0.5f, 1).transform;
+		golem.txt = txt;
+		Extras.Add((golem.gameObject, () => golem.CanAttack() ? "golem standing" : "golem away"));
 	}
 
 	/// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
@@ -90,15 +91,26 @@ public static partial class Scenes
 
 	static s_LevelObject Cell(GameObject level, int x, int y) => level.transform.Find("cell_" + x + "_" + y).GetComponent<s_LevelObject>();
 
+	/// <summary>A golem stage: it waits for the freeze, whose impulse hops over the given cells first.</summary>
+	static Action<s_TutorialObject> Freezing(params (int x, int y)[] targets) => s =>
+	{
+		Step(TTutorialAction.GolemFreezing)(s);
+		s.forceGolemTargets = targets.Select(t => new TPoint(t.x, t.y)).ToList();
+	};
+
 	/// <summary>
 	/// The tutorials of the location's levels, each under its level (so only the shown level's
 	/// one starts; s_Game opens it when the start animation ends). Level 0 lays out a first move:
-	/// red runes at (2,4), (3,4) and (4,3), blue at (4,4).
+	/// red runes at (2,4), (3,4) and (4,3), blue at (4,4); level 3 a spider at (3,6) over the move
+	/// (2,7)-(3,7); levels 8 and 9 hold an ice golem, which the tutorial brings in at stage 2 and
+	/// lets freeze at stage 4; level 9's board has one move, (0,2)-(1,2), which the freeze takes,
+	/// so the hint tutorial follows.
 	/// </summary>
 	static void LevelTutorials(s_LevelsList list)
 	{
 		PauseOptions();
 		var clicks = new[] { Click, Click, Click };
+		var golem = new[] { Click, Click, Step(TTutorialAction.GolemComig), Click };
 		foreach (var go in list.levels)
 		{
 			int level = go.GetComponent<s_LevelOptions>().level;
@@ -116,6 +128,25 @@ public static partial class Scenes
 						Click,
 						Step(TTutorialAction.ButtonClick, true, false, SceneComponent<s_Popup>().buttonClose));
 					break;
+				case 3:
+					foreach (var (x, c) in new[] { (2, 0), (3, 1), (4, 0), (5, 0) }) Cell(go, x, 7).AssignKind(c);
+					Cell(go, 3, 6).AssignKind(4);
+					Cell(go, 3, 6).AssignType(TObjectType.SpiderObject);
+					Tutorial(TTutorialName.Level_3, go, true, Click,
+						Step(TTutorialAction.ObjectClick, true, false, Cell(go, 2, 7)),
+						Step(TTutorialAction.ObjectClick, true, false, Cell(go, 3, 7)),
+						Step(TTutorialAction.FrogFeed), Click);
+					break;
+				case 8:
+					Golem(go, Text("golem", go, 7.8f, -1));
+					Tutorial(TTutorialName.Level_8, go, true, golem.Append(Freezing((7, 3), (6, 3), (5, 3))).Append(Click).ToArray());
+					break;
+				case 9:
+					for (int i = 0; i < 64; i++) Cell(go, i % 8, i / 8).AssignKind(i == 1 ? 2 : (i % 8 + i / 8 + i % 8 / 2) % 4);
+					Golem(go, Text("golem", go, 7.8f, -1));
+					Tutorial(TTutorialName.Level_9, go, true, golem.Append(Freezing((1, 2), (0, 2))).ToArray());
+					break;
+				case 12: Tutorial(TTutorialName.Level_12, go, true, clicks); break;
 				case 1: Tutorial(TTutorialName.Level_1, go, true, clicks); break;
 				case 2: Tutorial(TTutorialName.Level_2, go, true, clicks); break;
 				case 5: Tutorial(TTutorialName.Level_5, go, true, clicks); break;
