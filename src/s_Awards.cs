@@ -263,10 +263,10 @@ public class s_Awards : MonoBehaviour {
         // iMedal is 1-based, so the threshold shown comes from column iMedal - 1.
         string val = values[iAward, iMedal - 1].ToString();
 
-        novOb.Init(iAward, iMedal, val);
         // Recording the medal count here is what stops CheckForAward from returning the same stage
-        // again.
+        // again; it comes before Init, which saves the profile.
         s_Player.saveData.awards[iAward] = iMedal;
+        novOb.Init(iAward, iMedal, val);
 
     }
 

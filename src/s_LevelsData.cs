@@ -8,8 +8,8 @@ public static class s_LevelsData
 
 	/// <summary>
 	/// Rune targets t, 2t, 3t grow with the level and the difficulty. Levels 4, 8 and 12 of each
-	/// location (12 levels a location) carry the bonus task; task_1 is its count, a score on
-	/// location 2.
+	/// location (12 levels a location) carry the bonus task and a single rune target t (0 marks an
+	/// unused stage); task_1 is its count, a score on location 2.
 	/// </summary>
 	static s_LevelsData()
 	{
@@ -21,7 +21,8 @@ public static class s_LevelsData
 			{
 				int t = 3 + level / 6 + d;
 				int count = 5 + local / 4 + 2 * d;
-				levels[level, d] = new TLevelData(new int[] { t, 2 * t, 3 * t }, local % 4 == 3,
+				bool bonus = local % 4 == 3;
+				levels[level, d] = new TLevelData(bonus ? new int[] { t, 0, 0 } : new int[] { t, 2 * t, 3 * t }, bonus,
 					location == 2 ? count * 1000 : count);
 			}
 		}

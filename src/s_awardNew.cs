@@ -82,8 +82,7 @@ public class s_awardNew : MonoBehaviour
         }
 
 
-        // Saves here, but the caller writes the new medal into the save data only after Init
-        // returns.
+        // Saves here, with the new medal the caller has already written into the save data.
         s_SaveData.SaveCurrentProfile();
     }
 

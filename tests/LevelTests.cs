@@ -12,11 +12,11 @@ using Xunit;
 public class LevelTests
 {
 	/// <summary>A running game: each call types commands and returns what they printed.</summary>
-	sealed class Session : IDisposable
+	internal sealed class Session : IDisposable
 	{
 		readonly Process p;
 
-		public Session(TempHome home) { p = Game.Start(home, "--level", "0"); }
+		public Session(TempHome home, params string[] options) { p = Game.Start(home, options.Length > 0 ? options : new[] { "--level", "0" }); }
 
 		public string Screen(string commands)
 		{
@@ -35,7 +35,7 @@ public class LevelTests
 		}
 	}
 
-	static string[][] Board(string screen) =>
+	internal static string[][] Board(string screen) =>
 		screen.Split('\n').Where(l => l.StartsWith("row ")).Select(l => l.Substring(l.IndexOf(':') + 1).Trim().Split(' ')).ToArray();
 
 	static string Rows(string screen) => string.Join("\n", screen.Split('\n').Where(l => l.StartsWith("row ")));
@@ -55,7 +55,7 @@ public class LevelTests
 		return res;
 	}
 
-	static string[][] Swapped(string[][] b, (int x0, int y0, int x1, int y1) m)
+	internal static string[][] Swapped(string[][] b, (int x0, int y0, int x1, int y1) m)
 	{
 		var c = b.Select(r => (string[])r.Clone()).ToArray();
 		(c[m.y0][m.x0], c[m.y1][m.x1]) = (c[m.y1][m.x1], c[m.y0][m.x0]);
@@ -63,7 +63,7 @@ public class LevelTests
 	}
 
 	/// <summary>Swaps of two neighbours of different colours that make a match (or, with false, make none).</summary>
-	static List<(int x0, int y0, int x1, int y1)> Moves(string[][] b, bool matching)
+	internal static List<(int x0, int y0, int x1, int y1)> Moves(string[][] b, bool matching)
 	{
 		var res = new List<(int, int, int, int)>();
 		for (int y = 0; y < 8; y++)
@@ -75,14 +75,17 @@ public class LevelTests
 		return res;
 	}
 
-	static string Click((int x0, int y0, int x1, int y1) m) => $"click cell_{m.x0}_{m.y0}\nclick cell_{m.x1}_{m.y1}";
+	/// <summary>The special runes a move's match takes.</summary>
+	internal static int Specials(string[][] b, (int x0, int y0, int x1, int y1) m) => Matched(Swapped(b, m)).Count(c => Swapped(b, m)[c.y][c.x][1] == 's');
 
-	static string Value(string screen, string label) =>
+	internal static string Click((int x0, int y0, int x1, int y1) m) => $"click cell_{m.x0}_{m.y0}\nclick cell_{m.x1}_{m.y1}";
+
+	internal static string Value(string screen, string label) =>
 		screen.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.StartsWith(label))?.Substring(label.Length);
 
-	static int Score(string screen) => int.Parse(Value(screen, "text Game/Score/scoreTxt: "));
+	internal static int Score(string screen) => int.Parse(Value(screen, "text Game/Score/scoreTxt: "));
 
-	static string Time(string screen) => Value(screen, "text Gui/Watches/timeTxt: ");
+	internal static string Time(string screen) => Value(screen, "text Gui/Watches/timeTxt: ");
 
 	static void AssertStill(string screen)
 	{
@@ -115,9 +118,9 @@ public class LevelTests
 			var b = Board(s.Screen("wait 4"));
 			var moves = Moves(b, true);
 			// a move whose line holds a special rune, if the board has one
-			var m = moves.OrderByDescending(x => Matched(Swapped(b, x)).Count(c => Swapped(b, x)[c.y][c.x][1] == 's')).First();
+			var m = moves.OrderByDescending(x => Specials(b, x)).First();
 			var killed = Matched(Swapped(b, m));
-			int specials = killed.Count(c => Swapped(b, m)[c.y][c.x][1] == 's');
+			int specials = Specials(b, m);
 
 			string after = s.Screen(Click(m) + "\nwait 4");
 			AssertStill(after);
@@ -234,13 +237,14 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void WhenTheTimeRunsOut_LevelCompleteShowsAndTheResultsOpen()
+	public void WhenTheTimeRunsOut_LevelCompleteShows_ThenTheResultsOpenAndItHides()
 	{
 		using (var home = new TempHome())
 		{
-			string screen = Game.Run(home, "wait 70\nscreen\n", "--level", "0");
-			Assert.Contains("text LevelComplete(Clone)/txt: Level complete!", screen);
-			Assert.Contains("panel Results/ResultsPanel", screen);
+			string[] screens = Game.Run(home, "wait 65\nscreen\nwait 5\nscreen\n", "--level", "0").Split("scene Location_0");
+			Assert.Contains("text LevelComplete(Clone)/txt: Level complete!", screens[1]);
+			Assert.Contains("panel Results/ResultsPanel", screens[2]);
+			Assert.DoesNotContain("Level complete!", screens[2]);
 		}
 	}
 }

@@ -17,7 +17,7 @@ public static partial class Scenes
 		Clip("award_new", 3f, (3f, "FinishEvent"));
 		Clip("levCompleteTxt_show_0", 1.5f, (1.5f, "StartIdleAnim"));
 		Clip("levCompleteTxt_idle_0", 1f);
-		Clip("levCompleteTxt_hide_0", 0.5f);
+		Clip("levCompleteTxt_hide_0", 0.5f, (0.5f, "Hidden"));
 	}
 
 	/// <summary>The boot scene: s_LoadSoundData and the s_Audio that the sounds are loaded into, kept for the whole run.</summary>
@@ -192,6 +192,7 @@ public static partial class Scenes
 		Set(lc, "txt", Text("txt", lc.gameObject));
 		Set(lc, "fx", Obj<ParticleSystem>("fx", lc.gameObject));
 		Set(lc, "anim", Animation(lc.gameObject));
+		lc.gameObject.AddComponent<HideAtClipEnd>();
 		return lc.gameObject;
 	}
 
@@ -220,7 +221,7 @@ public static partial class Scenes
 	{
 		var award = Obj<s_awardNew>("NewAward", prefabs);
 		var go = award.gameObject;
-		Panels.Add("NewAward(Clone)");
+		Panels.Add("NewAward");
 		award.startPos = new Vector3(0, 4, 0);
 		award.panelRend = Sprite(go, "award_panel");
 		award.pPanelSprites = new[] { Art("award_panel_0"), Art("award_panel_1"), Art("award_panel_2"), Art("award_panel_3") };
@@ -233,4 +234,10 @@ public static partial class Scenes
 		Animation(go).defaultClip = "award_new";
 		return go;
 	}
+}
+
+/// <summary>Stands in for what a hide clip (levCompleteTxt_hide_0) animates besides its events: at its end the object is gone from view.</summary>
+public class HideAtClipEnd : MonoBehaviour
+{
+	void Hidden() => gameObject.SetActive(false);
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -384,7 +385,7 @@ public static partial class Scenes
 	{
 		var s = Obj<T>(name, parent, x, y);
 		Set(s, "txt", Text("txt", s.gameObject, 0, -0.5f));
-		var done = Obj("completed", s.gameObject);
+		var done = Obj("completed", s.gameObject, active: false);
 		var gs = Obj("grayscale", s.gameObject);
 		Set(s, "completedObj", done);
 		Set(s, "completedRend", Sprite(done, "stage_rune"));
@@ -448,8 +449,10 @@ public static partial class Scenes
 		r.resultsObj = Panel("ResultsPanel", go);
 		r.txtTitleObj = Text("title", r.resultsObj, 0, 3.5f).gameObject;
 		r.panels = new[] { Obj("panel_0", r.resultsObj), Obj("panel_1", r.resultsObj) };
-		r.task0data = ResultsGroup(r.panels[0], 3, false);
-		r.task1data = ResultsGroup(r.panels[1], 1, true);
+		var earned = new List<GameObject>();
+		r.task0data = ResultsGroup(r.panels[0], 3, false, earned);
+		r.task1data = ResultsGroup(r.panels[1], 1, true, earned);
+		Extras.Add((r.resultsObj, () => "earned: " + string.Join(", ", earned.Where(e => e.activeInHierarchy).Select(e => e.name == "completed" ? e.transform.parent.name : e.name))));
 		r.buttonContinue = Button("Continue", go, r.resultsObj, 0, -3.5f, r.Continue);
 		r.buttonExit = Button("Exit", go, r.resultsObj, -3, -3.5f, r.Exit);
 		r.buttonReplay = Button("Replay", go, r.resultsObj, 3, -3.5f, r.Replay);
@@ -461,14 +464,22 @@ public static partial class Scenes
 		r.bestPanel_score = Text("score", r.bestPanelObj, 0, -1);
 	}
 
-	static TResultsGroup ResultsGroup(GameObject panel, int stages, bool bonus)
+	/// <summary>A panel of the results: score, runes, the rune goals, the bonus task and the medals; `earned` gets the reached goals and the medals.</summary>
+	static TResultsGroup ResultsGroup(GameObject panel, int stages, bool bonus, List<GameObject> earned)
 	{
 		s_ResultsCoin Coin(string name, float x)
 		{
 			var c = Obj<s_ResultsCoin>(name, panel, x, -2);
 			Sprite(c.gameObject, "results_coin");
 			c.anim = Animation(c.gameObject);
+			earned.Add(c.gameObject);
 			return c;
+		}
+		s_ResultsStage Goal(string name, float x, float y)
+		{
+			var s = Stage<s_ResultsStage>(name, panel, x, y);
+			earned.Add(s.transform.Find("completed").gameObject);
+			return s;
 		}
 		var g = new TResultsGroup
 		{
@@ -478,12 +489,12 @@ public static partial class Scenes
 			txtTask0Obj_value = Text("runes", panel, 2, 1.5f),
 			txtTask1Obj_caption = bonus ? Text("task1Caption", panel, -2, -1).gameObject : null,
 			task_0_stages = new s_ResultsStage[3],
-			task0_medal = Coin("medal", -1),
 		};
-		for (int i = 0; i < stages; i++) g.task_0_stages[i] = Stage<s_ResultsStage>("stage_" + i, panel, -1.5f + 1.5f * i, 0.3f);
+		for (int i = 0; i < stages; i++) g.task_0_stages[i] = Goal("stage_" + i, -1.5f + 1.5f * i, 0.3f);
+		g.task0_medal = Coin("medal", -1);
 		if (bonus)
 		{
-			g.task_1_stage = Stage<s_ResultsStage>("task1Stage", panel, 2, -1);
+			g.task_1_stage = Goal("task1Stage", 2, -1);
 			g.task1_medal = Coin("medal_1", 1);
 		}
 		return g;
