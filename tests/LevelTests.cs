@@ -16,7 +16,7 @@ public class LevelTests
 	{
 		readonly Process p;
 
-		public Session(TempHome home, params string[] options) { p = Game.Start(home, options.Length > 0 ? options : new[] { "--level", "0" }); }
+		public Session(TempHome home, int level = 0) { p = Game.Start(home, "--level", level.ToString()); }
 
 		public string Screen(string commands)
 		{
@@ -38,10 +38,10 @@ public class LevelTests
 	internal static string[][] Board(string screen) =>
 		screen.Split('\n').Where(l => l.StartsWith("row ")).Select(l => l.Substring(l.IndexOf(':') + 1).Trim().Split(' ')).ToArray();
 
-	static string Rows(string screen) => string.Join("\n", screen.Split('\n').Where(l => l.StartsWith("row ")));
+	internal static string Rows(string screen) => string.Join("\n", screen.Split('\n').Where(l => l.StartsWith("row ")));
 
-	/// <summary>The cells in lines of three or more of one colour.</summary>
-	static HashSet<(int x, int y)> Matched(string[][] b)
+	/// <summary>The cells in lines of three or more of one colour (lava, rock and walls never match).</summary>
+	internal static HashSet<(int x, int y)> Matched(string[][] b)
 	{
 		var res = new HashSet<(int, int)>();
 		for (int y = 0; y < 8; y++)
@@ -49,7 +49,7 @@ public class LevelTests
 				foreach (var (dx, dy) in new[] { (1, 0), (0, 1) })
 				{
 					int n = 0;
-					while (x + dx * n < 8 && y + dy * n < 8 && b[y][x][0] != '-' && b[y + dy * n][x + dx * n][0] == b[y][x][0]) n++;
+					while (x + dx * n < 8 && y + dy * n < 8 && "-lkw".IndexOf(b[y + dy * n][x + dx * n][1]) < 0 && b[y + dy * n][x + dx * n][0] == b[y][x][0]) n++;
 					for (int i = 0; n >= 3 && i < n; i++) res.Add((x + dx * i, y + dy * i));
 				}
 		return res;
@@ -62,21 +62,18 @@ public class LevelTests
 		return c;
 	}
 
-	/// <summary>Swaps of two neighbours of different colours that make a match (or, with false, make none).</summary>
+	/// <summary>Swaps of two movable neighbours (not walls, roots or ice) of different colours that make a match (or, with false, make none).</summary>
 	internal static List<(int x0, int y0, int x1, int y1)> Moves(string[][] b, bool matching)
 	{
 		var res = new List<(int, int, int, int)>();
 		for (int y = 0; y < 8; y++)
 			for (int x = 0; x < 8; x++)
 				foreach (var m in new[] { (x, y, x + 1, y), (x, y, x, y + 1) })
-					if (m.Item3 < 8 && m.Item4 < 8 && b[y][x][0] != '-' && b[m.Item4][m.Item3][0] != '-' && b[y][x][0] != b[m.Item4][m.Item3][0]
+					if (m.Item3 < 8 && m.Item4 < 8 && "-wrf".IndexOf(b[y][x][1]) < 0 && "-wrf".IndexOf(b[m.Item4][m.Item3][1]) < 0 && b[y][x][0] != b[m.Item4][m.Item3][0]
 						&& Matched(Swapped(b, m)).Count > 0 == matching)
 						res.Add(m);
 		return res;
 	}
-
-	/// <summary>The special runes a move's match takes.</summary>
-	internal static int Specials(string[][] b, (int x0, int y0, int x1, int y1) m) => Matched(Swapped(b, m)).Count(c => Swapped(b, m)[c.y][c.x][1] == 's');
 
 	internal static string Click((int x0, int y0, int x1, int y1) m) => $"click cell_{m.x0}_{m.y0}\nclick cell_{m.x1}_{m.y1}";
 
@@ -118,9 +115,9 @@ public class LevelTests
 			var b = Board(s.Screen("wait 4"));
 			var moves = Moves(b, true);
 			// a move whose line holds a special rune, if the board has one
-			var m = moves.OrderByDescending(x => Specials(b, x)).First();
+			var m = moves.OrderByDescending(x => Matched(Swapped(b, x)).Count(c => Swapped(b, x)[c.y][c.x][1] == 's')).First();
 			var killed = Matched(Swapped(b, m));
-			int specials = Specials(b, m);
+			int specials = killed.Count(c => Swapped(b, m)[c.y][c.x][1] == 's');
 
 			string after = s.Screen(Click(m) + "\nwait 4");
 			AssertStill(after);

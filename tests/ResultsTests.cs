@@ -18,6 +18,9 @@ public class ResultsTests
 
 	static SaveData Saved() => s_SaveData.LoadProfileData(s_SaveData.lastProfile);
 
+	/// <summary>The special runes a move's match takes.</summary>
+	static int Specials(string[][] b, (int x0, int y0, int x1, int y1) m) => L.Matched(L.Swapped(b, m)).Count(c => L.Swapped(b, m)[c.y][c.x][1] == 's');
+
 	/// <summary>Plays for special runes until the time is out, then waits for the results; returns the first screen with them.</summary>
 	static string PlayUntilResults(L.Session s)
 	{
@@ -26,7 +29,7 @@ public class ResultsTests
 		{
 			var b = L.Board(screen);
 			var moves = L.Moves(b, true);
-			screen = s.Screen(moves.Count == 0 ? "wait 1" : L.Click(moves.OrderByDescending(m => L.Specials(b, m)).First()) + "\nwait 1.5");
+			screen = s.Screen(moves.Count == 0 ? "wait 1" : L.Click(moves.OrderByDescending(m => Specials(b, m)).First()) + "\nwait 1.5");
 		}
 		for (int i = 0; i < 50 && !screen.Contains("panel Results/ResultsPanel"); i++) screen = s.Screen("wait 0.2");
 		return screen;
@@ -43,7 +46,7 @@ public class ResultsTests
 			s_SaveData.SaveCurrentProfile();
 			int score;
 			string opened, done;
-			using (var s = new L.Session(home, "--level", "0", "--seed", "3"))
+			using (var s = new L.Session(home))
 			{
 				score = L.Score(opened = PlayUntilResults(s));
 				done = s.Screen("wait 5");
@@ -84,7 +87,7 @@ public class ResultsTests
 			Profile();
 			s_SaveData.SaveCurrentProfile();
 			string done;
-			using (var s = new L.Session(home, "--level", "3", "--seed", "1"))
+			using (var s = new L.Session(home, 3))
 			{
 				PlayUntilResults(s);
 				done = s.Screen("wait 5");
@@ -132,7 +135,7 @@ public class ResultsTests
 		{
 			Profile();
 			s_SaveData.SaveCurrentProfile();
-			using (var s = new L.Session(home, "--level", "0"))
+			using (var s = new L.Session(home))
 			{
 				// nine shuffles, then seven idle seconds earn the turtle; the tenth shuffle's award waits for it
 				Assert.Contains("panel NewAward\ntext NewAward/name: Turtle\ntext NewAward/description: Wait 7 seconds without making a move.\ntext NewAward/value: 7\n",
