@@ -243,13 +243,14 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void WhenTheTimeRunsOut_LevelCompleteShowsAndTheResultsOpen()
+	public void WhenTheTimeRunsOut_LevelCompleteShows_ThenTheResultsOpenAndItHides()
 	{
 		using (var home = Home())
 		{
-			string screen = Game.Run(home, "wait 70\nscreen\n", "--level", "0");
-			Assert.Contains("text LevelComplete(Clone)/txt: Level complete!", screen);
-			Assert.Contains("panel Results/ResultsPanel", screen);
+			string[] screens = Game.Run(home, "wait 65\nscreen\nwait 5\nscreen\n", "--level", "0").Split("scene Location_0");
+			Assert.Contains("text LevelComplete(Clone)/txt: Level complete!", screens[1]);
+			Assert.Contains("panel Results/ResultsPanel", screens[2]);
+			Assert.DoesNotContain("Level complete!", screens[2]);
 		}
 	}
 }
