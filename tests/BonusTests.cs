@@ -79,7 +79,10 @@ public class BonusTests
 			using (var s = new Session(home))
 			{
 				var (screen, m) = Find(s, (b, x) => Killed(b, x).Count(c => c[1] == type) * 100 + Killed(b, x).Length);
-				return (screen, m, s.Screen(Click(m) + "\nwait " + wait));
+				string after = s.Screen(Click(m) + "\nwait " + wait);
+				// the three bonus runes whose upgrades are at zero are switched off: none drops, lines of four make none
+				Assert.Equal(0, Count(screen + after, "bhet".Replace(type.ToString(), "")));
+				return (screen, m, after);
 			}
 		}
 	}

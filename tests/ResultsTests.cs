@@ -80,21 +80,25 @@ public class ResultsTests
 	}
 
 	[Fact]
-	public void BonusLevel_HasOneRuneGoal_SoMoreRunesStillCompleteIt()
+	public void BonusLevel_HasOneRuneGoal_SoMoreRunesStillCompleteIt_ItsTaskReachedInPlayShowsDoneWithItsCoin()
 	{
 		using (var home = new TempHome())
 		{
 			Profile();
 			s_SaveData.SaveCurrentProfile();
 			string done;
-			using (var s = new L.Session(home, 3))
+			using (var s = new L.Session(home, 15))
 			{
 				PlayUntilResults(s);
 				done = s.Screen("wait 5");
 			}
-			Assert.True(int.Parse(L.Value(done, "text Results/ResultsPanel/panel_1/runes: ")) >= 6, done);
-			Assert.Contains("earned: stage_0, medal\n", done);
-			Assert.Equal(2, Saved().data[0].levels[3]);
+			// 5 runes and, on location 1, 5 of the 12 hidden segments found
+			Assert.True(int.Parse(L.Value(done, "text Results/ResultsPanel/panel_1/runes: ")) >= 10, done);
+			Assert.True(int.Parse(L.Value(done, "text Game/Task1_1/txt: ").Split('/')[0]) >= 5, done);
+			Assert.Contains("text Results/ResultsPanel/panel_1/task1Caption: Bonus task done\n", done);
+			Assert.Contains("earned: stage_0, medal, task1Stage, medal_1\n", done);
+			var saved = Saved().data[0];
+			Assert.Equal((3, true, 2), (saved.levels[15], saved.task1[15], saved.coins));
 		}
 	}
 
