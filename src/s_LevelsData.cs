@@ -9,7 +9,8 @@ public static class s_LevelsData
 	/// <summary>
 	/// Rune targets t, 2t, 3t grow with the level and the difficulty. Levels 4, 8 and 12 of each
 	/// location (12 levels a location) carry the bonus task and a single rune target t (0 marks an
-	/// unused stage); task_1 is its count, a score on location 2.
+	/// unused stage); task_1 is its count, a score on location 2, and on location 4 the golem's hits,
+	/// which the bonus orb deals about once a minute.
 	/// </summary>
 	static s_LevelsData()
 	{
@@ -20,7 +21,7 @@ public static class s_LevelsData
 			for (int d = 0; d < 3; d++)
 			{
 				int t = 3 + level / 6 + d;
-				int count = 5 + local / 4 + 2 * d;
+				int count = location == 4 ? 1 + d : 5 + local / 4 + 2 * d;
 				bool bonus = local % 4 == 3;
 				levels[level, d] = new TLevelData(bonus ? new int[] { t, 0, 0 } : new int[] { t, 2 * t, 3 * t }, bonus,
 					location == 2 ? count * 1000 : count);

@@ -296,8 +296,10 @@ public class BonusTests
 				string frozen = s.Screen("wait 13");
 				Assert.Contains("golem standing", frozen);
 				Assert.True(Count(frozen, "f") > 4, Rows(frozen));
-				// red matches fire the asteroids; a bonus that fires while it stands hits it
-				PlayUntil(s, (b, m) => Killed(b, m).Count(c => c[0] == 'R'), x => Value(x, "text Game/Task1_4/txt: ") == "1/5", "wait 0");
+				// red matches fire the asteroids; a bonus that fires while it stands hits it, and one hit
+				// (task_1 on Normal) beats it: it leaves
+				PlayUntil(s, (b, m) => Killed(b, m).Count(c => c[0] == 'R'), x => Value(x, "text Game/Task1_4/txt: ") == "1/1", "wait 0");
+				Assert.Contains("golem away", s.Screen("wait 3"));
 			}
 		}
 	}
