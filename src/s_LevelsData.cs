@@ -10,7 +10,8 @@ public static class s_LevelsData
 	/// Rune targets t, 2t, 3t grow with the level and the difficulty. Levels 4, 8 and 12 of each
 	/// location (12 levels a location) carry the bonus task and a single rune target t (0 marks an
 	/// unused stage); task_1 is its count, a score on location 2, and on location 4 the golem's hits,
-	/// which the bonus orb deals about once a minute.
+	/// which the bonus orb deals about once a minute. Level index 12 (location 1's first) carries it
+	/// too: its tutorial shows the segments.
 	/// </summary>
 	static s_LevelsData()
 	{
@@ -22,7 +23,7 @@ public static class s_LevelsData
 			{
 				int t = 3 + level / 6 + d;
 				int count = location == 4 ? 1 + d : 5 + local / 4 + 2 * d;
-				bool bonus = local % 4 == 3;
+				bool bonus = local % 4 == 3 || level == 12;
 				levels[level, d] = new TLevelData(bonus ? new int[] { t, 0, 0 } : new int[] { t, 2 * t, 3 * t }, bonus,
 					location == 2 ? count * 1000 : count);
 			}

@@ -63,7 +63,7 @@ public class ShopTests
 				+ "click Level_25\nwait 1\nkey Esc\nwait 0.5\nscreen\nkey Esc\nwait 0.5\nscreen\n"));
 			Assert.Contains("upgrade 0: oo..\n", s[0]);
 			Assert.DoesNotContain("Message", s[1]);
-			Assert.Contains("map: cccscccscccs cccscccsoooo oooooooooooo oooo-------- ------------\n", s[1]);
+			Assert.Contains("map: cccscccscccs sccscccsoooo oooooooooooo oooo-------- ------------\n", s[1]);
 			Assert.Contains("player at level 21\n", s[1]);
 			Assert.DoesNotContain("LevelPanel", s[2]);
 			Assert.StartsWith("Shop\npanel Map\n", s[3]);

@@ -81,6 +81,29 @@ public class TutorialTests
 		}
 	}
 
+	/// <summary>
+	/// Level 13 (location 1's first, a bonus level for it): the laid-out first move clears runes over
+	/// hidden segments; the stage after the move waits until they are found, the next shows them
+	/// flying, and a click ends it.
+	/// </summary>
+	[Fact]
+	public void Level12_FirstMoveFindsSegments_StageWaitsForThemFlying()
+	{
+		using (var home = new TempHome())
+		{
+			var s = Screens(Game.Run(home, "wait 3\nclick cell_0_0\nwait 1\nscreen\nclick cell_4_3\nwait 1\nclick cell_4_4\nwait 0.1\nscreen\n"
+				+ "wait 1\nscreen\nclick cell_0_0\nwait 1\nscreen\n", "--level", "12"));
+			const string Level12 = "text Game/LevelsList/Level_0/Level_12/Stage_";
+			Assert.Contains("arrows: Game/LevelsList/Level_0/cell_4_3\n", s[0]);
+			Assert.Contains(Level12 + "3/", s[1]);
+			Assert.Contains("text Game/Task1_1/txt: 0/5\n", s[1]);
+			Assert.Contains(Level12 + "4/panel/txt: Found segments fly to their place. Find enough of them to finish the task.\n", s[2]);
+			Assert.Contains("text Game/Task1_1/txt: 2/5\n", s[2]);
+			Assert.Contains("flying segments 2\n", s[2]);
+			Assert.DoesNotContain("Stage_", s[3]);
+		}
+	}
+
 	/// <summary>The tutorial box of the pause menu's options ends the running tutorial, and the choice is kept.</summary>
 	[Fact]
 	public void TutorialOffInOptions_EndsTheRunningTutorial()

@@ -91,6 +91,13 @@ public static partial class Scenes
 
 	static s_LevelObject Cell(GameObject level, int x, int y) => level.transform.Find("cell_" + x + "_" + y).GetComponent<s_LevelObject>();
 
+	/// <summary>A click, then a click on each cell of a laid-out move (the first moves on to the second).</summary>
+	static Action<s_TutorialObject>[] Swap(GameObject level, int x, int y, int x2, int y2) => new[] { Click,
+		Step(TTutorialAction.ObjectClick, true, false, Cell(level, x, y)), Step(TTutorialAction.ObjectClick, true, false, Cell(level, x2, y2)) };
+
+	/// <summary>Level 0's and 12's first move: red runes at (2,4), (3,4) and (4,3), blue at (4,4).</summary>
+	static readonly (int x, int y, int c)[] FirstMove = { (2, 4, 0), (3, 4, 0), (4, 3, 0), (4, 4, 1) };
+
 	/// <summary>A golem stage: it waits for the freeze, whose impulse hops over the given cells first.</summary>
 	static Action<s_TutorialObject> Freezing(params (int x, int y)[] targets) => s =>
 	{
@@ -100,11 +107,11 @@ public static partial class Scenes
 
 	/// <summary>
 	/// The tutorials of the location's levels, each under its level (so only the shown level's
-	/// one starts; s_Game opens it when the start animation ends). Level 0 lays out a first move:
-	/// red runes at (2,4), (3,4) and (4,3), blue at (4,4); level 3 a spider at (3,6) over the move
-	/// (2,7)-(3,7); levels 8 and 9 hold an ice golem, which the tutorial brings in at stage 2 and
-	/// lets freeze at stage 4; level 9's board has one move, (0,2)-(1,2), which the freeze takes,
-	/// so the hint tutorial follows.
+	/// one starts; s_Game opens it when the start animation ends). Levels 0 and 12 lay out a first
+	/// move, (4,3)-(4,4), whose match clears (2,4), on level 12 a segment's cell (the tutorial waits
+	/// for the segment flying); level 3 a spider at (3,6) over the move (2,7)-(3,7); levels 8 and 9
+	/// hold an ice golem, which the tutorial brings in at stage 2 and lets freeze at stage 4; level
+	/// 9's board has one move, (0,2)-(1,2), which the freeze takes, so the hint tutorial follows.
 	/// </summary>
 	static void LevelTutorials(s_LevelsList list)
 	{
@@ -117,25 +124,24 @@ public static partial class Scenes
 			switch (level)
 			{
 				case 0:
-					foreach (var (x, y, c) in new[] { (2, 4, 0), (3, 4, 0), (4, 3, 0), (4, 4, 1) }) Cell(go, x, y).AssignKind(c);
+					foreach (var (x, y, c) in FirstMove) Cell(go, x, y).AssignKind(c);
 					var drops = new[] { (2, 5), (3, 3), (4, 5) }.Select(d => new TTutorialDropColor { pX = d.Item1, pY = 0, color = d.Item2 }).ToArray();
-					Tutorial(TTutorialName.Level_0, go, true, Click,
-						Step(TTutorialAction.ObjectClick, true, false, Cell(go, 4, 3)),
-						Step(TTutorialAction.ObjectClick, true, false, Cell(go, 4, 4)),
+					Tutorial(TTutorialName.Level_0, go, true, Swap(go, 4, 3, 4, 4).Concat(new[] {
 						s => { Step(TTutorialAction.DropObjects)(s); s.forceDropColors = drops; },
 						Click, Click, Click,
 						Step(TTutorialAction.ButtonClick, true, false, SceneComponent<s_Panel>().buttonTasks),
 						Click,
-						Step(TTutorialAction.ButtonClick, true, false, SceneComponent<s_Popup>().buttonClose));
+						Step(TTutorialAction.ButtonClick, true, false, SceneComponent<s_Popup>().buttonClose) }).ToArray());
 					break;
 				case 3:
 					foreach (var (x, c) in new[] { (2, 0), (3, 1), (4, 0), (5, 0) }) Cell(go, x, 7).AssignKind(c);
 					Cell(go, 3, 6).AssignKind(4);
 					Cell(go, 3, 6).AssignType(TObjectType.SpiderObject);
-					Tutorial(TTutorialName.Level_3, go, true, Click,
-						Step(TTutorialAction.ObjectClick, true, false, Cell(go, 2, 7)),
-						Step(TTutorialAction.ObjectClick, true, false, Cell(go, 3, 7)),
-						Step(TTutorialAction.FrogFeed), Click);
+					Tutorial(TTutorialName.Level_3, go, true, Swap(go, 2, 7, 3, 7).Append(Step(TTutorialAction.FrogFeed)).Append(Click).ToArray());
+					break;
+				case 12:
+					foreach (var (x, y, c) in FirstMove) Cell(go, x, y).AssignKind(c);
+					Tutorial(TTutorialName.Level_12, go, true, Swap(go, 4, 3, 4, 4).Append(Step(TTutorialAction.SegmentFlying)).Append(Click).ToArray());
 					break;
 				case 8:
 					Golem(go, Text("golem", go, 7.8f, -1));
@@ -146,7 +152,6 @@ public static partial class Scenes
 					Golem(go, Text("golem", go, 7.8f, -1));
 					Tutorial(TTutorialName.Level_9, go, true, golem.Append(Freezing((1, 2), (0, 2))).ToArray());
 					break;
-				case 12: Tutorial(TTutorialName.Level_12, go, true, clicks); break;
 				case 1: Tutorial(TTutorialName.Level_1, go, true, clicks); break;
 				case 2: Tutorial(TTutorialName.Level_2, go, true, clicks); break;
 				case 5: Tutorial(TTutorialName.Level_5, go, true, clicks); break;
