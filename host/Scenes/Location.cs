@@ -440,7 +440,22 @@ public static partial class Scenes
 		igm.sButtonCompleteGold_cheat = Button("CompleteGoldCheat", go, igm.cheatsObj, 0, -1, igm.CompleteLevelGoldCheat);
 		foreach (var b in new[] { igm.sButtonResults_cheat, igm.sButtonComplete_cheat, igm.sButtonCompleteGold_cheat }) b.txt.text = b.name;
 		foreach (var b in new[] { igm.sButtonContinue, igm.sButtonOptions, igm.sButtonReplay, igm.sButtonExit, igm.sButtonResults_cheat, igm.sButtonComplete_cheat, igm.sButtonCompleteGold_cheat })
-			b.unscaledMode = true;
+			b.unscaledMode = b.ignoreTutorial = true;
+		PauseOptions(igm);
+	}
+
+	/// <summary>
+	/// The pause menu's Options button also opens a level's options panel (no difficulty boxes),
+	/// whose tutorial box ends a running tutorial; the panel works over a running tutorial, in
+	/// unscaled time, as the pause menu does.
+	/// </summary>
+	static void PauseOptions(s_IGM igm)
+	{
+		var options = Options(false);
+		EngineHost.Unscaled(options.anim);
+		igm.sButtonOptions.onClick.AddListener(options.Open);
+		foreach (var b in EngineHost.SceneObjects().Select(g => g.GetComponent<s_Button>()))
+			if (b != null && b.owner == options.gameObject) b.ignoreTutorial = b.unscaledMode = true;
 	}
 
 	/// <summary>The results panel (shown when the level ends; its stages are step 9's).</summary>

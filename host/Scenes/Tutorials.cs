@@ -115,7 +115,6 @@ public static partial class Scenes
 	/// </summary>
 	static void LevelTutorials(s_LevelsList list)
 	{
-		PauseOptions();
 		var clicks = new[] { Click, Click, Click };
 		var golem = new[] { Click, Click, Step(TTutorialAction.GolemComig), Click };
 		foreach (var go in list.levels)
@@ -160,21 +159,6 @@ public static partial class Scenes
 				case 10: Tutorial(TTutorialName.Level_10, go, true, clicks); break;
 			}
 		}
-	}
-
-	/// <summary>
-	/// The pause menu's Options button also opens a level's options panel (no difficulty boxes),
-	/// whose tutorial box ends a running tutorial; the pause menu and the panel work over a running
-	/// tutorial, in unscaled time.
-	/// </summary>
-	static void PauseOptions()
-	{
-		var igm = SceneComponent<s_IGM>();
-		var options = Options(false);
-		EngineHost.Unscaled(options.anim);
-		igm.sButtonOptions.onClick.AddListener(options.Open);
-		foreach (var b in EngineHost.SceneObjects().Select(g => g.GetComponent<s_Button>()))
-			if (b != null && (b.owner == igm.gameObject || b.owner == options.gameObject)) b.ignoreTutorial = b.unscaledMode = true;
 	}
 
 	/// <summary>
