@@ -63,8 +63,7 @@ public static partial class Scenes
 	{
 		Clip("loading_fadeIn", 0.5f, (0.5f, "FinishFadeIn"));
 		Camera();
-		var loading = Obj<s_Loading>("Loading");
-		Panels.Add("Loading");
+		var loading = Panel<s_Loading>("Loading");
 		loading.enLogo = Obj("enLogo", loading.gameObject);
 		loading.ruLogo = Obj("ruLogo", loading.gameObject);
 		loading.deLogo = Obj("deLogo", loading.gameObject, active: false);
@@ -222,9 +221,8 @@ public static partial class Scenes
 	/// <summary>The new-award popup (s_awardNew): panel, the 11 award icons and three texts; its clip ends with FinishEvent.</summary>
 	static GameObject NewAward(GameObject prefabs)
 	{
-		var award = Obj<s_awardNew>("NewAward", prefabs);
+		var award = Panel<s_awardNew>("NewAward", prefabs);
 		var go = award.gameObject;
-		Panels.Add("NewAward");
 		award.startPos = new Vector3(0, 4, 0);
 		award.panelRend = Sprite(go, "award_panel");
 		award.pPanelSprites = new[] { Art("award_panel_0"), Art("award_panel_1"), Art("award_panel_2"), Art("award_panel_3") };

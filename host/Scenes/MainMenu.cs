@@ -27,9 +27,8 @@ public static partial class Scenes
 		var bg = Obj("Background");
 		Sprite(bg, "mainmenu_background");
 
-		var mm = Obj<s_MainMenu>("MainMenu");
+		var mm = Panel<s_MainMenu>("MainMenu");
 		var go = mm.gameObject;
-		Panels.Add("MainMenu");
 		mm.anim = Animation(go);
 		mm.panelObj = Obj("panel", go);
 		Sprite(mm.panelObj, "mainmenu_panel");
@@ -67,9 +66,8 @@ public static partial class Scenes
 
 	static s_ChoosePlayer ChoosePlayer()
 	{
-		var cp = Obj<s_ChoosePlayer>("ChoosePlayer", active: false);
+		var cp = Panel<s_ChoosePlayer>("ChoosePlayer", active: false);
 		var go = cp.gameObject;
-		Panels.Add("ChoosePlayer");
 		cp.anim = Animation(go);
 		Box(go, 5, 5, "ChoosePlayer").offset = new Vector2(0, 0.5f);
 		cp.rect = new Rect(-2.5f, -2f, 2.5f, 3f); // width and height hold the right and top edges
@@ -101,9 +99,8 @@ public static partial class Scenes
 
 	static s_EnterName EnterName()
 	{
-		var en = Obj<s_EnterName>("EnterName", active: false);
+		var en = Panel<s_EnterName>("EnterName", active: false);
 		var go = en.gameObject;
-		Panels.Add("EnterName");
 		Sprite(go, "enterName_panel");
 		en.anim = Animation(go);
 		en.title = Text("title", go, 0, 1.2f).gameObject;
@@ -121,9 +118,8 @@ public static partial class Scenes
 
 	static s_NewGame NewGame()
 	{
-		var ng = Obj<s_NewGame>("NewGame", active: false);
+		var ng = Panel<s_NewGame>("NewGame", active: false);
 		var go = ng.gameObject;
-		Panels.Add("NewGame");
 		Sprite(go, "newGame_panel");
 		ng.anim = Animation(go);
 		ng.txtTitle = Text("txtTitle", go, 0, 2f).gameObject;
@@ -141,9 +137,8 @@ public static partial class Scenes
 	{
 		Clip("options_open", 0.4f, (0.4f, "OpenEvent"));
 		Clip("options_close", 0.3f, (0.3f, "CloseEvent"));
-		var op = Obj<s_Options>("Options", active: false);
+		var op = Panel<s_Options>("Options", active: false);
 		var go = op.gameObject;
-		Panels.Add("Options");
 		Sprite(go, "options_panel");
 		op.anim = Animator(go);
 		op.txtTitle = Text("txtTitle", go, 0, 4.2f).gameObject;
@@ -204,9 +199,8 @@ public static partial class Scenes
 
 	static s_Credits Credits(GameObject prefabs)
 	{
-		var cr = Obj<s_Credits>("Credits", active: false);
+		var cr = Panel<s_Credits>("Credits", active: false);
 		var go = cr.gameObject;
-		Panels.Add("Credits");
 		cr.anim = Animation(go);
 		cr.sTr = Obj("scroll", go).transform;
 		cr.pTitle = Text("title", prefabs).gameObject;
@@ -224,9 +218,8 @@ public static partial class Scenes
 
 	static s_Awards Awards(GameObject mmBg)
 	{
-		var aw = Obj<s_Awards>("Awards", active: false);
+		var aw = Panel<s_Awards>("Awards", active: false);
 		var go = aw.gameObject;
-		Panels.Add("Awards");
 		aw.anim = Animation(go);
 		aw.titleObj = Text("title", go, 0, 4.9f).gameObject;
 		aw.mmBgObj = mmBg;
