@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 /// <summary>Runs the start program (host/) as a player does: typed commands in, the printed screens out.</summary>
 public static class Game
@@ -20,6 +21,9 @@ public static class Game
 			return output;
 		}
 	}
+
+	/// <summary>The screens a run printed, each starting with its scene's name.</summary>
+	public static string[] Screens(string output) => output.Split("scene ").Skip(1).ToArray();
 
 	public static Process Start(TempHome home, params string[] options)
 	{

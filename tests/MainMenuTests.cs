@@ -8,9 +8,6 @@ public class MainMenuTests
 {
 	const string Erase = "key Backspace\nkey Backspace\nkey Backspace\nkey Backspace\nkey Backspace\nkey Backspace\n";
 
-	/// <summary>The printed screens, in order (the text before the first is dropped).</summary>
-	static string[] Screens(string output) => output.Split("scene ").Skip(1).ToArray();
-
 	/// <summary>The name on list line i of a screen.</summary>
 	static string Line(string screen, int i) => Regex.Match(screen, "ChoosePlayer/name_" + i + ": (.*)").Groups[1].Value;
 
@@ -31,7 +28,7 @@ public class MainMenuTests
 				Assert.Equal("quit", Game.Run(home, "wait 20\nscreen\n").Trim());
 				first.StandardInput.Write("click Logo\nclick Logo\nclick Logo\nscreen\nwait 20\nscreen\n");
 				first.StandardInput.Close();
-				var s = Screens("scene Splash\n" + first.StandardOutput.ReadToEnd());
+				var s = Game.Screens("scene Splash\n" + first.StandardOutput.ReadToEnd());
 				Assert.Contains("panel SplashScreen/Logo", s[0]);
 				Assert.Contains("panel SplashScreen/StudioLogo", s[1]);
 				foreach (var label in new[] { "Play", "Achievements", "Options", "Credits", "Exit" })
@@ -69,7 +66,7 @@ public class MainMenuTests
 	{
 		using (var home = new TempHome())
 		{
-			var s = Screens(Game.Run(home, "wait 8\nclick Cancel\nwait 0.5\nkey Esc\nwait 1\nscreen\nclick Continue\nwait 0.5\nclick Create\nwait 1\n"
+			var s = Game.Screens(Game.Run(home, "wait 8\nclick Cancel\nwait 0.5\nkey Esc\nwait 1\nscreen\nclick Continue\nwait 0.5\nclick Create\nwait 1\n"
 				+ Erase + "key Return\nwait 1\nscreen\nclick Continue\nwait 0.5\ntype Ann\nkey Return\nwait 1\nscreen\n"
 				+ "click WelcomePanel\nwait 1\nclick Create\nwait 1\n" + Erase + "type Ann\nclick OK\nwait 1\nscreen\n"));
 			Assert.Contains("Message/txt: Create a player first.", s[0]);
@@ -80,7 +77,7 @@ public class MainMenuTests
 			Assert.Single(Directory.GetFiles(Saves));
 
 			for (int i = 1; i < 15; i++) s_SaveData.CreateNewProfile("P" + i);
-			s = Screens(Game.Run(home, "wait 8\nclick WelcomePanel\nwait 1\nscreen\nwheel -1\nscreen\n"
+			s = Game.Screens(Game.Run(home, "wait 8\nclick WelcomePanel\nwait 1\nscreen\nwheel -1\nscreen\n"
 				+ "drag ChoosePlayer/Trackbar/handle 0 -400\nscreen\nclick Create\nwait 1\nscreen\n"));
 			Assert.Equal("", Line(s[0], 11));
 			Assert.NotEqual("", Line(s[0], 10));
@@ -98,7 +95,7 @@ public class MainMenuTests
 		{
 			s_SaveData.CreateNewProfile("Ann");
 			s_SaveData.CreateNewProfile("Bob");
-			var s = Screens(Game.Run(home, "wait 8\nclick WelcomePanel\nwait 1\nscreen\nclick name_0\nclick Choose\nwait 1\nscreen\n"
+			var s = Game.Screens(Game.Run(home, "wait 8\nclick WelcomePanel\nwait 1\nscreen\nclick name_0\nclick Choose\nwait 1\nscreen\n"
 				+ "click WelcomePanel\nwait 1\nclick name_1\nclick name_1\nwait 1\nscreen\n"
 				+ "click WelcomePanel\nwait 1\nclick name_0\nclick Delete\nwait 1\nclick No\nwait 0.5\nscreen\nclick Delete\nwait 1\nclick Yes\nwait 0.5\nscreen\n"));
 			string first = Line(s[0], 0), second = Line(s[0], 1);
@@ -121,10 +118,10 @@ public class MainMenuTests
 			s_Player.saveData.data[1].levels[0] = 2;
 			s_SaveData.SaveCurrentProfile();
 			string output = Game.Run(home, "wait 8\nclick Play\nwait 1\nscreen\nclick Hard\nwait 3\nscreen\n");
-			Assert.Contains("button NewGame/Hardcore: Hardcore (disabled)", Screens(output)[0]);
+			Assert.Contains("button NewGame/Hardcore: Hardcore (disabled)", Game.Screens(output)[0]);
 			Assert.Matches("(scene|requested) Shop\n", output);
 			string again = Game.Run(home, "wait 8\nclick Play\nwait 0.5\nscreen\nwait 3\nscreen\n");
-			Assert.DoesNotContain("panel NewGame", Screens(again)[0]);
+			Assert.DoesNotContain("panel NewGame", Game.Screens(again)[0]);
 			Assert.Matches("(scene|requested) Shop\n", again);
 
 			s_SaveData.CreateNewProfile("Bob");
@@ -138,7 +135,7 @@ public class MainMenuTests
 		using (var home = new TempHome())
 		{
 			s_SaveData.CreateNewProfile("Ann");
-			var s = Screens(Game.Run(home, "wait 8\nclick Options\nwait 1\ndrag Options/Music/knob -100 0\nclick TutorialBox\nclick FullscreenBox\n"
+			var s = Game.Screens(Game.Run(home, "wait 8\nclick Options\nwait 1\ndrag Options/Music/knob -100 0\nclick TutorialBox\nclick FullscreenBox\n"
 				+ "click CursorBox\nclick HardBox\nclick HardcoreBox\nscreen\nclick Apply\nwait 1\nscreen\n"));
 			string[] set = { "slider Music: 0.62 (mixer musicVolume -4.1 dB)", "slider Sfx: 0.90 (mixer sfxVolume -0.9 dB)", "checkbox TutorialBox: off",
 				"checkbox FullscreenBox: off (window)", "checkbox CursorBox: on (game cursor)", "checkbox NormalBox: off", "checkbox HardBox: on",
@@ -146,7 +143,7 @@ public class MainMenuTests
 			foreach (var line in set) Assert.Contains(line + "\n", s[0]);
 			Assert.DoesNotContain("panel Options", s[1]);
 
-			s = Screens(Game.Run(home, "wait 8\nclick Options\nwait 1\nscreen\nkey Esc\nwait 1\nscreen\n"));
+			s = Game.Screens(Game.Run(home, "wait 8\nclick Options\nwait 1\nscreen\nkey Esc\nwait 1\nscreen\n"));
 			foreach (var line in set) Assert.Contains(line + "\n", s[0]);
 			Assert.DoesNotContain("panel Options", s[1]);
 		}
@@ -158,7 +155,7 @@ public class MainMenuTests
 		using (var home = new TempHome())
 		{
 			s_SaveData.CreateNewProfile("Ann");
-			var s = Screens(Game.Run(home, "wait 8\nclick Credits\nwait 3\nscreen\nwait 9\nscreen\nclick Close\nwait 1\nscreen\n"));
+			var s = Game.Screens(Game.Run(home, "wait 8\nclick Credits\nwait 3\nscreen\nwait 9\nscreen\nclick Close\nwait 1\nscreen\n"));
 			Assert.Contains("title: Programming", s[0]);
 			Assert.DoesNotContain("Thank you for playing!", s[0]);
 			Assert.DoesNotContain("MainMenu/", s[0]);
@@ -179,7 +176,7 @@ public class MainMenuTests
 			s_Player.saveData.bestLevelScore = 60000;
 			for (int i = 0; i < 60; i++) s_Player.saveData.data[2].levels[i] = 2;
 			s_SaveData.SaveCurrentProfile();
-			var s = Screens(Game.Run(home, "wait 8\nclick Achievements\nwait 1\nscreen\nkey Esc\nwait 1\nscreen\n"));
+			var s = Game.Screens(Game.Run(home, "wait 8\nclick Achievements\nwait 1\nscreen\nkey Esc\nwait 1\nscreen\n"));
 			foreach (var line in new[] { "award 2: medal 3 of 3, progress 100%", "award_2/value: 100%", "award 3: medal 2 of 3, progress 80%",
 				"award_3/value: 20/25", "award 10: medal 1 of 3, progress 13%", "award 1: medal 0 of 3, progress 0%" })
 				Assert.Contains(line + "\n", s[0]);
@@ -196,7 +193,7 @@ public class MainMenuTests
 		{
 			s_SaveData.CreateNewProfile("Ann");
 			string output = Game.Run(home, "wait 8\nclick Exit\nwait 1\nscreen\nclick No\nwait 0.5\nscreen\nkey Esc\nwait 1\nclick Yes\nwait 1\nscreen\n");
-			var s = Screens(output);
+			var s = Game.Screens(output);
 			Assert.Contains("Message/txt: Exit the game?", s[0]);
 			Assert.DoesNotContain("Message", s[1]);
 			Assert.DoesNotContain("buttonCheat_hardcore", s[1]);
@@ -211,7 +208,7 @@ public class MainMenuTests
 		using (var home = new TempHome())
 		{
 			s_SaveData.CreateNewProfile("Ann");
-			var s = Screens(Game.Run(home, "wait 8\nclick GamePlay: Three_of_five_instance\nscreen\nclick GamePlay: Two_of_three\nclick GamePlay: Three_of_five\nscreen\n"
+			var s = Game.Screens(Game.Run(home, "wait 8\nclick GamePlay: Three_of_five_instance\nscreen\nclick GamePlay: Two_of_three\nclick GamePlay: Three_of_five\nscreen\n"
 				+ "click Cheat: open hardcore\nclick Play\nwait 1\nscreen\n", "--cheats"));
 			Assert.Contains("buttonChooseGamePlay: GamePlay: Two_of_three\n", s[0]);
 			Assert.Contains("buttonChooseGamePlay: GamePlay: Three_of_five_instance\n", s[1]);
@@ -226,7 +223,7 @@ public class MainMenuTests
 		using (var home = new TempHome())
 		{
 			s_SaveData.CreateNewProfile("Ann");
-			var s = Screens(Game.Run(home, "wait 8\nscreen\nclick Continue\nwait 0.5\nscreen\n", "--shader-not-supported"));
+			var s = Game.Screens(Game.Run(home, "wait 8\nscreen\nclick Continue\nwait 0.5\nscreen\n", "--shader-not-supported"));
 			Assert.Contains("Message/txt: Your graphics card does not support some effects.", s[0]);
 			Assert.DoesNotContain("Message", s[1]);
 		}

@@ -5,7 +5,6 @@ using L = LevelTests;
 /// <summary>The end of a level: the results and the progress they save, the results buttons, awards, the end of a difficulty and the cheats.</summary>
 public class ResultsTests
 {
-	static string[] Screens(string output) => output.Split("scene ").Skip(1).ToArray();
 
 	/// <summary>A new profile, loaded by --level and the menu, without tutorials; the caller edits and saves it.</summary>
 	static SaveData Profile()
@@ -65,7 +64,7 @@ public class ResultsTests
 			var saved = Saved().data[0];
 			Assert.Equal((2, 1, total, runes, true), (saved.levels[0], saved.coins, saved.bestScore[0], saved.bestRunes[0], saved.task0[0, 0]));
 
-			var s2 = Screens(Game.Run(home, "wait 8\nclick Play\nwait 3\nscreen\nclick Play\nwait 1\nclick Yes\nwait 3\nscreen\n"));
+			var s2 = Game.Screens(Game.Run(home, "wait 8\nclick Play\nwait 3\nscreen\nclick Play\nwait 1\nclick Yes\nwait 3\nscreen\n"));
 			Assert.Contains("text Shop/coins: 1\n", s2[0]);
 			Assert.Contains("map: co", s2[1]);
 			Assert.Contains("player at level 2\n", s2[1]);
@@ -114,7 +113,7 @@ public class ResultsTests
 			void Ends(string shown, string hidden, string again, string leave)
 			{
 				const string Buttons = "button Results/ResultsPanel/";
-				var s = Screens(Game.Run(home, $"wait 72\nscreen\nclick {again}\nwait 4\nscreen\nwait 72\nclick {leave}\nwait 4\nscreen\n", "--level", "1"));
+				var s = Game.Screens(Game.Run(home, $"wait 72\nscreen\nclick {again}\nwait 4\nscreen\nwait 72\nclick {leave}\nwait 4\nscreen\n", "--level", "1"));
 				Assert.Contains(Buttons + "Continue: Continue\n", s[0]);
 				Assert.Contains(Buttons + shown + ": " + shown + "\n", s[0]);
 				Assert.DoesNotContain(Buttons + hidden, s[0]);
@@ -172,7 +171,7 @@ public class ResultsTests
 			p.completedDifficulties[0] = true;
 			for (int i = 0; i < 60; i++) p.data[1].levels[i] = i < 59 ? 2 : 1;
 			s_SaveData.SaveCurrentProfile();
-			var s = Screens(Game.Run(home, "wait 4\nclick Pause\nwait 0.5\nclick CompleteCheat\nwait 6\nscreen\nclick Continue\nwait 5\nscreen\n"
+			var s = Game.Screens(Game.Run(home, "wait 4\nclick Pause\nwait 0.5\nclick CompleteCheat\nwait 6\nscreen\nclick Continue\nwait 5\nscreen\n"
 				+ "click Continue\nwait 1\nscreen\nclick Continue\nwait 3\nscreen\nclick Close\nwait 2\nclick Play\nwait 2\nscreen\n", "--level", "59", "--cheats"));
 			Assert.Contains("earned: stage_0, medal\n", s[0]);
 			Assert.Contains("button Results/ResultsPanel/Replay: Replay (disabled)\n", s[0]);
@@ -201,7 +200,7 @@ public class ResultsTests
 			s_SaveData.SaveCurrentProfile();
 			Assert.DoesNotContain("Cheat", Game.Run(home, "wait 4\nclick Pause\nwait 0.5\nscreen\n", "--level", "1"));
 
-			var s = Screens(Game.Run(home, "wait 4\nclick Pause\nwait 0.5\nscreen\nclick ResultsCheat\nwait 0.5\nscreen\nwait 5\nclick Continue\nwait 5\n"
+			var s = Game.Screens(Game.Run(home, "wait 4\nclick Pause\nwait 0.5\nscreen\nclick ResultsCheat\nwait 0.5\nscreen\nwait 5\nclick Continue\nwait 5\n"
 				+ "click Pause\nwait 0.5\nclick CompleteCheat\nwait 6\nscreen\n", "--level", "1", "--cheats"));
 			foreach (var b in new[] { "ResultsCheat", "CompleteCheat", "CompleteGoldCheat" })
 				Assert.Contains("button IGM/PauseMenu/cheats/" + b + ": " + b + "\n", s[0]);
@@ -211,7 +210,7 @@ public class ResultsTests
 			Assert.Contains("earned: stage_0\n", s[2]);
 			Assert.Contains("button Results/ResultsPanel/Exit: Exit\n", s[2]);
 
-			s = Screens(Game.Run(home, "wait 4\nclick Pause\nwait 0.5\nclick CompleteGoldCheat\nwait 6\nscreen\n", "--level", "3", "--cheats"));
+			s = Game.Screens(Game.Run(home, "wait 4\nclick Pause\nwait 0.5\nclick CompleteGoldCheat\nwait 6\nscreen\n", "--level", "3", "--cheats"));
 			Assert.Contains("text Results/ResultsPanel/panel_1/task1Caption: Bonus task done\n", s[0]);
 			Assert.Contains("earned: stage_0, medal, task1Stage, medal_1\n", s[0]);
 			var saved = Saved().data[0];

@@ -4,7 +4,6 @@ using Xunit;
 /// <summary>The Shop scene's jobs (shop and world map), from the main menu's Play with a completed level.</summary>
 public class ShopTests
 {
-	static string[] Screens(string output) => output.Split("scene ").Skip(1).ToArray();
 
 	/// <summary>A profile, loaded by the menu, with the difficulty chosen, the tutorials off, the first levels completed and the given coins.</summary>
 	static void Profile(int completed, int coins)
@@ -23,7 +22,7 @@ public class ShopTests
 		using (var home = new TempHome())
 		{
 			Profile(1, 3);
-			var s = Screens(Game.Run(home, "wait 8\nclick Play\nwait 3\nhover Upgrade_0\nscreen\nclick Upgrade_0/plus\nclick Upgrade_4/plus\n"
+			var s = Game.Screens(Game.Run(home, "wait 8\nclick Play\nwait 3\nhover Upgrade_0\nscreen\nclick Upgrade_0/plus\nclick Upgrade_4/plus\n"
 				+ "hover Upgrade_4/minus\nscreen\nclick Upgrade_4/minus\nwait 1\nscreen\nclick Play\nwait 1\nclick No\nwait 0.5\nclick Play\nwait 1\nclick Yes\nwait 2\nhover Level_13\nwait 0.5\nscreen\n"
 				+ "click Level_3\nwait 1\nscreen\nclick Back\nwait 0.5\nclick Level_13\nwait 1\nscreen\nclick Play\nwait 3\nscreen\n"));
 			Assert.StartsWith("Shop", s[0]);
@@ -46,7 +45,7 @@ public class ShopTests
 			Assert.StartsWith("Location_1\n", s[6]);
 			Assert.Contains("LevelButton: 14\n", s[6]);
 
-			s = Screens(Game.Run(home, "wait 8\nclick Play\nwait 3\nscreen\nkey Esc\nwait 3\nscreen\n"));
+			s = Game.Screens(Game.Run(home, "wait 8\nclick Play\nwait 3\nscreen\nkey Esc\nwait 3\nscreen\n"));
 			Assert.Contains("text Shop/coins: 2\n", s[0]);
 			Assert.Contains("upgrade 0: #... worn\n", s[0]);
 			Assert.StartsWith("MainMenu", s[1]);
@@ -59,7 +58,7 @@ public class ShopTests
 		using (var home = new TempHome())
 		{
 			Profile(20, 0);
-			var s = Screens(Game.Run(home, "wait 8\nclick Play\nwait 3\nscreen\nclick Play\nwait 2\nscreen\nclick Level_40\nwait 1\nscreen\n"
+			var s = Game.Screens(Game.Run(home, "wait 8\nclick Play\nwait 3\nscreen\nclick Play\nwait 2\nscreen\nclick Level_40\nwait 1\nscreen\n"
 				+ "click Level_25\nwait 1\nkey Esc\nwait 0.5\nscreen\nkey Esc\nwait 0.5\nscreen\n"));
 			Assert.Contains("upgrade 0: oo..\n", s[0]);
 			Assert.DoesNotContain("Message", s[1]);

@@ -4,7 +4,6 @@ using Xunit;
 /// <summary>The tutorials, from the start command with the profile's tutorial option on (a new profile's default).</summary>
 public class TutorialTests
 {
-	static string[] Screens(string output) => output.Split("scene ").Skip(1).ToArray();
 
 	const string ShopFirst = "text TutorialsList/ShopFirst/Stage_";
 
@@ -24,7 +23,7 @@ public class TutorialTests
 			s_Player.saveData.data[0].upgrades[0] = 1;
 			s_Player.saveData.data[0].coins = 2;
 			s_SaveData.SaveCurrentProfile();
-			var s = Screens(Game.Run(home, "wait 8\nclick Play\nwait 3\nscreen\nclick Play\nwait 1\nclick Upgrade_2/plus\nwait 1\nscreen\n"
+			var s = Game.Screens(Game.Run(home, "wait 8\nclick Play\nwait 3\nscreen\nclick Play\nwait 1\nclick Upgrade_2/plus\nwait 1\nscreen\n"
 				+ "click Upgrade_0/plus\nwait 1\nscreen\nclick Play\nwait 1\nclick Yes\nwait 2\nscreen\nclick Level_0\nwait 1\nscreen\nclick Level_1\nwait 1\nscreen\n"));
 			Assert.Contains("text Shop/coins: 3\n", s[0]);
 			Assert.Contains("upgrade 0: o...\n", s[0]);
@@ -48,7 +47,6 @@ public class TutorialTests
 
 	static string Line(string screen, string start) => screen.Split('\n').FirstOrDefault(l => l.StartsWith(start));
 
-	static string Rows(string screen) => string.Join("\n", screen.Split('\n').Where(l => l.StartsWith("row ")));
 
 	/// <summary>
 	/// Level 1 of a new profile: the tutorial opens after the start animation with the time held; a
@@ -61,14 +59,14 @@ public class TutorialTests
 	{
 		using (var home = new TempHome())
 		{
-			var s = Screens(Game.Run(home, "wait 3\nscreen\nclick cell_0_0\nwait 1\nclick Shuffle\nwait 1\nclick cell_0_0\nwait 2\nscreen\n"
+			var s = Game.Screens(Game.Run(home, "wait 3\nscreen\nclick cell_0_0\nwait 1\nclick Shuffle\nwait 1\nclick cell_0_0\nwait 2\nscreen\n"
 				+ "click cell_4_3\nwait 1\nclick cell_4_4\nwait 0.2\nscreen\nwait 3\nscreen\nclick cell_0_0\nwait 1\nclick cell_0_0\nwait 1\nclick cell_0_0\nwait 1\n"
 				+ "click Tasks\nwait 1\nclick Close\nwait 1\nscreen\nclick cell_0_0\nwait 1\nclick Close\nwait 2\nscreen\n", "--level", "0"));
 			Assert.Contains(Level0 + "0/panel/txt: Welcome! Match three runes of one colour to clear them.\n", s[0]);
 			Assert.Contains(Level0 + "1/panel/txt: Click this rune.\n", s[1]);
 			Assert.Contains("arrows: Game/LevelsList/Level_0/cell_4_3\n", s[1]);
 			Assert.DoesNotContain("selected", s[1]);
-			Assert.Equal(Rows(s[0]), Rows(s[1]));
+			Assert.Equal(LevelTests.Rows(s[0]), LevelTests.Rows(s[1]));
 			Assert.Equal("text Gui/Watches/timeTxt: 1:00", Line(s[1], "text Gui/Watches"));
 			Assert.Contains(Level0 + "3/panel/txt: Well done! New runes fall from above.\n", s[2]);
 			Assert.Contains(Level0 + "4/", s[3]);
@@ -91,7 +89,7 @@ public class TutorialTests
 	{
 		using (var home = new TempHome())
 		{
-			var s = Screens(Game.Run(home, "wait 3\nclick cell_0_0\nwait 1\nscreen\nclick cell_4_3\nwait 1\nclick cell_4_4\nwait 0.1\nscreen\n"
+			var s = Game.Screens(Game.Run(home, "wait 3\nclick cell_0_0\nwait 1\nscreen\nclick cell_4_3\nwait 1\nclick cell_4_4\nwait 0.1\nscreen\n"
 				+ "wait 1\nscreen\nclick cell_0_0\nwait 1\nscreen\n", "--level", "12"));
 			const string Level12 = "text Game/LevelsList/Level_0/Level_12/Stage_";
 			Assert.Contains("arrows: Game/LevelsList/Level_0/cell_4_3\n", s[0]);
@@ -110,7 +108,7 @@ public class TutorialTests
 	{
 		using (var home = new TempHome())
 		{
-			var s = Screens(Game.Run(home, "wait 3\nkey Esc\nwait 1\nclick Options\nwait 1\nclick TutorialBox\nwait 0.5\nscreen\nclick Apply\nwait 1\nclick Continue\nwait 1\nclick cell_0_0\nwait 0.5\nscreen\n", "--level", "0"));
+			var s = Game.Screens(Game.Run(home, "wait 3\nkey Esc\nwait 1\nclick Options\nwait 1\nclick TutorialBox\nwait 0.5\nscreen\nclick Apply\nwait 1\nclick Continue\nwait 1\nclick cell_0_0\nwait 0.5\nscreen\n", "--level", "0"));
 			Assert.Contains("checkbox TutorialBox: off", s[0]);
 			Assert.DoesNotContain("Stage_", s[0]);
 			Assert.Contains("selected 0,0", s[1]);
@@ -128,7 +126,7 @@ public class TutorialTests
 	{
 		using (var home = new TempHome())
 		{
-			var s = Screens(Game.Run(home, "wait 3\nscreen\nclick cell_0_0\nwait 1\nclick cell_0_0\nwait 4\nscreen\nclick cell_0_0\nwait 10\nscreen\n"
+			var s = Game.Screens(Game.Run(home, "wait 3\nscreen\nclick cell_0_0\nwait 1\nclick cell_0_0\nwait 4\nscreen\nclick cell_0_0\nwait 10\nscreen\n"
 				+ "click Shuffle\nwait 2\nscreen\nclick cell_0_0\nwait 1\nclick cell_0_0\nwait 1\nscreen\n", "--level", "9"));
 			Assert.Contains("Level_9/Stage_0/panel/txt: The golem is back.\n", s[0]);
 			Assert.Contains("golem away\n", s[0]);
@@ -139,7 +137,7 @@ public class TutorialTests
 			Assert.DoesNotContain("Level_9/Stage_", s[2]);
 			Assert.Equal("row 2: Yf Gf B.", Line(s[2], "row 2: ").Substring(0, 15));
 			Assert.Contains("Hint_Tutorial(Clone)/Stage_1/", s[3]);
-			Assert.NotEqual(Rows(s[2]), Rows(s[3]));
+			Assert.NotEqual(LevelTests.Rows(s[2]), LevelTests.Rows(s[3]));
 			Assert.DoesNotContain("Stage_", s[4]);
 		}
 	}
