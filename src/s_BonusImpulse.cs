@@ -82,8 +82,8 @@ public class s_BonusImpulse : MonoBehaviour {
 
         effectsObj.SetActive(false);
 
-        // Displacement x is scaled by the aspect ratio against 9:16; on a 1080x1920 screen disp_w
-        // is 1, on 1080x2160 it is 2/1.8, about 1.11.
+        // Displacement x is scaled by the aspect ratio against 16:9, as in s_DisplacementObj; on a
+        // 1920x1080 screen disp_w is 1, on 2400x1080 it is 0.45/0.5625 = 0.8.
         float rc = (float)Screen.height / (float)Screen.width;
         disp_w = rc / (9f/16f);
 

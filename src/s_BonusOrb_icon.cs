@@ -50,9 +50,10 @@ public class s_BonusOrb_icon : MonoBehaviour {
         level = value;
 
         // Segments with index below value are shown; Show does nothing for one already active, so
-        // repeated calls with the same level do not replay its animation.
+        // repeated calls at the same or a higher level do not replay its animation. Only a complete
+        // top that falls back below three hides its segments first.
         for (int i = 0; i < 3; i++) {
-            if (complete)
+            if (complete && value < 3)
                 topObj.segment[i].gameObject.SetActive(false);
 
             if (i <= value - 1)

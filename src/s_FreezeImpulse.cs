@@ -45,8 +45,11 @@ public class s_FreezeImpulse : MonoBehaviour {
 			case 1:
 			this.timeCounter += Time.deltaTime*this.speed;
 			if(this.timeCounter >= 1f){
+				// The arc ends on its target; NextTarget resets the counter and points.
+				this.tr.position = this.C;
 				this.sLev.Level[target.X, target.Y].Freeze();
 				this.NextTarget();
+				break;
 			}
 			Vector3 pos = F.AS_BezierCurve(A, B, C, this.timeCounter);
 			this.tr.position = pos;

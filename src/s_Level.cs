@@ -578,8 +578,8 @@ public class s_Level : MonoBehaviour
             for (int j = 0; j < goCount; j++)
             {
                 int ox = groups[i].coords[j].X, oy = groups[i].coords[j].Y;
-                // selectedCoord skips the converted cell when it shows up again in a later group,
-                // so it is not killed.
+                // selectedCoord skips the converted cell (the matched cell or the rune turned in
+                // its place) when it shows up later in the groups, so it is not killed.
                 if ((ox != selectedCoord.X) || (oy != selectedCoord.Y))
                 {
                     if ((ox == bonusForMatch.X) && (oy == bonusForMatch.Y))
@@ -609,7 +609,7 @@ public class s_Level : MonoBehaviour
                                 Level[nearestSimpleRune.X, nearestSimpleRune.Y].gameObject.SetActive(true);
                                 Level[nearestSimpleRune.X, nearestSimpleRune.Y].RandomizeType(true);
 
-                                selectedCoord = bonusForMatch; // set selected coord
+                                selectedCoord = nearestSimpleRune; // set selected coord: the converted rune
                                 bonusForMatch = F.Point(-1, -1); // set to -1 to avoid another selection of this point
 
                                 // kill...

@@ -107,9 +107,10 @@ public class s_LevelObject : s_Object
 		}
 		RandomizeType(false);
 		// Spiders are not allowed at or below the frog's row, so any spider rolled there is turned
-		// back into a plain rune.
+		// back into a plain rune, and the count raised when it was rolled is lowered.
 		if (type == TObjectType.SpiderObject && pY >= s_Frog.row)
 		{
+			instance.spiderObjectsCount--;
 			AssignType(TObjectType.Rune);
 		}
 	}

@@ -25,8 +25,7 @@ public class s_Map_levelPanel : MonoBehaviour
         }
         set
         {
-            // Shows the number of the level held before this set; level changes only after.
-            txt.text = (level + 1).ToString();
+            txt.text = (value + 1).ToString();
             if (level != value)
             {
                 // A new level resets alpha to a negative value, so IncAlpha must first climb back
@@ -49,8 +48,7 @@ public class s_Map_levelPanel : MonoBehaviour
         }
         set
         {
-            // Uses the location held before this set; the new value applies only on the next set.
-            locSprRend.sprite = pLocSprites[location];
+            locSprRend.sprite = pLocSprites[value];
             location = value;
         }
     }

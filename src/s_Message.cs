@@ -326,6 +326,8 @@ public class s_Message : MonoBehaviour
 	/// </summary>
 	public void Final_0_Close()
 	{
+		// Closed first, so the message shown next keeps input blocked.
+		Close();
 		if (!s_Player.saveData.completedDifficulties[(int)TDifficulty.HARD])
 		{
 			Show(TMessageName.Final_1);
@@ -339,7 +341,6 @@ public class s_Message : MonoBehaviour
 			s_Player.exitToCredits = false;
 			if (s_Credits.instance != null) s_Credits.instance.Open();
 		}
-		Close();
 	}
 
 	public void Final_1_Close()

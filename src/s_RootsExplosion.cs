@@ -35,7 +35,8 @@ public class s_RootsExplosion : s_Object {
 			this.commonRend.color = new Color(1f, 1f, 1f, 1f-this.commonCounter);
 			for(int i = 0; i < this.count; i++){
 				this.timeCounter[i] += Time.deltaTime*this.speeds[i];
-				if(this.timeCounter[i] >= 1f){
+				// Each root counts once, on the frame it lands.
+				if(this.timeCounter[i] >= 1f && this.sRoots.rootsTr[i].gameObject.activeSelf){
 					this.sRoots.rootsTr[i].gameObject.SetActive(false);
 					this.left--;
 					if(this.left <= 0){

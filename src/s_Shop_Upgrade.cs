@@ -122,10 +122,12 @@ public class s_Shop_Upgrade : MonoBehaviour {
 					// Price of the next tier, the segment at the current Level.
 					int levPrice = segments[Level-1+1].price;
 					if(s_Player.saveData.data[s_Player.saveData.difficulty].coins >= levPrice){
+						// The impulse flies to the tier being bought, the one Level indexes before
+						// it rises (as Dec hides the tier Level indexes after it falls).
+						CreateImpulse();
 						Level++;
 						UpdatePlayerUpgradeData();
 						s_Shop.instance.DecCoin(levPrice);
-						CreateImpulse();
 
 					}
 				}

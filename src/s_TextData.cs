@@ -755,8 +755,8 @@ public class s_TextData
 
     /// <summary>
     /// Reads numbered entries nodeName_0, nodeName_1, ... in order and stops at the first missing
-    /// params entry, so a gap (e.g. _0, _1, _3) drops _3 and everything after it. Items are
-    /// appended, so calling this twice on the same list without clearing duplicates every step.
+    /// params entry, so a gap (e.g. _0, _1, _3) drops _3 and everything after it. A second load
+    /// that finds nodeName_0 replaces the list; one that finds none keeps it.
     /// </summary>
     static void Load(string nodeName, XmlNode iNode_txt, XmlNode iNode_prms, ref List<txt_Tutorial> iVar)
     {
@@ -768,6 +768,8 @@ public class s_TextData
             _loop = Load(nodeName + "_" + _i, iNode_txt, iNode_prms, ref _loadedVar);
             if (_loop)
             {
+                if (_i == 0)
+                    iVar.Clear();
                 iVar.Add(_loadedVar);
                 _i++;
             }

@@ -10,10 +10,10 @@ public class s_Text_SM2 : MonoBehaviour {
     private float alphaRelative;
 
     /// <summary>
-    /// The base colours are captured here. Setting AlphaRelative before Start fades from a default
-    /// colour.
+    /// The base colours are captured here, as the object is created, so AlphaRelative set right
+    /// after fades from them.
     /// </summary>
-    private void Start()
+    private void Awake()
     {
         startCol = txtObj.color;
         if (txtObj_shadow != null)

@@ -471,7 +471,7 @@ public class s_Tutorial:MonoBehaviour
 		// Each call consumes the head of the current stage's target list, so targets are given out
 		// once, in order. (-1, -1) means none.
 		TPoint point = new TPoint(-1, -1);
-		if (s_Common.isTutorialNow && instance != null && instance.stage < instance.sTutObjs.Length)
+		if (s_Common.isTutorialNow && instance != null && instance.stage >= 0 && instance.stage < instance.sTutObjs.Length)
 		{
 			s_TutorialObject sTutObj = instance.sTutObjs[instance.stage];
 			if (sTutObj != null)
@@ -490,7 +490,7 @@ public class s_Tutorial:MonoBehaviour
 	public static bool CompareTutorialAction(TTutorialAction iAction)
 	{
 		bool res = false;
-		if (s_Common.isTutorialNow && instance != null && instance.stage < instance.sTutObjs.Length)
+		if (s_Common.isTutorialNow && instance != null && instance.stage >= 0 && instance.stage < instance.sTutObjs.Length)
 		{
 			s_TutorialObject sTutObj = instance.sTutObjs[instance.stage];
 			if (sTutObj != null)

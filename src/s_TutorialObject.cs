@@ -126,6 +126,7 @@ public class s_TutorialObject:MonoBehaviour
 				}
 			}
 			SetArrowsAlpha(0.0f);
+			arrowAlpha = 0.0f;
 			
 			s_Common.isTutorialNow = true;
 			s_Common.isTutorialAnimNow = true;

@@ -103,6 +103,20 @@ public class BonusTests
 		Assert.True(Empty(after) >= Killed(Board(before), m).Length - 1 + 5);
 	}
 
+	/// <summary>A line of four through a swapped special rune turns its nearest plain rune into the bonus rune, which lives though the match holds it.</summary>
+	[Fact]
+	public void LineOfFourThroughASpecialRune_ItsNearestRuneBecomesTheBonusRune()
+	{
+		using (var home = Home())
+		{
+			Buy((2, 1), (7, 4));
+			var s = Game.Screens(Game.Run(home, "wait 4\nscreen\nclick cell_4_3\nclick cell_5_3\nwait 0.6\nscreen\n", "--level", "0", "--seed", "35"));
+			// after the swap, B Bs B B down column 4 and R R R beside them in column 5
+			Assert.Equal("Bs", Board(s[0])[3][5]);
+			Assert.Equal("Rb", Board(s[1])[4][5]);
+		}
+	}
+
 	[Fact]
 	public void HolyRune_KillsLinesOfFourInTheFourDirections()
 	{

@@ -70,4 +70,16 @@ public class ShopTests
 			Assert.StartsWith("Shop\npanel Shop\n", s[4]);
 		}
 	}
+
+	[Fact]
+	public void LastTier_BoughtAndSaved()
+	{
+		using (var home = new TempHome())
+		{
+			Profile(37, 6);
+			var s = Game.Screens(Game.Run(home, "wait 8\nclick Play\nwait 3\nclick Upgrade_0/plus\nclick Upgrade_0/plus\nclick Upgrade_0/plus\nclick Upgrade_0/plus\nwait 2\nscreen\n"));
+			Assert.Contains("upgrade 0: #### worn\n", s[0]);
+			Assert.Equal(4, s_SaveData.LoadProfileData(s_SaveData.lastProfile).data[0].upgrades[0]);
+		}
+	}
 }

@@ -76,6 +76,11 @@ public class TutorialTests
 			Assert.DoesNotContain("Stage_", s[5]);
 			Assert.DoesNotContain("PopupWindow", s[5]);
 			Assert.NotEqual("text Gui/Watches/timeTxt: 1:00", Line(s[5], "text Gui/Watches"));
+
+			// external texts replace the built-in tutorial steps
+			System.IO.Directory.CreateDirectory(home.Path + "/game/Localization");
+			System.IO.File.WriteAllText(home.Path + "/game/Localization/text.xml", "<?xml version=\"1.0\"?>\n<Texts><Tutorial tut_level_0_0=\"Hello.\"/></Texts>");
+			Assert.Contains(Level0 + "0/panel/txt: Hello.\n", Game.Run(home, "wait 3\nscreen\n", "--level", "0", "--external-texts", "--data", home.Path + "/game/Data"));
 		}
 	}
 

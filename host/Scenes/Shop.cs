@@ -110,7 +110,7 @@ public static partial class Scenes
 		Sprite(eq.gameObject, "equipment_" + kind);
 		eq.lightObj = Obj("light", eq.gameObject, active: false);
 		eq.lightRend = Sprite(eq.lightObj, "equipment_light");
-		u.equipmentTargets = Enumerable.Repeat(eq, tiers + 1).ToArray();
+		u.equipmentTargets = Enumerable.Repeat(eq, tiers).ToArray();
 		u.hideList = new TElementsList[tiers + 1];
 		u.showList = new TElementsList[tiers + 1];
 		for (int l = 0; l <= tiers; l++)
