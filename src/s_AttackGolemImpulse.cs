@@ -61,9 +61,10 @@ public class s_AttackGolemImpulse : MonoBehaviour
 
 				if(timeCounter >= 1)
 				{
-					// Kill switches to stage 2, but the position for this frame is still evaluated
-					// at t >= 1.
+					// The curve ends on the target; Kill switches to stage 2 and resets the counter.
+					tr.position = targetTr.position;
 					Kill();
+					break;
 				}
 
 				Vector3 pos = F.AS_BezierCurve(A, B, targetTr.position, timeCounter);

@@ -290,20 +290,18 @@ public class s_BonusOrb : MonoBehaviour
                     AttackIceGolem();
                     isOn = true;
                 }
+            }
 
 
-                // isOn is never cleared inside the loop, so once a bonus fires, that colour and
-                // every later colour reset; earlier colours keep their counts.
-                if (isOn)
+            // Once a bonus fires, every colour resets, as in TopFill, since the orb drains.
+            if (isOn)
+            {
+                for (int i=0, l=this.matchColors.Length; i<l; i++)
                 {
                     this.matchColors[i] = 0;
                     UpdateBonusIcon(i);
                 }
-            }
 
-
-            if (isOn)
-            {
                 Color hlCol = this.fillMaterial.GetColor("_HotlineColor");
                 this.fillMaterial.SetColor("_HotlineColor", new Color(hlCol.r, hlCol.g, hlCol.b, 0.37f));
 
@@ -316,8 +314,8 @@ public class s_BonusOrb : MonoBehaviour
 
     /// <summary>
     /// Returns to filling with a black base colour and brightened hotline, then replays queued
-    /// matches; matchSlots is cleared only after the loop, so a new entry queued during replay is
-    /// dropped.
+    /// matches; they are taken out of matchSlots first, so an entry queued again during replay
+    /// stays for the next empty orb.
     /// </summary>
     void OnEmptyEvent()
     {
@@ -331,11 +329,12 @@ public class s_BonusOrb : MonoBehaviour
         this.fillMaterial.SetColor("_HotlineColor", new Color(hlCol.r, hlCol.g, hlCol.b, 0.87f));
 
 
-        for (int i=0, l=matchSlots.Count; i<l; i++)
-        {
-            DoProgress(matchSlots[i]);
-        }
+        List<int> slots = new List<int>(matchSlots);
         matchSlots.Clear();
+        for (int i=0, l=slots.Count; i<l; i++)
+        {
+            DoProgress(slots[i]);
+        }
     }
 
     

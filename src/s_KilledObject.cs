@@ -229,7 +229,7 @@ public class s_KilledObject : s_Object {
 				animStage = 4;
 			}
 			tColor = sprRend.color;
-			sprRend.color = new Color(tColor.r, tColor.g, tColor.b, 0);
+			sprRend.color = new Color(tColor.r, tColor.g, tColor.b, 1 - timeCounter);
 			killLightSprRend.color = sprRend.color;
 			break;
 		case 4:

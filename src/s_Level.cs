@@ -111,15 +111,16 @@ public class s_Level : MonoBehaviour
         // check if there at least one possible move and if not - shuffle level
         if (!s_Common.editorMode && s_Algorithms.instance != null)
         {
-            // The board does not change between passes unless a shuffle happens, and the loop
-            // exits right after the first shuffle. So at most one shuffle is done here, and the
-            // new board is not checked again.
+            // Shuffles until the board has a move, at most ten times.
             int maxCyclesCount = 10;
             for (int i = 0; i < maxCyclesCount; i++)
             {
                 if (!s_Algorithms.instance.AtLeastOneMove())
                 {
                     ImmidiateShuffle();
+                }
+                else
+                {
                     break;
                 }
             }

@@ -29,6 +29,10 @@ public class s_LoadAudioFile : MonoBehaviour
 
         yield return www;
 
+        // A file that fails to load leaves the built-in clip.
+        if (!string.IsNullOrEmpty(www.error))
+            yield break;
+
 		clip = www.GetAudioClip();
 
 		audio.clip = clip;

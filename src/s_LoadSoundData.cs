@@ -90,7 +90,8 @@ public class s_LoadSoundData : MonoBehaviour
         int count;
 
         // The array length set on s_Audio decides how many numbered files are read: a length of 3
-        // reads _0, _1 and _2. Slots are replaced in place, so the length never changes.
+        // reads _0, _1 and _2. Slots are replaced in place, so the length never changes; a file
+        // that fails to load leaves its slot's built-in clip.
         count = s_Audio.instance.clips.clip_matchGeneral.Length;
         for (i = 0; i < count; ++i)
         {
@@ -98,7 +99,8 @@ public class s_LoadSoundData : MonoBehaviour
             if (www != null)
             {
                 while (!www.isDone) yield return null;
-                s_Audio.instance.clips.clip_matchGeneral[i] = www.GetAudioClip();
+                if (string.IsNullOrEmpty(www.error))
+                    s_Audio.instance.clips.clip_matchGeneral[i] = www.GetAudioClip();
             }
         }
 
@@ -110,7 +112,8 @@ public class s_LoadSoundData : MonoBehaviour
             if (www != null)
             {
                 while (!www.isDone) yield return null;
-				s_Audio.instance.clips.clip_matchTones[i] = www.GetAudioClip();
+				if (string.IsNullOrEmpty(www.error))
+					s_Audio.instance.clips.clip_matchTones[i] = www.GetAudioClip();
             }
         }
 

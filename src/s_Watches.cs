@@ -59,7 +59,7 @@ public class s_Watches : MonoBehaviour
             if (s_Player.time > levelTime)
             {
                 s_Player.time = levelTime;
-                UpdateTime(s_Player.time);
+                UpdateTime(1f);
             }
         }
     }

@@ -19,6 +19,9 @@ namespace UnityEngine
 
 		public bool isDone => Engine.frame > frame;
 
+		// Null when the file was found, as a loaded request reports no error.
+		public string error => File.Exists(path) ? null : "file not found: " + path;
+
 		// Named after the file; nothing is decoded: length = size / 16000 bytes a second.
 		public AudioClip GetAudioClip() => new AudioClip(Path.GetFileNameWithoutExtension(path), size / 16000f);
 	}
