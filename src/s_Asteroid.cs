@@ -101,7 +101,7 @@ public class s_Asteroid : MonoBehaviour
 
 		anim.Play("asteroid_0_kill");
 
-		s_Camera_Displacement.instnace.CreateDisplacementFx(B, "camera_displacement_0", TDisplacementKind.RandomRotation, 0);
+		s_Camera_Displacement.instance.CreateDisplacementFx(B, "camera_displacement_0", TDisplacementKind.RandomRotation, 0);
 
 		GameObject expObj = Instantiate(s_Prefabs.instance.effects.pAsteroidExplosion) as GameObject;
 		expObj.transform.parent = s_Level.instance.transform;

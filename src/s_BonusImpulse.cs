@@ -93,7 +93,7 @@ public class s_BonusImpulse : MonoBehaviour {
 
         // Both counters rise here; displacementsCount falls only in Kill and
         // sphereBonusObjectsCount only in Finish, so each path must reach its decrement.
-        s_Camera_Displacement.instnace.displacementsCount++;
+        s_Camera_Displacement.instance.displacementsCount++;
         sLev.sphereBonusObjectsCount++;
 	}
 
@@ -209,7 +209,7 @@ public class s_BonusImpulse : MonoBehaviour {
         // Assumes pX, pY is a valid cell even when the retarget found nothing.
         sLev.Level[pX, pY].RandomizeType(true, true);
 
-        s_Camera_Displacement.instnace.CreateDisplacementFx(tr.position, "camera_displacement_bonusExplosion", TDisplacementKind.RandomRotation, 0);
+        s_Camera_Displacement.instance.CreateDisplacementFx(tr.position, "camera_displacement_bonusExplosion", TDisplacementKind.RandomRotation, 0);
 
         s_Game.instance.shake.DoShake(1.2f, 22f, 1.2f, 100f, 1.2f);
 
@@ -260,6 +260,6 @@ public class s_BonusImpulse : MonoBehaviour {
         Destroy(gameObject);
 
         // Destroy is deferred to the end of the frame, so the decrement after it still runs.
-        s_Camera_Displacement.instnace.displacementsCount--;
+        s_Camera_Displacement.instance.displacementsCount--;
 	}
 }

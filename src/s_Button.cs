@@ -130,7 +130,7 @@ public class s_Button : MonoBehaviour
     /// </summary>
     private void AssignTemplate(int iTemplate)
     {
-        s_Button tb = s_CommonPrefabs.instance.GetButtonIndex(iTemplate);
+        s_Button tb = s_CommonPrefabs.instance.GetTemplateButton(iTemplate);
         if(tb != null)
         {
             pEnabledSprite = tb.pEnabledSprite;

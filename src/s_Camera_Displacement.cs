@@ -6,10 +6,7 @@ using UnityEngine;
 public class s_Camera_Displacement : MonoBehaviour {
 
     public GameObject pDisplacementObj;
-    /// <summary>
-    /// Other scripts reach the pool through this name as written.
-    /// </summary>
-    public static s_Camera_Displacement instnace;
+    public static s_Camera_Displacement instance;
     
     public int slotsCount = 32;
     s_DisplacementObj[] dispSlots;
@@ -54,7 +51,7 @@ public class s_Camera_Displacement : MonoBehaviour {
 	/// Pool is built in Start, so callers must not request effects before it has run.
 	/// </summary>
 	void Start () {
-        instnace = this;
+        instance = this;
 
         Initialize();
 	}

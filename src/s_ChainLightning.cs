@@ -98,7 +98,7 @@ public class s_ChainLightning : MonoBehaviour {
             gameObject.SetActive(true);
 
             s_Game.instance.shake.DoShake(1f, 30f, 1.5f, 100f, 1.5f);
-            s_Camera_Displacement.instnace.CreateDisplacementFx(tr.position, "camera_displacement_chainLightning", TDisplacementKind.RandomRotation, 0);
+            s_Camera_Displacement.instance.CreateDisplacementFx(tr.position, "camera_displacement_chainLightning", TDisplacementKind.RandomRotation, 0);
 
             // Adds 1 or 2 and wraps mod 3, so consecutive arcs never reuse the previous clip
             // index.

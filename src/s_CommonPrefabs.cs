@@ -15,7 +15,7 @@ public class s_CommonPrefabs : MonoBehaviour
 		instance = this;
 	}
 
-	public s_Button GetButtonIndex(int iTemplate)
+	public s_Button GetTemplateButton(int iTemplate)
     {
 		s_Button result = null;
 		for(int i = 0, iCount = pButtonsDefault.Length; i < iCount; i++)

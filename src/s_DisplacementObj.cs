@@ -27,11 +27,11 @@ public class s_DisplacementObj : MonoBehaviour {
 		gameObject.SetActive (true);
 		anim.Play(iAnimName);
 		// Must be matched by OnFinishAnimEvent, which decrements it.
-		s_Camera_Displacement.instnace.displacementsCount++;
+		s_Camera_Displacement.instance.displacementsCount++;
 	}
 
 	void OnFinishAnimEvent(){ //anim event
 		gameObject.SetActive (false);
-		s_Camera_Displacement.instnace.displacementsCount--;
+		s_Camera_Displacement.instance.displacementsCount--;
 	}
 }

@@ -77,7 +77,7 @@ public class s_FreezeImpulse : MonoBehaviour {
 	}
 
 	void NextTarget(){
-		s_Camera_Displacement.instnace.CreateDisplacementFx (this.tr.position, "camera_displacement_0", TDisplacementKind.RandomRotation, 0);
+		s_Camera_Displacement.instance.CreateDisplacementFx (this.tr.position, "camera_displacement_0", TDisplacementKind.RandomRotation, 0);
 		GameObject expFx = (GameObject)Instantiate (s_Prefabs.instance.effects.pFreezeImpulseExplosion);
 		expFx.transform.parent = s_Level.instance.transform;
 		expFx.transform.position = new Vector3 (this.tr.position.x, this.tr.position.y, 0f);

@@ -92,7 +92,7 @@ public class s_KilledObject : s_Object {
 			fx0.SetActive (false);
 		}
 		if (type == TObjectType.BurningRune) {
-			s_Camera_Displacement.instnace.CreateDisplacementFx(
+			s_Camera_Displacement.instance.CreateDisplacementFx(
 				tr.position, "camera_displacement_1", TDisplacementKind.RandomRotation, 0 );
 			GameObject tObj = (GameObject)MonoBehaviour.Instantiate(s_Prefabs.instance.effects.pBurningRuneExplosion);
 			tObj.transform.parent = s_Level.instance.transform;
@@ -100,7 +100,7 @@ public class s_KilledObject : s_Object {
 			tObj.name = "expObj";
 			tObj.GetComponent<s_Explosion> ().Explode (targetObj.pX, targetObj.pY);
 		} else if (type == TObjectType.HolyRune) {
-			s_Camera_Displacement.instnace.CreateDisplacementFx(
+			s_Camera_Displacement.instance.CreateDisplacementFx(
 				tr.position, "camera_displacement_holyExplosion", TDisplacementKind.Default, 1 );
 			GameObject tObj = (GameObject)MonoBehaviour.Instantiate(s_Prefabs.instance.effects.pHolyRuneExplosion);
 			tObj.transform.parent = s_Level.instance.transform;

@@ -66,7 +66,7 @@ public class s_PaintDrop : MonoBehaviour {
 		}
 		this.smokeFx.startColor = this.colorsSmoke [this.newKind];
 		// displacementsCount is balanced in Kill, sphereBonusObjectsCount in Finish.
-		s_Camera_Displacement.instnace.displacementsCount++;
+		s_Camera_Displacement.instance.displacementsCount++;
 		this.sLev.sphereBonusObjectsCount++;
 	}
 	
@@ -163,7 +163,7 @@ public class s_PaintDrop : MonoBehaviour {
 
 	void Finish(){
 		sLev.Level[this.pX, this.pY].AssignKind(this.newKind);
-		s_Camera_Displacement.instnace.CreateDisplacementFx (this.tr.position, "camera_displacement_bonusExplosion", TDisplacementKind.RandomRotation, 0);
+		s_Camera_Displacement.instance.CreateDisplacementFx (this.tr.position, "camera_displacement_bonusExplosion", TDisplacementKind.RandomRotation, 0);
 		s_Player.Score (100);
 		this.sLev.sphereBonusObjectsCount--;
 		// The last drop of the batch starts matching, so every tile is repainted first.
@@ -201,6 +201,6 @@ public class s_PaintDrop : MonoBehaviour {
 	private void Kill(){
 		Destroy (this.gameObject);
 		// Destroy takes effect at frame end, so this decrement still runs.
-		s_Camera_Displacement.instnace.displacementsCount--;
+		s_Camera_Displacement.instance.displacementsCount--;
 	}
 }

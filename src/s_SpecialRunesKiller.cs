@@ -91,7 +91,7 @@ public class s_SpecialRunesKiller : MonoBehaviour
 		// The rune may have gone during the flight; then the hunt only moves on.
 		if (sLev.ObjectAvaliable(target.X, target.Y) && sLev.Level[target.X, target.Y].type == TObjectType.SpecialRune)
 		{
-			s_Camera_Displacement.instnace.CreateDisplacementFx(tr.position, "camera_displacement_0", TDisplacementKind.RandomRotation, 0);
+			s_Camera_Displacement.instance.CreateDisplacementFx(tr.position, "camera_displacement_0", TDisplacementKind.RandomRotation, 0);
 
 			GameObject expObj = Instantiate(s_Prefabs.instance.effects.pSpecialRunesKillerExplosion) as GameObject;
 			expObj.transform.parent = sLev.transform;
