@@ -51,11 +51,11 @@ public class s_HorizontalTrackBar : MonoBehaviour
 		UpdateDrag();
 	}
 
-	public void UpdateMouse(Vector3 v)
+	public void UpdateMouse(Vector3 pos)
     {
         // The press only counts here if the cursor is over this slider's collider. The release in
         // Update clears the drag for every slider.
-        if (Input.GetMouseButtonDown(0))
+        if (Input.GetMouseButtonDown((int)TMouseButtons.Left))
         {
             draged_object = dragIndex;
 			trDrag.localScale = new Vector3(0.9f, 0.9f, 1.0f);
@@ -64,13 +64,13 @@ public class s_HorizontalTrackBar : MonoBehaviour
         }
         else if (draged_object == dragIndex)
         {
-            UpdatePos(v);
+            UpdatePos(pos);
         }
     }
 
 	void Update()
     {
-		if(Input.GetMouseButtonUp(0))
+		if(Input.GetMouseButtonUp((int)TMouseButtons.Left))
 		{
 			trDrag.localScale = new Vector3(1.0f, 1.0f, 1.0f);
             draged_object = -1;
@@ -102,15 +102,13 @@ public class s_HorizontalTrackBar : MonoBehaviour
 		{
 			case 0: //music
 			{
-				float value = (trDrag.localPosition.x - dragRange.Min) / dragLength;
-                s_SaveData.music = value;
+                s_SaveData.music = (trDrag.localPosition.x - dragRange.Min) / dragLength;
                 s_Audio.instance.UpdateVolume();
 				break;
 			}
 			case 1: //sfx
 			{
-				float value = (trDrag.localPosition.x - dragRange.Min) / dragLength;
-				s_SaveData.sfx = value;
+				s_SaveData.sfx = (trDrag.localPosition.x - dragRange.Min) / dragLength;
 				s_Audio.instance.UpdateVolume();
 
 				break;
