@@ -201,7 +201,7 @@ public class s_IceGolem : MonoBehaviour
 
 		if (target != null)
 		{
-			GameObject impulseObj = Instantiate(s_Prefabs.instance.effects.pFreezeImpulse) as GameObject;
+			GameObject impulseObj = Instantiate(s_Prefabs.instance.effects.pFreezeImpulse);
 			impulseObj.transform.parent = level.transform;
 			impulseObj.transform.position = mouthAttackPointTr.position;
 			impulseObj.name = "freezeImpulseObj";
