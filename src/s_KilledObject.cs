@@ -94,7 +94,7 @@ public class s_KilledObject : s_Object {
 		if (type == TObjectType.BurningRune) {
 			s_Camera_Displacement.instance.CreateDisplacementFx(
 				tr.position, "camera_displacement_1", TDisplacementKind.RandomRotation, 0 );
-			GameObject tObj = (GameObject)MonoBehaviour.Instantiate(s_Prefabs.instance.effects.pBurningRuneExplosion);
+			GameObject tObj = MonoBehaviour.Instantiate(s_Prefabs.instance.effects.pBurningRuneExplosion);
 			tObj.transform.parent = s_Level.instance.transform;
 			tObj.transform.position = new Vector3 (tr.position.x, tr.position.y, 0);
 			tObj.name = "expObj";
@@ -102,14 +102,14 @@ public class s_KilledObject : s_Object {
 		} else if (type == TObjectType.HolyRune) {
 			s_Camera_Displacement.instance.CreateDisplacementFx(
 				tr.position, "camera_displacement_holyExplosion", TDisplacementKind.Default, 1 );
-			GameObject tObj = (GameObject)MonoBehaviour.Instantiate(s_Prefabs.instance.effects.pHolyRuneExplosion);
+			GameObject tObj = MonoBehaviour.Instantiate(s_Prefabs.instance.effects.pHolyRuneExplosion);
 			tObj.transform.parent = s_Level.instance.transform;
 			tObj.transform.position = new Vector3 (tr.position.x, tr.position.y, 0);
 			tObj.name = "holyExpObj";
 			tObj.GetComponent<s_Explosion> ().Explode (targetObj.pX, targetObj.pY);
 			// Four lines leave from the rune cell, one each up, right, down and left.
 			for (int i = 0; i < 4; i++) {
-				tObj = (GameObject)MonoBehaviour.Instantiate(s_Prefabs.instance.effects.pHolyRuneLine);
+				tObj = MonoBehaviour.Instantiate(s_Prefabs.instance.effects.pHolyRuneLine);
 				tObj.transform.parent = s_Level.instance.transform;
 				tObj.transform.position = new Vector3 (tr.position.x, tr.position.y, 0);
 				tObj.name = "holyLineObj";
@@ -125,20 +125,20 @@ public class s_KilledObject : s_Object {
 				}
 			}
 		} else if (type == TObjectType.ElectricRune) {
-			GameObject tObj = (GameObject)MonoBehaviour.Instantiate(s_Prefabs.instance.effects.pChainLightning);
+			GameObject tObj = MonoBehaviour.Instantiate(s_Prefabs.instance.effects.pChainLightning);
 			tObj.transform.parent = s_Level.instance.transform;
 			tObj.transform.position = new Vector3 (tr.position.x, tr.position.y, 0);
 			tObj.name = "chainLightningObj";
 			tObj.GetComponent<s_ChainLightning>().StartLightning(F.Point(pX, pY), kind, 0,0, new List<TPoint>());
 			s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_levelBonus_activate[2]);
-			s_Player.Score(150);
+			s_Player.Score((int)TScore.levelBonusActivate);
 		} else if (type == TObjectType.TimeRune) {
-			GameObject tObj0 = (GameObject)MonoBehaviour.Instantiate(s_Prefabs.instance.effects.pTimeRuneExplosion);
+			GameObject tObj0 = MonoBehaviour.Instantiate(s_Prefabs.instance.effects.pTimeRuneExplosion);
 			tObj0.transform.parent = s_Level.instance.transform;
 			tObj0.transform.position = new Vector3 (tr.position.x, tr.position.y, 0);
 			tObj0.name = "timeRuneExpObj";
 			tObj0.GetComponent<s_Explosion>().Explode(targetObj.pX, targetObj.pY, kind);
-			GameObject tObj1 = (GameObject)MonoBehaviour.Instantiate(s_Prefabs.instance.effects.pTimeRuneImpulse);
+			GameObject tObj1 = MonoBehaviour.Instantiate(s_Prefabs.instance.effects.pTimeRuneImpulse);
 			tObj1.transform.parent = s_Level.instance.transform;
 			tObj1.transform.position = new Vector3 (tr.position.x, tr.position.y, 0);
 			tObj1.name = "timeRuneImpObj";
