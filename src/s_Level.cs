@@ -164,7 +164,7 @@ public class s_Level : MonoBehaviour
             for (int i = 0; i < swapedObjectsSlotSize; i++)
             {
                 // instantiate prefab
-                GameObject go = (GameObject)Instantiate(s_Prefabs.instance.pSwapObject.gameObject);
+                GameObject go = Instantiate(s_Prefabs.instance.pSwapObject.gameObject);
                 swapedObjects[i] = go.GetComponent<s_SwapObject>();
 
                 // apply parent
@@ -182,7 +182,7 @@ public class s_Level : MonoBehaviour
             for (int i = 0; i < dropedObjectsSlotSize; i++)
             {
                 // instantiate prefab
-                GameObject go = (GameObject)Instantiate(s_Prefabs.instance.pDropObject.gameObject);
+                GameObject go = Instantiate(s_Prefabs.instance.pDropObject.gameObject);
                 dropedObjects[i] = go.GetComponent<s_DropObject>();
 
                 // apply parent
@@ -200,7 +200,7 @@ public class s_Level : MonoBehaviour
             for (int i = 0; i < killedObjectsSlotSize; i++)
             {
                 // instantiate prefab
-                GameObject go = (GameObject)Instantiate(s_Prefabs.instance.pKillObject.gameObject);
+                GameObject go = Instantiate(s_Prefabs.instance.pKillObject.gameObject);
                 killedObjects[i] = go.GetComponent<s_KilledObject>();
 
                 // apply parent
@@ -263,18 +263,17 @@ public class s_Level : MonoBehaviour
         {
             for (int iy = 0; iy < height; iy++)
             {
-                var lev_el = Level[ix, iy];
-                var t = Level[ix, iy].type;
+                var objType = Level[ix, iy].type;
 
-                if (t == TObjectType.SpecialRune)
+                if (objType == TObjectType.SpecialRune)
                     specialRunesCount++;
-                else if (t == TObjectType.Lava)
+                else if (objType == TObjectType.Lava)
                     lavaObjectsCount++;
-                else if (t == TObjectType.Rock)
+                else if (objType == TObjectType.Rock)
                     rockObjectsCount++;
-                else if (t == TObjectType.SpiderObject)
+                else if (objType == TObjectType.SpiderObject)
                     spiderObjectsCount++;
-                else if (t == TObjectType.FreezedObject)
+                else if (objType == TObjectType.FreezedObject)
                     freezeObjectsCount++;
             }
         }
@@ -315,18 +314,18 @@ public class s_Level : MonoBehaviour
         int counter = 0;
         for (int i = 0; i < len; i++)
         {
-            int num = colors[i];
+            int weight = colors[i];
             if (availableColors != null)
             {
                 if (!availableColors.Contains(i))
                 {
-                    num = 0;
+                    weight = 0;
                 }
             }
 
             pc[i] = new TLine(0, 0);
             pc[i].A = counter;
-            counter += num;
+            counter += weight;
             pc[i].B = counter;
         }
         int rnd = UnityEngine.Random.Range(0, counter);
@@ -482,8 +481,6 @@ public class s_Level : MonoBehaviour
     {
         s_Hint.Reset();
 
-        s_Prefabs spf = s_Prefabs.instance;
-
         // get free swaped slot and run replacing action with second object
         s_SwapObject swO_B = GetFreeSwapedSlot();
         swO_B.AssignObject(obj_B);            
@@ -526,33 +523,33 @@ public class s_Level : MonoBehaviour
         var list = new List<TPoint>();
         for (int i = 1; i < 10; i++)
         {
-            var rnd = false;
+            var found = false;
             for (int j = -i; j <= i; j++)
             {
                 if (checkCoord(iPos.X + j, iPos.Y - i))
                 {
-                    rnd = true;
+                    found = true;
                     list.Add(F.Point(iPos.X + j, iPos.Y - i));
                 }
                 if (checkCoord(iPos.X + i, iPos.Y + j))
                 {
-                    rnd = true;
+                    found = true;
                     list.Add(F.Point(iPos.X + i, iPos.Y + j));
                 }
                 if (checkCoord(iPos.X + j, iPos.Y + i))
                 {
-                    rnd = true;
+                    found = true;
                     list.Add(F.Point(iPos.X + j, iPos.Y + i));
                 }
                 if (checkCoord(iPos.X - i, iPos.Y + j))
                 {
-                    rnd = true;
+                    found = true;
                     list.Add(F.Point(iPos.X - i, iPos.Y + j));
                 }
             }
 
             // break if found
-            if (rnd)
+            if (found)
             {
                 var rndInd = UnityEngine.Random.Range(0, list.Count);
                 res = list[rndInd];
@@ -708,12 +705,12 @@ public class s_Level : MonoBehaviour
         {
             for (int ix = 0; ix < width; ix++)
             {
-                var l = Level[ix, iy];
-                if (l.Avaliable())
+                var lev = Level[ix, iy];
+                if (lev.Avaliable())
                 {
-                    if (l.IsBonus())
+                    if (lev.IsBonus())
                     {
-                        l.Kill(false, false);
+                        lev.Kill(false, false);
                     }
                 }
             }
@@ -928,10 +925,10 @@ public class s_Level : MonoBehaviour
     {
         TPoint res = null;
 
-        var l = GetRandomPoints(1, onlySimpleRunes, excludeColor, xOnly, forShuffle, obstaclesPriority);
-        if (l.Count > 0)
+        var points = GetRandomPoints(1, onlySimpleRunes, excludeColor, xOnly, forShuffle, obstaclesPriority);
+        if (points.Count > 0)
         {
-            res = l[0];
+            res = points[0];
         }
 
         return res;
@@ -1001,13 +998,13 @@ public class s_Level : MonoBehaviour
         return res;
     }
 
-    public void CalculateShadows(Vector2 v)
+    public void CalculateShadows(Vector2 iLightPos)
     {        
         for (int iy = 0; iy < height; iy++)
         {
             for (int ix = 0; ix < width; ix++)
             {
-                Level[ix, iy].CalculateShadow(v);
+                Level[ix, iy].CalculateShadow(iLightPos);
             }
         }
     }
@@ -1049,33 +1046,33 @@ public class s_Level : MonoBehaviour
         var list = new List<TPoint>();
         for (int i = 1; i < 9; i++)
         {
-            var rnd = false;
+            var found = false;
             for (int j = -i; j <= i; j++)
             {
                 if (ObjectAvaliable(iPos.X + j, iPos.Y - i))
                 {
-                    rnd = true;
+                    found = true;
                     list.Add(F.Point(iPos.X + j, iPos.Y - i));
                 }
                 if (ObjectAvaliable(iPos.X + i, iPos.Y + j))
                 {
-                    rnd = true;
+                    found = true;
                     list.Add(F.Point(iPos.X + i, iPos.Y + j));
                 }
                 if (ObjectAvaliable(iPos.X + j, iPos.Y + i))
                 {
-                    rnd = true;
+                    found = true;
                     list.Add(F.Point(iPos.X + j, iPos.Y + i));
                 }
                 if (ObjectAvaliable(iPos.X - i, iPos.Y + j))
                 {
-                    rnd = true;
+                    found = true;
                     list.Add(F.Point(iPos.X - i, iPos.Y + j));
                 }
             }
 
             // break if found
-            if (rnd)
+            if (found)
             {
                 var rndInd = UnityEngine.Random.Range(0, list.Count);
                 res = list[rndInd];
@@ -1093,37 +1090,37 @@ public class s_Level : MonoBehaviour
         var list = new List<TPoint>();
         for (int i = 1; i < 9; i++)
         {
-            var rnd = false;
+            var found = false;
             for (int j = -i; j <= i; j++)
             {
                 // 1 row
                 if (ObjectAvaliable(iPos.X + j, iPos.Y - i) && (Level[iPos.X + j, iPos.Y - i].type == TObjectType.SpecialRune))
                 {
-                    rnd = true;
+                    found = true;
                     list.Add(F.Point(iPos.X + j, iPos.Y - i));
                 }
                 // 2 row
                 if (ObjectAvaliable(iPos.X + i, iPos.Y + j) && (Level[iPos.X + i, iPos.Y + j].type == TObjectType.SpecialRune))
                 {
-                    rnd = true;
+                    found = true;
                     list.Add(F.Point(iPos.X + i, iPos.Y + j));
                 }
                 // 3 row
                 if (ObjectAvaliable(iPos.X + j, iPos.Y + i) && (Level[iPos.X + j, iPos.Y + i].type == TObjectType.SpecialRune))
                 {
-                    rnd = true;
+                    found = true;
                     list.Add(F.Point(iPos.X + j, iPos.Y + i));
                 }
                 // 4 row
                 if (ObjectAvaliable(iPos.X - i, iPos.Y + j) && (Level[iPos.X - i, iPos.Y + j].type == TObjectType.SpecialRune))
                 {
-                    rnd = true;
+                    found = true;
                     list.Add(F.Point(iPos.X - i, iPos.Y + j));
                 }
             }
 
             // break if found
-            if (rnd)
+            if (found)
             {
                 var rndInd = UnityEngine.Random.Range(0, list.Count);
                 res = list[rndInd];
