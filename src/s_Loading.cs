@@ -77,21 +77,21 @@ public class s_Loading : MonoBehaviour
 
                     // Unity's async progress reports at most 0.9 until activation, so 11 is added
                     // to let the display reach 100 (90 + 11, clamped).
-                    int ld = (int)(loadStatus.progress * 100 + 11);
-                    if (ld < 0)
+                    int percent = (int)(loadStatus.progress * 100 + 11);
+                    if (percent < 0)
                     {
-                        ld = 0;
+                        percent = 0;
                     }
-                    if (ld > 100)
+                    if (percent > 100)
                     {
-                        ld = 100;
+                        percent = 100;
                     }
                     Color c = progressTxt.color;
                     // The text gets more opaque as loading goes on. For example, at 50% with full
                     // fade-in, alpha is (55 + 75) / 255, about 0.51.
-                    float a = (progressAlpha * (55 + ld * 1.5f)) / 255;
-                    progressTxt.text = string.Format("{0}%", ld);
-                    progressTxt.color = new Color(c.r, c.g, c.b, a);
+                    float alpha = (progressAlpha * (55 + percent * 1.5f)) / 255;
+                    progressTxt.text = string.Format("{0}%", percent);
+                    progressTxt.color = new Color(c.r, c.g, c.b, alpha);
                     progressTxt.ForceMeshUpdate();
 
                     break;
