@@ -62,9 +62,9 @@ public class s_Options : MonoBehaviour
             s_TextData.AssignText(txtHard, s_TextData.options_hard);
         }
 
-        // Hardcore unlocks after completing difficulty 1 or through the cheat flag.
+        // Hardcore unlocks after completing HARD or through the cheat flag.
         // completedDifficulties must have at least two entries.
-        bool wasHardcoreOpened = s_Player.saveData.completedDifficulties[1];
+        bool wasHardcoreOpened = s_Player.saveData.completedDifficulties[(int)TDifficulty.HARD];
         if (!wasHardcoreOpened)
         {
             wasHardcoreOpened = s_Common.cheatHardcoreOpened;
@@ -105,7 +105,7 @@ public class s_Options : MonoBehaviour
 
     void Update()
     {
-        bool foundButton = false;
+        bool cursorOut = false;
 
         //mouse click
 		if ((!isAnimating) && (s_Common.CheckMouseBlock(TCheckMouseBlock.Options)))
@@ -121,11 +121,11 @@ public class s_Options : MonoBehaviour
 			
 			// True when no button was under the cursor. A click on empty space closes the options
 			// screen.
-			foundButton = !s_Button.UpdateCursor(mPos, this.gameObject);
+			cursorOut = !s_Button.UpdateCursor(mPos, this.gameObject);
 			
 			if(Input.GetButtonDown("Fire1"))
 			{
-				if (foundButton)
+				if (cursorOut)
 				{
 					Close();
 					return;
@@ -178,15 +178,15 @@ public class s_Options : MonoBehaviour
 		int difficulty = s_Player.saveData.difficulty;
         if (normalCheckBox != null)
         {
-            normalCheckBox.IsChecked = (difficulty == 0);
+            normalCheckBox.IsChecked = (difficulty == (int)TDifficulty.NORMAL);
         }
         if (hardCheckBox != null)
         {
-            hardCheckBox.IsChecked = (difficulty == 1);
+            hardCheckBox.IsChecked = (difficulty == (int)TDifficulty.HARD);
         }
         if(hardcoreCheckBox != null)
         {
-            hardcoreCheckBox.IsChecked = (difficulty == 2);
+            hardcoreCheckBox.IsChecked = (difficulty == (int)TDifficulty.HARDCORE);
         }
     }
 }
