@@ -89,7 +89,7 @@ public class s_Shuffle : MonoBehaviour
 		float t = animStage == 1 ? timeCounter : 1f - timeCounter;
 		for (int i = 0; i < objs.Count; i++)
 		{
-			objs[i].tr.localPosition = Vector3.Lerp((Vector3)objs[i].startLocalPos, level.shuffleDummyTr.localPosition, t);
+			objs[i].tr.localPosition = Vector3.Lerp(objs[i].startLocalPos, level.shuffleDummyTr.localPosition, t);
 		}
 	}
 }
