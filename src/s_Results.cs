@@ -438,8 +438,6 @@ public class s_Results : MonoBehaviour
                 // check for runes impulse creation
                 if (task0runeIndex >= 0 && realRunes >= task0runeValue)
                 {
-                    int currentLevel = s_LevelOptions.instance.level;
-                    
                     CreateImpulse(task0runeIndex);
                     task0runeIndex = -1;
                 }
@@ -502,17 +500,17 @@ public class s_Results : MonoBehaviour
                     //
                     // set medal coin if 'task_1' is newly completed
                     //
-                    int level0 = s_LevelOptions.instance.level;
+                    int currentLevel = s_LevelOptions.instance.level;
                     // Progress 3 marks the task-1 medal; the check keeps a replay from paying the
                     // coin twice.
-                    if (task1completed && s_Player.saveData.data[s_Player.saveData.difficulty].levels[level0] < 3)
+                    if (task1completed && s_Player.saveData.data[s_Player.saveData.difficulty].levels[currentLevel] < 3)
                     {
                         task1data.task1_medal.gameObject.SetActive(true);
                         task1data.task1_medal.anim.Play("results_coin_show");
 
                         // save data
-                        s_Player.saveData.data[s_Player.saveData.difficulty].task1[level0] = true;
-                        s_Player.saveData.data[s_Player.saveData.difficulty].levels[level0] = 3;
+                        s_Player.saveData.data[s_Player.saveData.difficulty].task1[currentLevel] = true;
+                        s_Player.saveData.data[s_Player.saveData.difficulty].levels[currentLevel] = 3;
                         s_Player.saveData.data[s_Player.saveData.difficulty].coins++;
                     }
 
@@ -540,28 +538,28 @@ public class s_Results : MonoBehaviour
     //
     void CreateImpulse(int iStage)
     {
-        Vector2 A;
+        Vector2 startPos;
 
         if (bonusLevel)
         {
-            A = task1data.txtTask0Obj_value.transform.position;
+            startPos = task1data.txtTask0Obj_value.transform.position;
         }
         else
         {
-            A = task0data.txtTask0Obj_value.transform.position;
+            startPos = task0data.txtTask0Obj_value.transform.position;
         }
 
-        GameObject g = Instantiate(pResultsImpulse, A, Quaternion.identity);
+        GameObject g = Instantiate(pResultsImpulse, startPos, Quaternion.identity);
         s_ResultsImpulse impulse = g.GetComponent<s_ResultsImpulse>();
         if (impulse != null)
         {
             if (bonusLevel)
             {
-                impulse.StartMoving(iStage, A, task1data.task_0_stages[0], new Vector2(0, 0));
+                impulse.StartMoving(iStage, startPos, task1data.task_0_stages[0], new Vector2(0, 0));
             }
             else
             {
-                impulse.StartMoving(iStage, A, task0data.task_0_stages[iStage], new Vector2(0,0));
+                impulse.StartMoving(iStage, startPos, task0data.task_0_stages[iStage], new Vector2(0,0));
             }
             
         }
@@ -596,7 +594,7 @@ public class s_Results : MonoBehaviour
         int level = s_LevelOptions.instance.level;
         // Level 59 is treated as the last level of a difficulty; completing it marks the
         // difficulty done.
-        if (task0completed && level == 59)
+        if (task0completed && level == s_Player.levelsCount - 1)
         {
             if (!s_Player.saveData.completedDifficulties[s_Player.saveData.difficulty])
             {
@@ -719,7 +717,7 @@ public class s_Results : MonoBehaviour
 
         // Set early so Exit can go to the credits even if the player leaves before the impulse
         // arrives.
-        if (level == 59 && task0completed && !s_Player.saveData.completedDifficulties[s_Player.saveData.difficulty])
+        if (level == s_Player.levelsCount - 1 && task0completed && !s_Player.saveData.completedDifficulties[s_Player.saveData.difficulty])
         {
             s_Player.exitToCredits = true;
         }
@@ -819,8 +817,7 @@ public class s_Results : MonoBehaviour
         // Without task 0 complete, Continue reloads the current scene.
         if (!task0completed)
         {
-            string snm = SceneManager.GetActiveScene().name;
-            s_Fade.ChangeScene(snm, "middle", false);
+            s_Fade.ChangeScene(SceneManager.GetActiveScene().name, "middle", false);
         }
         else
         {
@@ -845,8 +842,7 @@ public class s_Results : MonoBehaviour
 
     public void Replay()
     {
-        string snm = SceneManager.GetActiveScene().name;
-        s_Fade.ChangeScene(snm, "middle", false);
+        s_Fade.ChangeScene(SceneManager.GetActiveScene().name, "middle", false);
         Close();
     }
 
