@@ -190,10 +190,10 @@ public class s_MainMenu : MonoBehaviour
 			sNewGame.Open();
 			return;
 		}
-		int gameMode = s_Player.GetLastOpenedLevel(s_Player.saveData.difficulty);
+		int lastOpenedLevel = s_Player.GetLastOpenedLevel(s_Player.saveData.difficulty);
 		// A last opened level of 1 or more means the player has already played, so the intro is
 		// skipped for the shop.
-		if (gameMode>=1)
+		if (lastOpenedLevel>=1)
 		{
 			s_Fade.ChangeScene("Shop", "middle", false);
 		}

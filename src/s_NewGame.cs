@@ -36,12 +36,12 @@ public class s_NewGame : MonoBehaviour
 		s_TextData.AssignText(txtNA, s_TextData.newGame_na);
 
 		// если hard уже был пройден ...
-		bool flag = s_Player.saveData.completedDifficulties[(int)TDifficulty.HARD];
+		bool hardcoreOpened = s_Player.saveData.completedDifficulties[(int)TDifficulty.HARD];
 		// или был открыт как cheat
-		if (!flag) flag = s_Common.cheatHardcoreOpened;
-		txtHardcore.SetActive(flag);
-		txtNA.SetActive(!flag);
-		hardcoreButton.Disabled = !flag;
+		if (!hardcoreOpened) hardcoreOpened = s_Common.cheatHardcoreOpened;
+		txtHardcore.SetActive(hardcoreOpened);
+		txtNA.SetActive(!hardcoreOpened);
+		hardcoreButton.Disabled = !hardcoreOpened;
 
 		gameObject.SetActive(true);
 
@@ -88,9 +88,9 @@ public class s_NewGame : MonoBehaviour
 		s_SaveData.SaveCurrentProfile();
 
 		// Если игрок уже проходил уровни, переходим в Магазин
-		int gameMode = s_Player.GetLastOpenedLevel(s_Player.saveData.difficulty);
+		int lastOpenedLevel = s_Player.GetLastOpenedLevel(s_Player.saveData.difficulty);
 		// Already played levels on this difficulty go to the shop, otherwise the intro plays.
-		if (gameMode>=1)
+		if (lastOpenedLevel>=1)
 		{
 			s_Fade.ChangeScene("Shop", "middle", false);
 		}

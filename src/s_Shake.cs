@@ -41,11 +41,11 @@ public class s_Shake : MonoBehaviour
 			transform.localPosition = startPos;
 			return;
 		}
-		float k = amplitude;
+		float currentAmplitude = amplitude;
 		if (fade > 0f && duration - timeCounter < fade)
 		{
-			k *= (duration - timeCounter) / fade;
+			currentAmplitude *= (duration - timeCounter) / fade;
 		}
-		transform.localPosition = startPos + new Vector3(Mathf.Sin(timeCounter * frequency) * k, Mathf.Cos(timeCounter * frequency * 1.3f) * k, 0f);
+		transform.localPosition = startPos + new Vector3(Mathf.Sin(timeCounter * frequency) * currentAmplitude, Mathf.Cos(timeCounter * frequency * 1.3f) * currentAmplitude, 0f);
 	}
 }
