@@ -22,8 +22,7 @@ public class s_HolyRune_Line : MonoBehaviour {
 		// Nothing is killed and the object is destroyed when the first step leaves the board.
 		if (InRange(iA+iDir, F.Point(0, 0), F.Point(width-1, height-1))) {
 			ParticleSystem[] fxAll = base.GetComponentsInChildren<ParticleSystem> ();
-			int fxCount = fxAll.Length;
-			for (int f = 0; f < fxCount; f++) {
+			for (int f = 0; f < fxAll.Length; f++) {
 				fxAll [f].startColor = this.colors [iCol];
 			}
 			int chainLenght = s_Player.GetUpgradeValue (9);

@@ -93,7 +93,7 @@ public class s_SpecialRunesKiller : MonoBehaviour
 		{
 			s_Camera_Displacement.instance.CreateDisplacementFx(tr.position, "camera_displacement_0", TDisplacementKind.RandomRotation, 0);
 
-			GameObject expObj = Instantiate(s_Prefabs.instance.effects.pSpecialRunesKillerExplosion) as GameObject;
+			GameObject expObj = Instantiate(s_Prefabs.instance.effects.pSpecialRunesKillerExplosion);
 			expObj.transform.parent = sLev.transform;
 			expObj.transform.position = new Vector3(C.x, C.y, 0);
 			expObj.name = "expObj";
