@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 /// <summary>
-/// Values are implicit, 0 to 2. Appending a member leaves existing stored values unchanged.
+/// Values are implicit, 0 to 4. Appending a member leaves existing stored values unchanged.
 /// </summary>
 public enum TGamePlay
 {
