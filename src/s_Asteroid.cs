@@ -103,7 +103,7 @@ public class s_Asteroid : MonoBehaviour
 
 		s_Camera_Displacement.instance.CreateDisplacementFx(B, "camera_displacement_0", TDisplacementKind.RandomRotation, 0);
 
-		GameObject expObj = Instantiate(s_Prefabs.instance.effects.pAsteroidExplosion) as GameObject;
+		GameObject expObj = Instantiate(s_Prefabs.instance.effects.pAsteroidExplosion);
 		expObj.transform.parent = s_Level.instance.transform;
 		expObj.transform.position = new Vector3(B.x, B.y, 0);
 		expObj.name = "expObj";
@@ -112,7 +112,7 @@ public class s_Asteroid : MonoBehaviour
 
 		expObj.GetComponent<s_Explosion>().Explode(pX, pY);
 
-		s_Player.Score(100);
+		s_Player.Score((int)TScore.asteroidKill);
 
         s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_asteroid_exp);
 	}

@@ -39,7 +39,7 @@ public class s_Game : MonoBehaviour {
 	}
 
 	public static void ShowLevelComplete () {
-		GameObject tObj = (GameObject)Instantiate(
+		Instantiate(
 			s_CommonPrefabs.instance.pLevelComplete, new Vector3(1.07f, 0, 0), Quaternion.identity );
 	}
 

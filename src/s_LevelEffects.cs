@@ -13,7 +13,7 @@ public class s_LevelEffects : MonoBehaviour {
 	}
 
 	public void InitializeLevelEffects(){
-		GameObject effect = (GameObject)Instantiate (s_Prefabs.instance.pChosenObjFx.gameObject);
+		GameObject effect = Instantiate (s_Prefabs.instance.pChosenObjFx.gameObject);
 		this.chosenObjFx = effect.GetComponent<s_ChosenObjectFx> ();
 		effect.name = "ChosenObjFx";
 		effect.transform.parent = this.transform;
