@@ -33,12 +33,12 @@ public class s_Shop_Upgrade : MonoBehaviour {
 	public void Initialize () {
 		int curLev = s_Player.GetLastOpenedLevel(s_Player.saveData.difficulty);
 		int len = segments.Length;
-		int max2 = 0;
+		int unlockedTiers = 0;
 		// Tiers unlock in order; the first tier whose openAtLevel is above the last opened level
 		// caps Max.
 		for(int i=0; i<len; i++){
 			if(openAtLevel[i] <= curLev){
-				max2 = i+1;
+				unlockedTiers = i+1;
 			}else{
 				break;
 			}
@@ -46,7 +46,7 @@ public class s_Shop_Upgrade : MonoBehaviour {
 
 		// Max is set before Blocked and Level, since Blocked turns off availability and Level
 		// lights segments.
-		Max = max2; 
+		Max = unlockedTiers; 
 		Avaliable = false;
 		UpdateButtonsStatus();
 		UpdatePrice();
@@ -116,11 +116,11 @@ public class s_Shop_Upgrade : MonoBehaviour {
 
 	public void Inc(){
 		if(s_Shop.instance.CanIncrease(localKind, side)){
-			int max = segments.Length;
-			if(Level<max){
+			int len = segments.Length;
+			if(Level<len){
 				if(Level<Max){
 					// Price of the next tier, the segment at the current Level.
-					int levPrice = segments[Level-1+1].price;
+					int levPrice = segments[Level].price;
 					if(s_Player.saveData.data[s_Player.saveData.difficulty].coins >= levPrice){
 						// The impulse flies to the tier being bought, the one Level indexes before
 						// it rises (as Dec hides the tier Level indexes after it falls).
@@ -228,7 +228,7 @@ public class s_Shop_Upgrade : MonoBehaviour {
 
 	void CreateImpulse(){
 		GameObject curImpulse;
-		curImpulse = Instantiate(s_ShopPrefabs.instance.pShopUpgradeImpulse, transform.position, Quaternion.identity) as GameObject;
+		curImpulse = Instantiate(s_ShopPrefabs.instance.pShopUpgradeImpulse, transform.position, Quaternion.identity);
 		curImpulse.name = "upgradeImpulseObj";
 
 		// A target with no impulseTarget falls back to its own transform.
@@ -242,7 +242,7 @@ public class s_Shop_Upgrade : MonoBehaviour {
 				equipmentTargets_pair[Level].impulseTarget = equipmentTargets_pair[Level].transform;
 			}
 			GameObject curImpulse2;
-			curImpulse2 = Instantiate(s_ShopPrefabs.instance.pShopUpgradeImpulse, transform.position, Quaternion.identity) as GameObject;
+			curImpulse2 = Instantiate(s_ShopPrefabs.instance.pShopUpgradeImpulse, transform.position, Quaternion.identity);
 			curImpulse2.GetComponent<s_Shop_UpgradeImpulse>().StartMoving(this, equipmentTargets_pair[Level], bOffset);
 		}
 
