@@ -94,29 +94,29 @@ public class s_ResultsImpulse : MonoBehaviour
 
                     // to save data
                     int level = s_LevelOptions.instance.level;
-                    s_Results mres = s_Results.instance;
+                    s_Results results = s_Results.instance;
 
                     {
                         // Saved on arrival, not when the results open, so leaving early does not
                         // record the stage.
                         s_Player.saveData.data[s_Player.saveData.difficulty].task0[level, stageIndex] = true;
-                        mres.task0data.task_0_stages[stageIndex].IsEnabled = true;
+                        results.task0data.task_0_stages[stageIndex].IsEnabled = true;
                     }
 
-                    if (mres.task1data.task_0_stages[stageIndex] != null)
+                    if (results.task1data.task_0_stages[stageIndex] != null)
                     {
-                        mres.task1data.task_0_stages[stageIndex].IsEnabled = true;
+                        results.task1data.task_0_stages[stageIndex].IsEnabled = true;
                     }
 
 
                     // set visible medal
-                    if (mres.task0completed)
+                    if (results.task0completed)
                     {
-                        mres.task0data.task0_medal.gameObject.SetActive(true);
-                        mres.task1data.task0_medal.gameObject.SetActive(true);
+                        results.task0data.task0_medal.gameObject.SetActive(true);
+                        results.task1data.task0_medal.gameObject.SetActive(true);
 
-                        mres.task0data.task0_medal.anim.Play("results_coin_show");
-                        mres.task1data.task0_medal.anim.Play("results_coin_show");
+                        results.task0data.task0_medal.anim.Play("results_coin_show");
+                        results.task1data.task0_medal.anim.Play("results_coin_show");
 
                         // SFX
                         s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_results_coin);
@@ -134,7 +134,7 @@ public class s_ResultsImpulse : MonoBehaviour
                         // Check if the last level was completed
                         // so the next difficulty gets unlocked
                         //
-                        if (level == 59)
+                        if (level == s_Player.levelsCount - 1)
                         {
                             if (!s_Player.saveData.completedDifficulties[s_Player.saveData.difficulty])
                             {
@@ -175,8 +175,7 @@ public class s_ResultsImpulse : MonoBehaviour
                 }
 
                 // make bézier curve
-                Vector3 bezierPos = F.AS_BezierCurve(A, B, C, timeCounter);
-                tr.position = bezierPos;
+                tr.position = F.AS_BezierCurve(A, B, C, timeCounter);
                 break;
 
 
