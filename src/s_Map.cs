@@ -39,22 +39,22 @@ public class s_Map : MonoBehaviour
         s_TextData.AssignText(commonResults_runesCaption, s_TextData.commonResults_runes);
         s_TextData.AssignText(commonResults_scoreCaption, s_TextData.commonResults_score);
 
-        int l = s_Player.saveData.data[s_Player.saveData.difficulty].bestRunes.Length;
-        int sum = 0;
-        for (int i = 0; i < l; i++)
+        int len = s_Player.saveData.data[s_Player.saveData.difficulty].bestRunes.Length;
+        int runesSum = 0;
+        for (int i = 0; i < len; i++)
         {
-            sum += s_Player.saveData.data[s_Player.saveData.difficulty].bestRunes[i];
+            runesSum += s_Player.saveData.data[s_Player.saveData.difficulty].bestRunes[i];
         }
-        commonResults_runesValue.text = sum.ToString();
+        commonResults_runesValue.text = runesSum.ToString();
 
-        l = s_Player.saveData.data[s_Player.saveData.difficulty].bestScore.Length;
+        len = s_Player.saveData.data[s_Player.saveData.difficulty].bestScore.Length;
         // Score total is summed into a long so that many best scores do not overflow an int.
-        long sum1 = 0L;
-        for (int i = 0; i < l; i++)
+        long scoreSum = 0L;
+        for (int i = 0; i < len; i++)
         {
-            sum1 += s_Player.saveData.data[s_Player.saveData.difficulty].bestScore[i];
+            scoreSum += s_Player.saveData.data[s_Player.saveData.difficulty].bestScore[i];
         }
-        commonResults_scoreValue.text = sum1.ToString();
+        commonResults_scoreValue.text = scoreSum.ToString();
     }
 
     [HideInInspector]
@@ -71,8 +71,7 @@ public class s_Map : MonoBehaviour
             Levels[i].Status = s_Player.saveData.data[s_Player.saveData.difficulty].levels[i];
         }
 
-        int avaliablePack = s_Player.GetAvaliablePack();
-        sMapSphere.SetFillColor(avaliablePack);
+        sMapSphere.SetFillColor(s_Player.GetAvaliablePack());
         
     }
 
@@ -98,8 +97,7 @@ public class s_Map : MonoBehaviour
         s_MapPlayer mp = sPlayerObj.gameObject.GetComponent<s_MapPlayer>();
         if (mp != null)
         {
-            int avaliablePack = s_Player.GetAvaliablePack();
-            mp.FxKind = avaliablePack;
+            mp.FxKind = s_Player.GetAvaliablePack();
             mp.SlotFx = Levels[lastLevel].additionalTask;
         }
     }
