@@ -47,15 +47,15 @@ public class s_BonusOrb_ring : MonoBehaviour {
 
             // Angle limit in radians for the current fill: progress 0.5 gives about 3.14, half a
             // turn.
-            float i_360 = 6.28f * realProgress;
+            float maxAngle = 6.28f * realProgress;
 
 
-            float f = Random.Range(1f, 2f);
+            float rndFactor = Random.Range(1f, 2f);
             // Speed and emission scale with progress, so at zero progress the spark stays still
             // and emits nothing.
-            timeCounter += Time.deltaTime * (speed * f * progress);
+            timeCounter += Time.deltaTime * (speed * rndFactor * progress);
             // Past the filled arc the spark jumps back to angle 0 and runs the arc again.
-            if (timeCounter >= i_360)
+            if (timeCounter >= maxAngle)
                 timeCounter = 0f;
 
 

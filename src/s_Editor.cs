@@ -85,7 +85,7 @@ public class s_Editor : MonoBehaviour {
         }
     }
 
-    public s_EditorObject GetNearestEditorObjByMousePos(Vector2 v)
+    public s_EditorObject GetNearestEditorObjByMousePos(Vector2 mousePos)
     {
         s_EditorObject result = null;
         // Start distance is just a large sentinel; an object is only picked when it is also closer
@@ -95,7 +95,7 @@ public class s_Editor : MonoBehaviour {
 
         for(int i=0; i<length; i++)
         {
-            float iDist = Vector2.Distance(v, (Vector2)editorObjects[i].transform.position);
+            float iDist = Vector2.Distance(mousePos, (Vector2)editorObjects[i].transform.position);
 
             if(iDist < dist)
             {
