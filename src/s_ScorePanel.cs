@@ -31,9 +31,7 @@ public class s_ScorePanel : MonoBehaviour
                 realScore = s_Player.levelScore;
             }
 
-            int scoreInt = (int)realScore;
-
-            scoreTxt.text = scoreInt.ToString();
+            scoreTxt.text = ((int)realScore).ToString();
         }
     }
 }
