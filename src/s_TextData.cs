@@ -630,24 +630,24 @@ public class s_TextData
     /// </summary>
     static void Load (string nodeName, XmlNode iNode_txt, XmlNode iNode_prms, ref txt_Text iVar)
     {
-        XmlNode _node1 = iNode_txt;
-        XmlNode _node2 = iNode_prms.SelectSingleNode(nodeName);
-        if (_node1 != null)
+        XmlNode _nodeTxt = iNode_txt;
+        XmlNode _nodePrms = iNode_prms.SelectSingleNode(nodeName);
+        if (_nodeTxt != null)
         {
             // A missing text attribute sets the text to empty rather than keeping the earlier
             // value, so an override file that lacks a key blanks that string.
-            iVar.text = F.TryParseString(_node1.Attributes[nodeName], string.Empty);
+            iVar.text = F.TryParseString(_nodeTxt.Attributes[nodeName], string.Empty);
         }
-        if (_node2 != null)
+        if (_nodePrms != null)
         {
-            iVar.fontSize = F.TryParseFloat(_node2.Attributes["fontSize"], 12f);
-            iVar.spacing = F.TryParseFloat(_node2.Attributes["spacing"], 0f);
-            iVar.leading = F.TryParseFloat(_node2.Attributes["leading"], 0f);
-            iVar.alignmentX = F.TryParseInt(_node2.Attributes["alignmentX"], 1);
-            iVar.alignmentY = F.TryParseInt(_node2.Attributes["alignmentY"], 1);
-            iVar.wordWrap = F.TryParseBool(_node2.Attributes["wordWrap"], true);
-            iVar.textOffSet = F.TryParseVector2(_node2.SelectSingleNode("textOffSet"), new Vector2(0f, 0f));
-            iVar.textScale = F.TryParseVector3(_node2.SelectSingleNode("textScale"), new Vector3(1f, 1f, 1f));
+            iVar.fontSize = F.TryParseFloat(_nodePrms.Attributes["fontSize"], 12f);
+            iVar.spacing = F.TryParseFloat(_nodePrms.Attributes["spacing"], 0f);
+            iVar.leading = F.TryParseFloat(_nodePrms.Attributes["leading"], 0f);
+            iVar.alignmentX = F.TryParseInt(_nodePrms.Attributes["alignmentX"], 1);
+            iVar.alignmentY = F.TryParseInt(_nodePrms.Attributes["alignmentY"], 1);
+            iVar.wordWrap = F.TryParseBool(_nodePrms.Attributes["wordWrap"], true);
+            iVar.textOffSet = F.TryParseVector2(_nodePrms.SelectSingleNode("textOffSet"), new Vector2(0f, 0f));
+            iVar.textScale = F.TryParseVector3(_nodePrms.SelectSingleNode("textScale"), new Vector3(1f, 1f, 1f));
         }
     }
 
@@ -657,47 +657,47 @@ public class s_TextData
     /// </summary>
     static void Load(string nodeName, XmlNode iNode_txt, XmlNode iNode_prms, ref txt_Button iVar)
     {
-        XmlNode _node1 = iNode_txt;
-        XmlNode _node2 = iNode_prms.SelectSingleNode(nodeName);
-        if (_node1 != null)
+        XmlNode _nodeTxt = iNode_txt;
+        XmlNode _nodePrms = iNode_prms.SelectSingleNode(nodeName);
+        if (_nodeTxt != null)
         {
-            iVar.text = F.TryParseString(_node1.Attributes[nodeName], string.Empty);            
+            iVar.text = F.TryParseString(_nodeTxt.Attributes[nodeName], string.Empty);            
         }
-        if (_node2 != null)
+        if (_nodePrms != null)
         {
             // The defaults here differ from the tutorial template default of 2, so a missing
             // attribute gives a different template per kind.
-            iVar.template = F.TryParseInt(_node2.Attributes["template"], 250);
-            iVar.fontSize = F.TryParseFloat(_node2.Attributes["fontSize"], 12f);
-            iVar.spacing = F.TryParseFloat(_node2.Attributes["spacing"], 0f);
-            iVar.leading = F.TryParseFloat(_node2.Attributes["leading"], 0f);
-            iVar.alignmentX = F.TryParseInt(_node2.Attributes["alignmentX"], 1);
-            iVar.alignmentY = F.TryParseInt(_node2.Attributes["alignmentY"], 1);
-            iVar.wordWrap = F.TryParseBool(_node2.Attributes["wordWrap"], true);
-            iVar.buttonScale = F.TryParseVector3(_node2.SelectSingleNode("buttonScale"), new Vector3(1f, 1f, 1f));            
-            iVar.textOffSet = F.TryParseVector2(_node2.SelectSingleNode("textOffSet"), new Vector2(0f, 0f));
-            iVar.textScale = F.TryParseVector3(_node2.SelectSingleNode("textScale"), new Vector3(1f, 1f, 1f));
+            iVar.template = F.TryParseInt(_nodePrms.Attributes["template"], 250);
+            iVar.fontSize = F.TryParseFloat(_nodePrms.Attributes["fontSize"], 12f);
+            iVar.spacing = F.TryParseFloat(_nodePrms.Attributes["spacing"], 0f);
+            iVar.leading = F.TryParseFloat(_nodePrms.Attributes["leading"], 0f);
+            iVar.alignmentX = F.TryParseInt(_nodePrms.Attributes["alignmentX"], 1);
+            iVar.alignmentY = F.TryParseInt(_nodePrms.Attributes["alignmentY"], 1);
+            iVar.wordWrap = F.TryParseBool(_nodePrms.Attributes["wordWrap"], true);
+            iVar.buttonScale = F.TryParseVector3(_nodePrms.SelectSingleNode("buttonScale"), new Vector3(1f, 1f, 1f));            
+            iVar.textOffSet = F.TryParseVector2(_nodePrms.SelectSingleNode("textOffSet"), new Vector2(0f, 0f));
+            iVar.textScale = F.TryParseVector3(_nodePrms.SelectSingleNode("textScale"), new Vector3(1f, 1f, 1f));
         }
     }
 
     static bool Load(string nodeName, XmlNode iNode_txt, XmlNode iNode_prms, ref txt_Message iVar)
     {
-        XmlNode _node1 = iNode_txt;
-        XmlNode _node2 = iNode_prms.SelectSingleNode(nodeName);
+        XmlNode _nodeTxt = iNode_txt;
+        XmlNode _nodePrms = iNode_prms.SelectSingleNode(nodeName);
         // Unlike the txt_Text and txt_Button loaders, a message is only read when its params entry
         // exists; with no params entry the text is left untouched and false is returned, even if
         // the text attribute is present.
-        if (_node2 != null)
+        if (_nodePrms != null)
         {
-            iVar.text = F.TryParseString(_node1.Attributes[nodeName], string.Empty);
+            iVar.text = F.TryParseString(_nodeTxt.Attributes[nodeName], string.Empty);
         }
         else
         {
             return false;
         }
-        if (_node2 != null)
+        if (_nodePrms != null)
         {
-            iVar.height = F.TryParseFloat(_node2.Attributes["height"], 0.5f);
+            iVar.height = F.TryParseFloat(_nodePrms.Attributes["height"], 0.5f);
             // Height is clamped to the range 0.17 to 1; a value of 1.4 becomes 1 and 0.05 becomes
             // 0.17, while a missing attribute gives 0.5.
             if (iVar.height > 1f) {
@@ -707,48 +707,48 @@ public class s_TextData
                 iVar.height = 0.17f;
             }
 
-            iVar.fontSize = F.TryParseFloat(_node2.Attributes["fontSize"], 12f);
-            iVar.spacing = F.TryParseFloat(_node2.Attributes["spacing"], 0f);
-            iVar.leading = F.TryParseFloat(_node2.Attributes["leading"], 0f);
-            iVar.alignmentX = F.TryParseInt(_node2.Attributes["alignmentX"], 1);
-            iVar.alignmentY = F.TryParseInt(_node2.Attributes["alignmentY"], 1);
-            iVar.wordWrap = F.TryParseBool(_node2.Attributes["wordWrap"], true);
-            iVar.textOffSet = F.TryParseVector2(_node2.SelectSingleNode("textOffSet"), new Vector2(0f, 0f));
-            iVar.textScale = F.TryParseVector3(_node2.SelectSingleNode("textScale"), new Vector3(1f, 1f, 1f));
-            iVar.offSet = F.TryParseVector2(_node2.SelectSingleNode("offSet"), new Vector2(0f, 0f));
-            iVar.scale = F.TryParseVector3(_node2.SelectSingleNode("scale"), new Vector3(1f, 1f, 1f));
-            iVar.fadeinText = F.TryParseBool(_node2.Attributes["fadeinText"], false);
+            iVar.fontSize = F.TryParseFloat(_nodePrms.Attributes["fontSize"], 12f);
+            iVar.spacing = F.TryParseFloat(_nodePrms.Attributes["spacing"], 0f);
+            iVar.leading = F.TryParseFloat(_nodePrms.Attributes["leading"], 0f);
+            iVar.alignmentX = F.TryParseInt(_nodePrms.Attributes["alignmentX"], 1);
+            iVar.alignmentY = F.TryParseInt(_nodePrms.Attributes["alignmentY"], 1);
+            iVar.wordWrap = F.TryParseBool(_nodePrms.Attributes["wordWrap"], true);
+            iVar.textOffSet = F.TryParseVector2(_nodePrms.SelectSingleNode("textOffSet"), new Vector2(0f, 0f));
+            iVar.textScale = F.TryParseVector3(_nodePrms.SelectSingleNode("textScale"), new Vector3(1f, 1f, 1f));
+            iVar.offSet = F.TryParseVector2(_nodePrms.SelectSingleNode("offSet"), new Vector2(0f, 0f));
+            iVar.scale = F.TryParseVector3(_nodePrms.SelectSingleNode("scale"), new Vector3(1f, 1f, 1f));
+            iVar.fadeinText = F.TryParseBool(_nodePrms.Attributes["fadeinText"], false);
         }
         return true;
     }
 
     static bool Load(string nodeName, XmlNode iNode_txt, XmlNode iNode_prms, ref txt_Tutorial iVar)
     {
-        XmlNode _node1 = iNode_txt;
-        XmlNode _node2 = iNode_prms.SelectSingleNode(nodeName);
+        XmlNode _nodeTxt = iNode_txt;
+        XmlNode _nodePrms = iNode_prms.SelectSingleNode(nodeName);
         // The params entry, not the text attribute, decides whether this item exists; the list
         // loader below relies on that false return to stop.
-        if (_node2 != null)
+        if (_nodePrms != null)
         {
-            iVar.text = F.TryParseString(_node1.Attributes[nodeName], string.Empty);
+            iVar.text = F.TryParseString(_nodeTxt.Attributes[nodeName], string.Empty);
         }
         else
         {
             return false;
         }
-        if (_node2 != null)
+        if (_nodePrms != null)
         {
-            iVar.template = F.TryParseInt(_node2.Attributes["template"], 2);
-            iVar.fontSize = F.TryParseFloat(_node2.Attributes["fontSize"], 12f);
-            iVar.spacing = F.TryParseFloat(_node2.Attributes["spacing"], 0f);
-            iVar.leading = F.TryParseFloat(_node2.Attributes["leading"], 0f);
-            iVar.alignmentX = F.TryParseInt(_node2.Attributes["alignmentX"], 1);
-            iVar.alignmentY = F.TryParseInt(_node2.Attributes["alignmentY"], 1);
-            iVar.wordWrap = F.TryParseBool(_node2.Attributes["wordWrap"], true);
-            iVar.textOffSet = F.TryParseVector2(_node2.SelectSingleNode("textOffSet"), new Vector2(0f, 0f));
-            iVar.textScale = F.TryParseVector3(_node2.SelectSingleNode("textScale"), new Vector3(1f, 1f, 1f));
-            iVar.offSet = F.TryParseVector2(_node2.SelectSingleNode("offSet"), new Vector2(0f, 0f));
-            iVar.scale = F.TryParseVector3(_node2.SelectSingleNode("scale"), new Vector3(1f, 1f, 1f));
+            iVar.template = F.TryParseInt(_nodePrms.Attributes["template"], 2);
+            iVar.fontSize = F.TryParseFloat(_nodePrms.Attributes["fontSize"], 12f);
+            iVar.spacing = F.TryParseFloat(_nodePrms.Attributes["spacing"], 0f);
+            iVar.leading = F.TryParseFloat(_nodePrms.Attributes["leading"], 0f);
+            iVar.alignmentX = F.TryParseInt(_nodePrms.Attributes["alignmentX"], 1);
+            iVar.alignmentY = F.TryParseInt(_nodePrms.Attributes["alignmentY"], 1);
+            iVar.wordWrap = F.TryParseBool(_nodePrms.Attributes["wordWrap"], true);
+            iVar.textOffSet = F.TryParseVector2(_nodePrms.SelectSingleNode("textOffSet"), new Vector2(0f, 0f));
+            iVar.textScale = F.TryParseVector3(_nodePrms.SelectSingleNode("textScale"), new Vector3(1f, 1f, 1f));
+            iVar.offSet = F.TryParseVector2(_nodePrms.SelectSingleNode("offSet"), new Vector2(0f, 0f));
+            iVar.scale = F.TryParseVector3(_nodePrms.SelectSingleNode("scale"), new Vector3(1f, 1f, 1f));
         }
         return true;
     }
