@@ -69,10 +69,10 @@ public class s_CheckBox : s_Button
         {
             if(owner.name == "Options")
             {
-                s_Options o = owner.GetComponent<s_Options>();
-                if (o != null)
+                s_Options sOptions = owner.GetComponent<s_Options>();
+                if (sOptions != null)
                 {
-                    o.InitializeDifficultyCheckboxes();
+                    sOptions.InitializeDifficultyCheckboxes();
                 }
             }
         }
@@ -84,17 +84,17 @@ public class s_CheckBox : s_Button
         // rechecks all three boxes instead of toggling this one.
         if (checkBoxName == TCheckBoxName.Normal)
         {
-            s_Player.saveData.difficulty = 0;
+            s_Player.saveData.difficulty = (int)TDifficulty.NORMAL;
             UpdateDifficulty();
         }
         else if (checkBoxName == TCheckBoxName.Hard)
         {
-            s_Player.saveData.difficulty = 1;
+            s_Player.saveData.difficulty = (int)TDifficulty.HARD;
             UpdateDifficulty();
         }
         else if (checkBoxName == TCheckBoxName.Hardcore)
         {
-            s_Player.saveData.difficulty = 2;
+            s_Player.saveData.difficulty = (int)TDifficulty.HARDCORE;
             UpdateDifficulty();
         }
         else

@@ -33,7 +33,7 @@ public class SaveData
 		fileName = string.Empty;
 
 		tutorial = true;
-		difficulty = 0;
+		difficulty = (int)TDifficulty.NORMAL;
 		difficultyWasChosen = false;
 
 		completedDifficulties = new bool[3];
@@ -47,7 +47,7 @@ public class SaveData
 		turtleTime = 0;
 		bestLevelScore = 0;
 
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < data.Length; i++)
 		{
 			data[i].score = 0;
 			data[i].coins = 0;
@@ -168,7 +168,7 @@ public class s_Player : MonoBehaviour
 	{
 		int level = GetLastOpenedLevel(saveData.difficulty);
 
-		for(int i = 0; i < 4; i++)
+		for(int i = 0; i < levelPacks.Length; i++)
         {
 			if(level < levelPacks[i])
 				return i;
@@ -183,7 +183,7 @@ public class s_Player : MonoBehaviour
 	/// <returns></returns>
 	public static int GetRuneColorFromLevel(int iLevel)
 	{
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < levelPacks.Length; i++)
 		{
 			if (iLevel < levelPacks[i])
 			{
@@ -201,7 +201,7 @@ public class s_Player : MonoBehaviour
 	public static int GetMaxUpgradesCount()
 	{
 		int[] counter = new int[3];
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < saveData.data.Length; i++)
 		{
 			for (int j = 0, upgradesCount = saveData.data[i].upgrades.Length; j < upgradesCount; j++)
 			{
@@ -283,7 +283,7 @@ public class s_Player : MonoBehaviour
 		saveData.fileName = iFile;
 		saveData.tutorial = true;		
 
-		for (int d = 0; d < 3; d++)
+		for (int d = 0; d < saveData.data.Length; d++)
 		{
 			saveData.data[d].score = 0;
 			saveData.data[d].coins = 0;
@@ -311,7 +311,7 @@ public class s_Player : MonoBehaviour
 			}
 		}
 
-		saveData.difficulty = 0;
+		saveData.difficulty = (int)TDifficulty.NORMAL;
 		saveData.difficultyWasChosen = false;
 
 		saveData.completedDifficulties = new bool[3];
