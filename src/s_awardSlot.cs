@@ -56,23 +56,23 @@ public class s_awardSlot : MonoBehaviour
 
         for (int i=0; i<2; i++)
         {
-            float progress = (float)s_Awards.values[this.awardIndex, i] / (float)s_Awards.values[this.awardIndex, 2];
+            float medalProgress = (float)s_Awards.values[this.awardIndex, i] / (float)s_Awards.values[this.awardIndex, 2];
 
             if (awardIndex == 6)
             {
-                int awa = s_Awards.values[this.awardIndex, i];
-                int awa_0 = s_Awards.values[this.awardIndex, 0];
-                int awa_2 = s_Awards.values[this.awardIndex, 2];
+                int threshold = s_Awards.values[this.awardIndex, i];
+                int bronze = s_Awards.values[this.awardIndex, 0];
+                int gold = s_Awards.values[this.awardIndex, 2];
 
                 // Award 6 flips the scale so lower times sit further right; bronze 40 maps to
                 // 0.45, silver 27 to 0.775 (gold 18, bronze 40).
-                progress = (1f - ((float)awa / (float)awa_0)) + ((float)awa_2 / (float)awa_0);
+                medalProgress = (1f - ((float)threshold / (float)bronze)) + ((float)gold / (float)bronze);
             }
 
 
             Vector3 pos = this.medalsTr[i].localPosition;
 
-            this.medalsTr[i].localPosition = new Vector3(-1.085f + (progress * 2.17f), pos.y, pos.z);
+            this.medalsTr[i].localPosition = new Vector3(-1.085f + (medalProgress * 2.17f), pos.y, pos.z);
 
             // A marker stays visible only until its medal is earned, and never shows for gold-only
             // awards.
@@ -206,11 +206,11 @@ public class s_awardSlot : MonoBehaviour
         float pr = (float)this.awardValue / (float)s_Awards.values[this.awardIndex, 2];
         if (awardIndex == 6)
         {
-            int awa = s_Awards.values[this.awardIndex, 0];
-            int awa_2 = s_Awards.values[this.awardIndex, 2];
+            int bronze = s_Awards.values[this.awardIndex, 0];
+            int gold = s_Awards.values[this.awardIndex, 2];
             // For award 6, with bronze 40 and gold 18, a 30 s kill gives 1 - 0.75 + 0.45 = 0.7 and
             // an 18 s kill gives exactly 1.
-            pr = 1f - ((float)awardValue / (float)awa) + ((float)awa_2 / (float)awa);
+            pr = 1f - ((float)awardValue / (float)bronze) + ((float)gold / (float)bronze);
         }
 
         
