@@ -69,7 +69,7 @@ public class s_IGM : MonoBehaviour
     {
         if (Visible)
         {
-            bool foundButton = false;
+            bool cursorOut = false;
 
             //mouse click
             if ((s_Common.CheckMouseBlock(TCheckMouseBlock.IGM)) && (!isAnimation))
@@ -83,14 +83,12 @@ public class s_IGM : MonoBehaviour
                 //положение курсора на экране
                 mPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
-                // UpdateCursor returns true when a button was hit, so foundButton here actually
-                // means no button was under the cursor.
-                foundButton = !s_Button.UpdateCursor(mPos, this.gameObject);
+                cursorOut = !s_Button.UpdateCursor(mPos, this.gameObject);
 
                 if (Input.GetButtonDown("Fire1"))
                 {
                     // A click outside every button closes the menu.
-                    if (foundButton)
+                    if (cursorOut)
                     {
                         Close();
                     }

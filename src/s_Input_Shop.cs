@@ -32,9 +32,7 @@ public class s_Input_Shop : MonoBehaviour
                 return;
             }
 
-            // Despite its name, this stays true only while no hit carries the "Button" tag, and so
-            // gates the upgrade hover pass below.
-            bool isButtonExist = true;
+            bool noButtonHit = true;
 
             Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             RaycastHit2D[] hitsAll = Physics2D.RaycastAll(mousePos, Vector2.zero);
@@ -45,7 +43,7 @@ public class s_Input_Shop : MonoBehaviour
                 {
                     if (objHit.CompareTag("Button"))
                     {
-                        isButtonExist = false;
+                        noButtonHit = false;
                         s_Button button = objHit.GetComponent<s_Button>();
                         button.LightUp();
                         button.OnOver();
@@ -64,7 +62,7 @@ public class s_Input_Shop : MonoBehaviour
                 }
             }
 
-            if (isButtonExist)
+            if (noButtonHit)
             {
                 bool isUpgradeExist = false;
                 // Unlike the button loop, every upgrade under the cursor gets OnOver, not just the

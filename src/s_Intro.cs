@@ -32,7 +32,7 @@ public class s_Intro : MonoBehaviour
 		instance = this;
 
 		skipTxt.text = s_TextData.skip;
-		for (int i = clickToContinueTxt.Length, j = 0; j < i; j++)
+		for (int count = clickToContinueTxt.Length, j = 0; j < count; j++)
         {
 			clickToContinueTxt[j].text = s_TextData.clickToContinue;
 		}
@@ -142,8 +142,7 @@ public class s_Intro : MonoBehaviour
 
 		if (Input.GetButtonDown("Fire1"))
 		{
-			bool pressed = !s_Button.UpdateCursor(cursor, gameObject);
-			if (pressed)
+			if (!s_Button.UpdateCursor(cursor, gameObject))
 			{
 				switch (animStage)
 				{
