@@ -84,8 +84,8 @@ public class s_BonusImpulse : MonoBehaviour {
 
         // Displacement x is scaled by the aspect ratio against 16:9, as in s_DisplacementObj; on a
         // 1920x1080 screen disp_w is 1, on 2400x1080 it is 0.45/0.5625 = 0.8.
-        float rc = (float)Screen.height / (float)Screen.width;
-        disp_w = rc / (9f/16f);
+        float ratio = (float)Screen.height / (float)Screen.width;
+        disp_w = ratio / (9f/16f);
 
         dispTr.position = new Vector3(tr.position.x * disp_w, tr.position.y);
 
@@ -213,7 +213,7 @@ public class s_BonusImpulse : MonoBehaviour {
 
         s_Game.instance.shake.DoShake(1.2f, 22f, 1.2f, 100f, 1.2f);
 
-        s_Player.Score(150);
+        s_Player.Score((int)TScore.bonusImpulse);
 
         sLev.sphereBonusObjectsCount--;
 
