@@ -58,7 +58,7 @@ public class s_Platforms : MonoBehaviour
 		platform.AssignDefence(platform.defence - 1);
 
 		// As with walls, the explosion is picked by the defence left.
-		GameObject expObj = Instantiate(s_Prefabs.instance.effects.pPlatformExplosions[platform.defence]) as GameObject;
+		GameObject expObj = Instantiate(s_Prefabs.instance.effects.pPlatformExplosions[platform.defence]);
 		expObj.transform.parent = transform;
 		expObj.transform.position = platform.transform.position;
 		expObj.name = "platformExpObj";

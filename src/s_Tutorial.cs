@@ -476,8 +476,7 @@ public class s_Tutorial:MonoBehaviour
 			s_TutorialObject sTutObj = instance.sTutObjs[instance.stage];
 			if (sTutObj != null)
 			{
-				int len = sTutObj.forceGolemTargets.Count;
-				if (len > 0)
+				if (sTutObj.forceGolemTargets.Count > 0)
 				{
 					point = sTutObj.forceGolemTargets[0];
 					sTutObj.forceGolemTargets.RemoveAt(0);
@@ -610,8 +609,7 @@ public class s_Tutorial:MonoBehaviour
 	{
 		// The copy is initialized by Open right away rather than waiting for Start.
 		GameObject go = Instantiate(iObject.gameObject, new Vector3(0, 0, 0), Quaternion.identity);
-		s_Tutorial ct = go.GetComponent<s_Tutorial>();
-		ct.Open();
+		go.GetComponent<s_Tutorial>().Open();
 	}
 
 }
