@@ -338,11 +338,11 @@ public class s_BonusOrb : MonoBehaviour
     }
 
     
-    public void ActivateBonus(int val)
+    public void ActivateBonus(int bonusIndex)
     {
         s_Level level = s_Level.instance;
 
-        switch (val)
+        switch (bonusIndex)
         {
             //---- 0) Asteroids KILLERS
             case 0:
@@ -352,7 +352,7 @@ public class s_BonusOrb : MonoBehaviour
                 for (int i = 0, l=points0.Count; i<l; i++)
                 {
                     //--- CREATE IMPULSE
-                    GameObject impulseObj = Instantiate(s_Prefabs.instance.effects.pAsteroid) as GameObject;
+                    GameObject impulseObj = Instantiate(s_Prefabs.instance.effects.pAsteroid);
 
                     impulseObj.transform.parent = level.transform;
                     impulseObj.name = "asteroidObj_" + i;
@@ -366,39 +366,39 @@ public class s_BonusOrb : MonoBehaviour
                     asteroidImpulse.StartFlying(pX, pY, delay);
                 }
 
-                s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_sphereBonus_activate[val]);
+                s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_sphereBonus_activate[bonusIndex]);
                 break;
 
             //----- 1) TIME IMPULSE
             case 1:
                 // Nothing spawns and no sound plays when the level has no special rune.
-                TPoint p1 = level.GetRandomSpecialRune();
-                if (p1 != null)
+                TPoint runeTarget = level.GetRandomSpecialRune();
+                if (runeTarget != null)
                 {
-                    GameObject impulseObj = Instantiate(s_Prefabs.instance.effects.pSpecialRunesKiller) as GameObject;
+                    GameObject impulseObj = Instantiate(s_Prefabs.instance.effects.pSpecialRunesKiller);
 
                     impulseObj.transform.parent = level.transform;
                     impulseObj.transform.position = new Vector3(-5.12f, -1.78f, 0f);
                     impulseObj.name = "timeImpulseObj_";
 
                     s_SpecialRunesKiller specialRuneKiller = impulseObj.GetComponent<s_SpecialRunesKiller>();
-                    specialRuneKiller.StartMoving(p1);
-                    s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_sphereBonus_activate[val]);
+                    specialRuneKiller.StartMoving(runeTarget);
+                    s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_sphereBonus_activate[bonusIndex]);
                 }
 
                 break;
 
             //---- 2) SCORE IMPULSE
             case 2:
-                int val5 = s_Player.GetUpgradeValue(4);
+                int scoreImpulseCount = s_Player.GetUpgradeValue(4);
 
                 Vector3 from = this.targetTr.position;
                 Vector3 to = new Vector3(-6.5f, 4.5f, 0f);
                 Vector3 scoreFrom = s_Game.instance.scorePanel.transform.position;
 
-                for (int i=0; i<val5; i++)
+                for (int i=0; i<scoreImpulseCount; i++)
                 {
-                    GameObject impulseObj = Instantiate(s_Prefabs.instance.effects.pScoreImpulse, from, Quaternion.identity) as GameObject;
+                    GameObject impulseObj = Instantiate(s_Prefabs.instance.effects.pScoreImpulse, from, Quaternion.identity);
 
                     impulseObj.transform.parent = s_Level.instance.transform;
                     impulseObj.name = "timeScoreObj_" + i;
@@ -406,18 +406,18 @@ public class s_BonusOrb : MonoBehaviour
                     s_ScoreImpulse scoreImpulse = impulseObj.GetComponent<s_ScoreImpulse>();
                     scoreImpulse.StartMoving(from, to, scoreFrom, ((float)i) * s_Const.scoreImpulseDelay);
                 }
-                s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_sphereBonus_activate[val]);
+                s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_sphereBonus_activate[bonusIndex]);
                 break;
 
             //---- 3) -7 s
             case 3:
-                GameObject impulseObj1 = Instantiate(s_Prefabs.instance.effects.pTimeImpulse) as GameObject;
+                GameObject impulseObj1 = Instantiate(s_Prefabs.instance.effects.pTimeImpulse);
 
                 impulseObj1.transform.parent = level.transform;
                 impulseObj1.transform.position = targetTr.position;
                 impulseObj1.name = "timeImpulseObj_";
 
-                s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_sphereBonus_activate[val]);
+                s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_sphereBonus_activate[bonusIndex]);
                 break;
 
             //----- 4) BONUS IMPULSE
@@ -434,9 +434,9 @@ public class s_BonusOrb : MonoBehaviour
 
                 for (int i=0; i<crazyCount; i++)
                 {
-                    TPoint temp = crazyPoints[i];
+                    TPoint target = crazyPoints[i];
 
-                    if (temp != null)
+                    if (target != null)
                     {
                         Vector3 from2 = this.targetTr.position;
                         Vector3 to2;
@@ -444,7 +444,7 @@ public class s_BonusOrb : MonoBehaviour
                          
                         // Bonus impulses arc via the top for rows 0 to 3 and via the bottom
                         // otherwise, with up to 1.5 units of random spread.
-                        if (temp.Y <= 3)
+                        if (target.Y <= 3)
                         {
                             to2 = new Vector3(-3.5f, 5f + delta, 0f);
                         }else
@@ -452,56 +452,56 @@ public class s_BonusOrb : MonoBehaviour
                             to2 = new Vector3(-3.5f, -5f + delta, 0f); 
                         }
 
-                        Vector3 bonusTo = level.Level[temp.X, temp.Y].tr.position;
+                        Vector3 bonusTo = level.Level[target.X, target.Y].tr.position;
 
 
-                        GameObject bonusImpulseObj = Instantiate(s_Prefabs.instance.effects.pBonusImpulse, from2, Quaternion.identity) as GameObject;
+                        GameObject bonusImpulseObj = Instantiate(s_Prefabs.instance.effects.pBonusImpulse, from2, Quaternion.identity);
 
                         bonusImpulseObj.transform.parent = s_Level.instance.transform;
                         bonusImpulseObj.name = "bonusScoreObj_" + i;
 
                         s_BonusImpulse bonusImpulse = bonusImpulseObj.GetComponent<s_BonusImpulse>();
-                        bonusImpulse.StartMoving(temp, from2, to2, bonusTo, ((float)i) * s_Const.bonusImpulseDelay);
+                        bonusImpulse.StartMoving(target, from2, to2, bonusTo, ((float)i) * s_Const.bonusImpulseDelay);
                     }
                 }
-                s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_sphereBonus_activate[val]);
+                s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_sphereBonus_activate[bonusIndex]);
                 break;
 
             //---- 5) PAINT DROP
             case 5:
                 // Paint drops take one random colour and pick target points using it; the same
                 // colour is passed to every drop.
-                int restColor = level.GetRandomColor(null);
+                int paintColor = level.GetRandomColor(null);
 
-                int val2 = s_Player.GetUpgradeValue(5);
-                List<TPoint> points = level.GetRandomPoints(val2, true, restColor);
+                int paintDropCount = s_Player.GetUpgradeValue(5);
+                List<TPoint> points = level.GetRandomPoints(paintDropCount, true, paintColor);
 
-                if (points.Count < val2)
+                if (points.Count < paintDropCount)
                 {
-                    val2 = points.Count;
+                    paintDropCount = points.Count;
                 }
 
-                for (int i=0; i<val2; i++)
+                for (int i=0; i<paintDropCount; i++)
                 {
-                    TPoint temp = points[i];
+                    TPoint target = points[i];
 
-                    if (temp != null)
+                    if (target != null)
                     {
                         Vector3 from2 = this.targetTr.position;
                         Vector3 to2 = new Vector3(2.4f, 11f, 0f);
-                        Vector3 targ2 = level.Level[temp.X, temp.Y].tr.position;
+                        Vector3 targ2 = level.Level[target.X, target.Y].tr.position;
 
-                        GameObject paintDropObj = Instantiate(s_Prefabs.instance.effects.pPaintDrop, from2, Quaternion.identity) as GameObject;
+                        GameObject paintDropObj = Instantiate(s_Prefabs.instance.effects.pPaintDrop, from2, Quaternion.identity);
 
                         paintDropObj.transform.parent = s_Level.instance.transform;
                         paintDropObj.name = "paintDropObj_" + i;
 
                         s_PaintDrop paintDrop = paintDropObj.GetComponent<s_PaintDrop>();
-                        paintDrop.StartMoving(temp, from2, to2, targ2, ((float)i) * s_Const.paintDropDelay, restColor);
+                        paintDrop.StartMoving(target, from2, to2, targ2, ((float)i) * s_Const.paintDropDelay, paintColor);
                     }
                 }
 
-                s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_sphereBonus_activate[val]);
+                s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_sphereBonus_activate[bonusIndex]);
                 break;
         }
     }
@@ -524,8 +524,8 @@ public class s_BonusOrb : MonoBehaviour
                 impulseObj.transform.position = new Vector3(-5.12f, -1.78f, 0f);
                 impulseObj.name = "attackGolemImpulseObj";
 
-                s_AttackGolemImpulse blindnessImpulse = impulseObj.GetComponent<s_AttackGolemImpulse>();
-                blindnessImpulse.StartMoving();
+                s_AttackGolemImpulse attackGolemImpulse = impulseObj.GetComponent<s_AttackGolemImpulse>();
+                attackGolemImpulse.StartMoving();
 
                 s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_iceGolem_attackMagic);
             }
@@ -565,12 +565,12 @@ public class s_BonusOrb : MonoBehaviour
     }
 
 
-    void UpdateBonusIcon(int value)
+    void UpdateBonusIcon(int colorIndex)
     {
         // Negative indexes are ignored; the index must also be below the icon count.
-        if (value >= 0)
+        if (colorIndex >= 0)
         {
-            icons[value].SetLevel(matchColors[value]);
+            icons[colorIndex].SetLevel(matchColors[colorIndex]);
         }
     }
 
