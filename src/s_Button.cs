@@ -46,8 +46,8 @@ public class s_Button : MonoBehaviour
     public static bool UpdateCursor(Vector2 iPos, GameObject iOwner)
     {
         bool result = false;
-        RaycastHit2D[] hit = Physics2D.RaycastAll(iPos, Vector2.zero);
-        foreach (RaycastHit2D h in hit)
+        RaycastHit2D[] hits = Physics2D.RaycastAll(iPos, Vector2.zero);
+        foreach (RaycastHit2D h in hits)
         {
             Transform htr = h.transform;
             if (htr != null)
