@@ -104,8 +104,8 @@ public class s_ChainLightning : MonoBehaviour {
             // index.
             soundIndex = iSoundIndex + Random.Range(1, 3);
 
-            int soundCorrector = soundIndex % 3;
-            s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_lightning_target, s_Audio.instance.clips.clip_lightning_target[soundCorrector]);
+            int clipIndex = soundIndex % 3;
+            s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_lightning_target, s_Audio.instance.clips.clip_lightning_target[clipIndex]);
 		}
 		else
 		{
@@ -128,7 +128,7 @@ public class s_ChainLightning : MonoBehaviour {
 
 		for(int i=1; i<10; i++)
 		{
-			bool finded = false;
+			bool found = false;
 
 			// Ring corners are visited by two sides, so a corner tile can be listed twice and is
 			// twice as likely.
@@ -137,34 +137,34 @@ public class s_ChainLightning : MonoBehaviour {
 				//Up
 				if(checkCoord(iPos.X+j, iPos.Y-i))
 				{
-					finded = true;
+					found = true;
 					objectsList.Add(F.Point(iPos.X+j, iPos.Y-i));
 				}
 
 				//Right
 				if(checkCoord(iPos.X+i, iPos.Y+j))
 				{
-					finded = true;
+					found = true;
 					objectsList.Add(F.Point(iPos.X+i, iPos.Y+j));
 				}
 
 				//Down
 				if(checkCoord(iPos.X+j, iPos.Y+i))
 				{
-					finded = true;
+					found = true;
 					objectsList.Add(F.Point(iPos.X+j, iPos.Y+i));
 				}
 
 				//Left
 				if(checkCoord(iPos.X-i, iPos.Y+j))
 				{
-					finded = true;
+					found = true;
 					objectsList.Add(F.Point(iPos.X-i, iPos.Y+j));
 				}
 
 			} // j
 
-			if(finded)
+			if(found)
 			{
 				int rand = Random.Range(0, objectsList.Count);
 
@@ -235,7 +235,7 @@ public class s_ChainLightning : MonoBehaviour {
 				{
 					s_Prefabs pref = s_Prefabs.instance;
 
-					GameObject newObj = (GameObject)Instantiate(	pref.effects.pChainLightning, 
+					GameObject newObj = Instantiate(	pref.effects.pChainLightning, 
 																	tr.position, 
 																	Quaternion.identity);
 		
