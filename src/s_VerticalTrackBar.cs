@@ -33,21 +33,20 @@ public class s_VerticalTrackBar : MonoBehaviour
     {
         trDrag = drag.transform;
 
-        // The whole range maps to list positions 0..n-c; the default range gives a length of 3.62.
+        // The whole range maps to list positions 0..namesCount-lineCount; the default range gives a
+        // length of 3.62.
         dragLength = dragRange.Max - dragRange.Min;
 
         switch(dragIndex)
         {
             case 0: 
                 {
-                    float f = dragRange.Max;
-                    trDrag.localPosition = new Vector3(trDrag.localPosition.x, f, trDrag.localPosition.z);
+                    trDrag.localPosition = new Vector3(trDrag.localPosition.x, dragRange.Max, trDrag.localPosition.z);
                 }; break;
 
             case 1: 
                 {
-                    float f = dragRange.Max;
-                    trDrag.localPosition = new Vector3(trDrag.localPosition.x, f, trDrag.localPosition.z);
+                    trDrag.localPosition = new Vector3(trDrag.localPosition.x, dragRange.Max, trDrag.localPosition.z);
                 }; break;
         }
 
@@ -84,14 +83,14 @@ public class s_VerticalTrackBar : MonoBehaviour
         // position.
         if(draged_object == -1)
         {
-            float v = Input.GetAxis("Mouse ScrollWheel");
+            float wheel = Input.GetAxis("Mouse ScrollWheel");
 
             // Small wheel values under 0.1 are ignored; each notch moves one line.
-            if(v > 0.1)
+            if(wheel > 0.1)
             {
                 ScrollUp();
             }
-            if(v < -0.1)
+            if(wheel < -0.1)
             {
                 ScrollDown();
             }
@@ -126,24 +125,25 @@ public class s_VerticalTrackBar : MonoBehaviour
                 {
                     if(s_ChoosePlayer.instance != null)
                     {
-                        int n = sCP.names.Count;
-                        int c = s_ChoosePlayer.instance.count;
-                        if(n > c)
+                        int namesCount = sCP.names.Count;
+                        int lineCount = s_ChoosePlayer.instance.count;
+                        if(namesCount > lineCount)
                         {
                             int index = sCP.GetMinLine();
                             index++;
-                            // Highest first line is n - c, so the last page stays full.
-                            if(index > n - c)
+                            // Highest first line is namesCount - lineCount, so the last page stays full.
+                            if(index > namesCount - lineCount)
                             {
-                                index = n - c;
+                                index = namesCount - lineCount;
                             }
                             sCP.UpdatePageLines(index);
 
                             // Maps the line back to the handle: line 0 puts the handle at Max,
-                            // line n-c at Min. E.g. n=10, c=4, line 3 gives f0 0.5 and y midway.
-                            float f0 = (float)index / (float)(n - c);
+                            // line namesCount-lineCount at Min. E.g. namesCount=10, lineCount=4, line 3 gives
+                            // fraction 0.5 and y midway.
+                            float fraction = (float)index / (float)(namesCount - lineCount);
 
-                            float y = dragRange.Min + dragLength * (1f - f0);
+                            float y = dragRange.Min + dragLength * (1f - fraction);
                             
                             trDrag.localPosition = new Vector3(trDrag.localPosition.x, y, trDrag.localPosition.z);
                         }
@@ -166,9 +166,9 @@ public class s_VerticalTrackBar : MonoBehaviour
                 {
                     if(s_ChoosePlayer.instance != null)
                     {
-                        int n = sCP.names.Count;
-                        int c = s_ChoosePlayer.instance.count;
-                        if(sCP.names.Count > c)
+                        int namesCount = sCP.names.Count;
+                        int lineCount = s_ChoosePlayer.instance.count;
+                        if(sCP.names.Count > lineCount)
                         {
                             int index = sCP.GetMinLine();
                             index--;
@@ -178,9 +178,9 @@ public class s_VerticalTrackBar : MonoBehaviour
                             }
                             sCP.UpdatePageLines(index);
 
-                            float f0 = (float)index / (float)(n - c);
+                            float fraction = (float)index / (float)(namesCount - lineCount);
 
-                            float y = dragRange.Min + dragLength * (1f - f0);
+                            float y = dragRange.Min + dragLength * (1f - fraction);
                             trDrag.localPosition = new Vector3(trDrag.localPosition.x, y, trDrag.localPosition.z);
                         }
                     }
@@ -201,27 +201,27 @@ public class s_VerticalTrackBar : MonoBehaviour
                 {
                     if(s_ChoosePlayer.instance != null)
                     {
-                        int n = sCP.names.Count;
+                        int namesCount = sCP.names.Count;
 
-                        int c = s_ChoosePlayer.instance.count;
+                        int lineCount = s_ChoosePlayer.instance.count;
 
-                        if(n > c)
+                        if(namesCount > lineCount)
                         {
                             // Inverse of the scroll mapping: handle at Max gives 0, at Min gives
                             // 1.
-                            float f0 = 1f - (trDrag.localPosition.y - dragRange.Min) / dragLength;
+                            float fraction = 1f - (trDrag.localPosition.y - dragRange.Min) / dragLength;
                             
-                            // Rounded to the nearest whole line, then clamped to 0..n-c.
-                            int index = Mathf.RoundToInt(f0 * (n - c));
+                            // Rounded to the nearest whole line, then clamped to 0..namesCount-lineCount.
+                            int index = Mathf.RoundToInt(fraction * (namesCount - lineCount));
 
                             if(index < 0)
                             {
                                 index = 0;
                             }
 
-                            if(index > n - c)
+                            if(index > namesCount - lineCount)
                             {
-                                index = n - c;
+                                index = namesCount - lineCount;
                             }
 
                             sCP.UpdatePageLines(index);
