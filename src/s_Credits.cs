@@ -27,7 +27,7 @@ public class s_Credits : MonoBehaviour {
     private Vector3 mPos = new Vector3();
 
     private List<Transform> trList = new List<Transform>();
-    private List<TextMeshPro> trText = new List<TextMeshPro>();
+    private List<TextMeshPro> txtList = new List<TextMeshPro>();
 
     private int strCount;
 
@@ -111,7 +111,7 @@ public class s_Credits : MonoBehaviour {
                 tr.localPosition = new Vector3(0f, startY - offSet, 0f);
 
                 trList.Add(tr);
-                trText.Add(tm);
+                txtList.Add(tm);
 
                 strCount++;
 
@@ -130,7 +130,7 @@ public class s_Credits : MonoBehaviour {
                     tr2.localPosition = new Vector3(0f, startY - offSet, 0f);
 
                     trList.Add(tr2);
-                    trText.Add(tm2);
+                    txtList.Add(tm2);
 
                     strCount++;
                 }
@@ -156,7 +156,7 @@ public class s_Credits : MonoBehaviour {
             }
 
 
-            float w = 0f;
+            float alpha = 0f;
 
             for (int i = 0; i < strCount; i++) {
                 if (trList[i].position.y < minY) {
@@ -164,22 +164,22 @@ public class s_Credits : MonoBehaviour {
                     // alpha 0.75, one unit or more gives 0.
                     float progress = (minY - trList[i].position.y);
                     if (progress > 1f) progress = 1f; else if (progress < 0f) progress = 0f;
-                    w = 1f - progress;
-                    trText[i].color = new Color(trText[i].color.r, trText[i].color.g, trText[i].color.b, w);
+                    alpha = 1f - progress;
+                    txtList[i].color = new Color(txtList[i].color.r, txtList[i].color.g, txtList[i].color.b, alpha);
                 }
                 else if (trList[i].position.y > maxY) {
                     float progress = (trList[i].position.y - maxY);
                     if (progress > 1f) progress = 1f; else if (progress < 0f) progress = 0f;
-                    w = 1f - progress;
-                    trText[i].color = new Color(trText[i].color.r, trText[i].color.g, trText[i].color.b, w);
+                    alpha = 1f - progress;
+                    txtList[i].color = new Color(txtList[i].color.r, txtList[i].color.g, txtList[i].color.b, alpha);
                 }
                 else {
-                    trText[i].color = new Color(trText[i].color.r, trText[i].color.g, trText[i].color.b, 1f);
+                    txtList[i].color = new Color(txtList[i].color.r, txtList[i].color.g, txtList[i].color.b, 1f);
                 }
             }
         }
 
-        bool cout = false;
+        bool cursorOut = false;
 
         if (!isAnimating && s_Common.CheckMouseBlock(TCheckMouseBlock.Credits)) {
             if (Input.GetButtonDown("Cancel")) {
@@ -190,7 +190,7 @@ public class s_Credits : MonoBehaviour {
 
             mPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
-            cout = !s_Button.UpdateCursor(mPos, gameObject);
+            cursorOut = !s_Button.UpdateCursor(mPos, gameObject);
         }
     }
 
