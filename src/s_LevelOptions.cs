@@ -118,42 +118,42 @@ public class s_LevelOptions : MonoBehaviour
 	{
 		bonusLevel = s_LevelsData.levels[level, s_Player.saveData.difficulty].additionalTask;
 		task1value = s_LevelsData.levels[level, s_Player.saveData.difficulty].task_1;
-		GameObject gameObject = GameObject.Find("Game");
-		if (gameObject != null)
+		GameObject gameObj = GameObject.Find("Game");
+		if (gameObj != null)
 		{
-			s_Game component = gameObject.GetComponent<s_Game>();
-			if (component != null)
+			s_Game game = gameObj.GetComponent<s_Game>();
+			if (game != null)
 			{
-				int num = 5;
-				Transform[] array = new Transform[num];
+				int task1Count = 5;
+				Transform[] task1Trs = new Transform[task1Count];
 				// Every existing Task1_i child is shown only on bonus levels. The highest found
 				// index becomes task1kind.
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < task1Count; i++)
 				{
-					array[i] = component.transform.Find("Task1_" + i);
-					if (array[i] != null)
+					task1Trs[i] = game.transform.Find("Task1_" + i);
+					if (task1Trs[i] != null)
 					{
 						task1kind = i;
-						array[i].gameObject.SetActive(bonusLevel);
+						task1Trs[i].gameObject.SetActive(bonusLevel);
 					}
 				}
 				task1_1opt = GetComponent<s_Task1_1_Options>();
-				s_Task1_1 s_Task1_ = s_Task1_1.instance;
-				if (s_Task1_ != null)
+				s_Task1_1 task1_1 = s_Task1_1.instance;
+				if (task1_1 != null)
 				{
-					s_Task1_.Initialize();
+					task1_1.Initialize();
 				}
 			}
 		}
-		Transform transform = base.transform.Find("Platforms");
-		if (transform != null)
+		Transform platformsTr = base.transform.Find("Platforms");
+		if (platformsTr != null)
 		{
-			transform.gameObject.SetActive(bonusLevel);
+			platformsTr.gameObject.SetActive(bonusLevel);
 		}
-		s_IceGolem s_IceGolem = s_IceGolem.instance;
-		if (s_IceGolem != null)
+		s_IceGolem golem = s_IceGolem.instance;
+		if (golem != null)
 		{
-			s_IceGolem.Initialize();
+			golem.Initialize();
 		}
 	}
 }
