@@ -85,11 +85,11 @@ public class s_Object : MonoBehaviour
 
 	void UpdateArt()
 	{
-		int i = (int)type * 6 + kind;
+		int artIndex = (int)type * 6 + kind;
 		// kind 9 (not yet filled) has no art
-		if (sprRend != null && art != null && kind < 6 && i < art.Length)
+		if (sprRend != null && art != null && kind < 6 && artIndex < art.Length)
 		{
-			sprRend.sprite = art[i];
+			sprRend.sprite = art[artIndex];
 		}
 		if (fx0 != null)
 		{
@@ -129,12 +129,12 @@ public class s_Object : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 d = (tr.position - (Vector3)iLightPos) * s_Const.levObjectsShadowOffsetSpeed;
+		Vector3 offset = (tr.position - (Vector3)iLightPos) * s_Const.levObjectsShadowOffsetSpeed;
 		float len = Vector2.Distance(tr.position, iLightPos) * s_Const.levObjectsShadowOffsetSpeed;
 		if (len > s_Const.levObjectsShadowMaxDistance)
 		{
-			d = d * (s_Const.levObjectsShadowMaxDistance / len);
+			offset = offset * (s_Const.levObjectsShadowMaxDistance / len);
 		}
-		shadowObj.transform.localPosition = new Vector3(d.x, d.y, 0f);
+		shadowObj.transform.localPosition = new Vector3(offset.x, offset.y, 0f);
 	}
 }
