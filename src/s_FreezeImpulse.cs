@@ -51,8 +51,7 @@ public class s_FreezeImpulse : MonoBehaviour {
 				this.NextTarget();
 				break;
 			}
-			Vector3 pos = F.AS_BezierCurve(A, B, C, this.timeCounter);
-			this.tr.position = pos;
+			this.tr.position = F.AS_BezierCurve(A, B, C, this.timeCounter);
 			break;
 			case 2: //delay
 			// Waits freezeImpulseDelay seconds, then restarts the next arc from 0.
@@ -78,7 +77,7 @@ public class s_FreezeImpulse : MonoBehaviour {
 
 	void NextTarget(){
 		s_Camera_Displacement.instance.CreateDisplacementFx (this.tr.position, "camera_displacement_0", TDisplacementKind.RandomRotation, 0);
-		GameObject expFx = (GameObject)Instantiate (s_Prefabs.instance.effects.pFreezeImpulseExplosion);
+		GameObject expFx = Instantiate (s_Prefabs.instance.effects.pFreezeImpulseExplosion);
 		expFx.transform.parent = s_Level.instance.transform;
 		expFx.transform.position = new Vector3 (this.tr.position.x, this.tr.position.y, 0f);
 		expFx.name = "expObj";
@@ -89,9 +88,9 @@ public class s_FreezeImpulse : MonoBehaviour {
 		if (this.freezeObjectLeft > 0 && this.target.X > 0 && this.sLev.freezeObjectsCount < this.sLev.sLevOpt.iceGolemOptions.maxFreezedObjectsOnLevel) {
 			this.target = this.sLev.GetRandomPoint (true, -1, this.target.X - 1, false, 0);
 			// A tutorial-chosen target overrides the random one unless it is (-1,-1).
-			TPoint tempTarget = s_Tutorial.GetNextGolemTarget ();
-			if(tempTarget.X != -1 && tempTarget.Y != -1){
-				this.target = tempTarget;
+			TPoint tutorialTarget = s_Tutorial.GetNextGolemTarget ();
+			if(tutorialTarget.X != -1 && tutorialTarget.Y != -1){
+				this.target = tutorialTarget;
 			}
 			if (this.target != null) {
 				this.A = this.C;
