@@ -21,7 +21,7 @@ public class s_Input_Game : MonoBehaviour
 
 	void Update()
 	{
-		if (Input.GetMouseButtonUp(0))
+		if (Input.GetMouseButtonUp((int)TMouseButtons.Left))
 		{
 			buttonPressed = false;
 		}
