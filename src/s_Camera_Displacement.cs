@@ -35,7 +35,7 @@ public class s_Camera_Displacement : MonoBehaviour {
 
         for(int i=0; i<slotsCount; i++)
         {
-            GameObject obj = (GameObject)Instantiate(pDisplacementObj);
+            GameObject obj = Instantiate(pDisplacementObj);
 
             dispSlots[i] = obj.GetComponent<s_DisplacementObj>();
 
