@@ -38,8 +38,8 @@ public class s_LevelObject : s_Object
 			}
 			// The amplitude is 0.05 local units; the offset is subtracted, so the first half of
 			// the wave dips the piece downward.
-			float num = Mathf.Sin(bounceCounter) * 0.05f;
-			tr.localPosition = startLocalPos + new Vector2(0f, 0f - num);
+			float bounceOffset = Mathf.Sin(bounceCounter) * 0.05f;
+			tr.localPosition = startLocalPos + new Vector2(0f, 0f - bounceOffset);
 			// The shadow is recalculated every bounce frame because the piece's position changes
 			// relative to the current pointer position.
 			CalculateShadow(s_Input_Game.instance.mPos);
@@ -66,12 +66,12 @@ public class s_LevelObject : s_Object
 	/// </summary>
 	public bool Avaliable()
 	{
-		bool flag = false;
+		bool available = false;
 		if (base.gameObject != null && base.gameObject.activeSelf && !waitForDropOrSwap && !isKillingNow)
 		{
-			flag = true;
+			available = true;
 		}
-		return flag;
+		return available;
 	}
 
 	/// <summary>
@@ -88,18 +88,18 @@ public class s_LevelObject : s_Object
 	/// </summary>
 	public void InitialRandomize()
 	{
-		s_Level instance = s_Level.instance;
-		s_LevelOptions instance2 = s_LevelOptions.instance;
-		int num = instance2.colors.Length;
-		System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>();
-		for (int i = 0; i < num; i++)
+		s_Level level = s_Level.instance;
+		s_LevelOptions options = s_LevelOptions.instance;
+		int colorsCount = options.colors.Length;
+		System.Collections.Generic.List<int> allowedColors = new System.Collections.Generic.List<int>();
+		for (int i = 0; i < colorsCount; i++)
 		{
-			if (instance2.colors[i] > 0 && !SameColorsOnSide(i, 0) && !SameColorsOnSide(i, 1) && !SameColorsOnSide(i, 2) && !SameColorsOnSide(i, 3))
+			if (options.colors[i] > 0 && !SameColorsOnSide(i, 0) && !SameColorsOnSide(i, 1) && !SameColorsOnSide(i, 2) && !SameColorsOnSide(i, 3))
 			{
-				list.Add(i);
+				allowedColors.Add(i);
 			}
 		}
-		kind = instance.GetRandomColor(list);
+		kind = level.GetRandomColor(allowedColors);
 		if (type != TObjectType.Rune)
 		{
 			AssignKind(kind);
@@ -110,15 +110,14 @@ public class s_LevelObject : s_Object
 		// back into a plain rune, and the count raised when it was rolled is lowered.
 		if (type == TObjectType.SpiderObject && pY >= s_Frog.row)
 		{
-			instance.spiderObjectsCount--;
+			level.spiderObjectsCount--;
 			AssignType(TObjectType.Rune);
 		}
 	}
 
 	public void InitialRandomizeType()
 	{
-		s_Level instance = s_Level.instance;
-		s_LevelOptions instance2 = s_LevelOptions.instance;
+		s_Level level = s_Level.instance;
 		if (type != TObjectType.Rune)
 		{
 			AssignKind(kind);
@@ -129,7 +128,7 @@ public class s_LevelObject : s_Object
 		{
 			// The spider count was already raised when the type was rolled, so it is lowered here
 			// before the spider is replaced.
-			instance.spiderObjectsCount--;
+			level.spiderObjectsCount--;
 			AssignType(TObjectType.Rune);
 		}
 	}
@@ -140,73 +139,73 @@ public class s_LevelObject : s_Object
 	/// </summary>
 	private bool SameColorsOnSide(int iCol, int dir)
 	{
-		s_Level instance = s_Level.instance;
+		s_Level level = s_Level.instance;
 		int iX = pX + F.dir[dir].X;
 		int iY = pY + F.dir[dir].Y;
 		int iX2 = pX + F.dir[dir].X * 2;
 		int iY2 = pY + F.dir[dir].Y * 2;
 		int iX3 = pX + F.dir[dir].X * -1;
 		int iY3 = pY + F.dir[dir].Y * -1;
-		int num = 0;
-		if (instance.ObjectAvaliableAndKind(iX, iY, iCol))
+		int sameCount = 0;
+		if (level.ObjectAvaliableAndKind(iX, iY, iCol))
 		{
-			num++;
+			sameCount++;
 		}
-		if (instance.ObjectAvaliableAndKind(iX2, iY2, iCol))
+		if (level.ObjectAvaliableAndKind(iX2, iY2, iCol))
 		{
-			num++;
+			sameCount++;
 		}
-		if (instance.ObjectAvaliableAndKind(iX3, iY3, iCol))
+		if (level.ObjectAvaliableAndKind(iX3, iY3, iCol))
 		{
-			num++;
+			sameCount++;
 		}
-		return num >= 2;
+		return sameCount >= 2;
 	}
 
 	public void OnOver()
 	{
-		s_Level instance = s_Level.instance;
-		s_LevelEffects instance2 = s_LevelEffects.instance;
-		s_Input_Game instance3 = s_Input_Game.instance;
+		s_Level level = s_Level.instance;
+		s_LevelEffects effects = s_LevelEffects.instance;
+		s_Input_Game gameInput = s_Input_Game.instance;
 		if (!IsBlocked() && type != TObjectType.FreezedObject)
 		{
 			// With no piece selected, a click only selects this one.
-			if (instance.checkedObject.X == -1 || instance.checkedObject.Y == -1)
+			if (level.checkedObject.X == -1 || level.checkedObject.Y == -1)
 			{
 				if (Input.GetButtonDown("Fire1") && s_Tutorial.CheckForTutorialAction(TTutorialAction.ObjectClick, this))
 				{
-					instance.checkedObject.X = pX;
-					instance.checkedObject.Y = pY;
-					instance2.chosenObjFx.AssignObject(this);
+					level.checkedObject.X = pX;
+					level.checkedObject.Y = pY;
+					effects.chosenObjFx.AssignObject(this);
 					s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_object_click);
 				}
 			}
 			else if (CheckSideClick())
 			{
-				if (instance3.buttonPressed)
+				if (gameInput.buttonPressed)
 				{
-					s_LevelObject s_LevelObject = instance.Level[instance.checkedObject.X, instance.checkedObject.Y];
-					s_LevelObject s_LevelObject2 = instance.Level[pX, pY];
+					s_LevelObject checkedObj = level.Level[level.checkedObject.X, level.checkedObject.Y];
+					s_LevelObject clickedObj = level.Level[pX, pY];
 					if (s_Tutorial.CheckForTutorialAction(TTutorialAction.ObjectClick, this))
 					{
 						// The swap is skipped if the selected piece died in the meantime, but the
 						// selection is still cleared.
-						if (s_LevelObject.ActiveAndVisible())
+						if (checkedObj.ActiveAndVisible())
 						{
-							instance.SwapObjects(s_LevelObject, s_LevelObject2, false);
+							level.SwapObjects(checkedObj, clickedObj, false);
 						}
-						instance.checkedObject.X = -1;
-						instance.checkedObject.Y = -1;
-						instance3.buttonPressed = false;
-						instance2.chosenObjFx.AssignObject(null);
+						level.checkedObject.X = -1;
+						level.checkedObject.Y = -1;
+						gameInput.buttonPressed = false;
+						effects.chosenObjFx.AssignObject(null);
 					}
 				}
 			}
 			else if (Input.GetButtonDown("Fire1") && s_Tutorial.CheckForTutorialAction(TTutorialAction.ObjectClick, this))
 			{
-				instance.checkedObject.X = pX;
-				instance.checkedObject.Y = pY;
-				instance2.chosenObjFx.AssignObject(this);
+				level.checkedObject.X = pX;
+				level.checkedObject.Y = pY;
+				effects.chosenObjFx.AssignObject(this);
 				s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_object_click);
 			}
 		}
@@ -228,12 +227,12 @@ public class s_LevelObject : s_Object
 	/// </summary>
 	private bool CheckSideClick()
 	{
-		s_Level instance = s_Level.instance;
-		int num = instance.checkedObject.X - pX;
-		int num2 = instance.checkedObject.Y - pY;
-		for (int i = 0; i < 4; i++)
+		s_Level level = s_Level.instance;
+		int dx = level.checkedObject.X - pX;
+		int dy = level.checkedObject.Y - pY;
+		for (int i = 0; i < F.dir.Length; i++)
 		{
-			if (num == F.dir[i].X && num2 == F.dir[i].Y)
+			if (dx == F.dir[i].X && dy == F.dir[i].Y)
 			{
 				return true;
 			}
@@ -298,7 +297,7 @@ public class s_LevelObject : s_Object
 		}
 		if (type == TObjectType.Rune)
 		{
-			s_Player.Score(25);
+			s_Player.Score((int)TScore.killRune);
 		}
 		else if (type == TObjectType.SpecialRune)
 		{
@@ -336,10 +335,10 @@ public class s_LevelObject : s_Object
 		{
 			AssignType(TObjectType.FreezedObject);
 			s_Level.instance.freezeObjectsCount++;
-			UnityEngine.Animation component = fx0.GetComponent<UnityEngine.Animation>();
-			if (null != component)
+			UnityEngine.Animation anim = fx0.GetComponent<UnityEngine.Animation>();
+			if (null != anim)
 			{
-				component.Play("freezed_0_freeze");
+				anim.Play("freezed_0_freeze");
 				s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_freezedObject_freeze);
 			}
 		}
@@ -353,10 +352,10 @@ public class s_LevelObject : s_Object
 			}
 			AssignType(TObjectType.FreezedObject);
 			s_Level.instance.freezeObjectsCount++;
-			UnityEngine.Animation component2 = fx0.GetComponent<UnityEngine.Animation>();
-			if (null != component2)
+			UnityEngine.Animation anim = fx0.GetComponent<UnityEngine.Animation>();
+			if (null != anim)
 			{
-				component2.Play("freezed_0_freeze");
+				anim.Play("freezed_0_freeze");
 				s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_freezedObject_freeze);
 			}
 		}
@@ -364,34 +363,33 @@ public class s_LevelObject : s_Object
 
 	private void KillSpecialRune()
 	{
-		GameObject gameObject = Object.Instantiate(s_Prefabs.instance.pFlyingSpecialRune[kind].gameObject, tr.position, Quaternion.identity) as GameObject;
-		gameObject.name = "flyingSpecialRune";
-		s_FlyingSpecialRune component = gameObject.GetComponent<s_FlyingSpecialRune>();
-		component.StartFlying(this);
+		GameObject flyingObj = Object.Instantiate(s_Prefabs.instance.pFlyingSpecialRune[kind].gameObject, tr.position, Quaternion.identity);
+		flyingObj.name = "flyingSpecialRune";
+		flyingObj.GetComponent<s_FlyingSpecialRune>().StartFlying(this);
 		s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_matchRune);
 		s_Level.instance.specialRunesCount--;
 	}
 
 	private void KillLavaObject()
 	{
-		GameObject gameObject = Object.Instantiate(s_Prefabs.instance.effects.pLavaObjectExplosion) as GameObject;
-		gameObject.transform.parent = s_Level.instance.transform;
-		gameObject.transform.position = new Vector3(tr.position.x, tr.position.y, 0f);
-		gameObject.name = "lavaExpObj";
+		GameObject expObj = Object.Instantiate(s_Prefabs.instance.effects.pLavaObjectExplosion);
+		expObj.transform.parent = s_Level.instance.transform;
+		expObj.transform.position = new Vector3(tr.position.x, tr.position.y, 0f);
+		expObj.name = "lavaExpObj";
 		s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_lavaObject_destroy);
 		s_Level.instance.lavaObjectsCount--;
-		s_Player.Score(100);
+		s_Player.Score((int)TScore.lavaAttack);
 	}
 
 	private void KillRockObject()
 	{
-		GameObject gameObject = Object.Instantiate(s_Prefabs.instance.effects.pRockObjectExplosion) as GameObject;
-		gameObject.transform.parent = s_Level.instance.transform;
-		gameObject.transform.position = new Vector3(tr.position.x, tr.position.y, 0f);
-		gameObject.name = "rocksExpObj";
+		GameObject expObj = Object.Instantiate(s_Prefabs.instance.effects.pRockObjectExplosion);
+		expObj.transform.parent = s_Level.instance.transform;
+		expObj.transform.position = new Vector3(tr.position.x, tr.position.y, 0f);
+		expObj.name = "rocksExpObj";
 		s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_lavaObject_destroy);
 		s_Level.instance.rockObjectsCount--;
-		s_Player.Score(100);
+		s_Player.Score((int)TScore.rockAttack);
 	}
 
 	private void DestroyWallObject()
@@ -399,10 +397,10 @@ public class s_LevelObject : s_Object
 		// Each hit removes one defence point. The explosion prefab is picked by the remaining
 		// defence, so that value must index the explosion array.
 		defence--;
-		GameObject gameObject = Object.Instantiate(s_Prefabs.instance.effects.pWallObjectExplosions[defence]) as GameObject;
-		gameObject.transform.parent = s_Level.instance.transform;
-		gameObject.transform.position = new Vector3(tr.position.x, tr.position.y, 0f);
-		gameObject.name = "wallExpObj";
+		GameObject expObj = Object.Instantiate(s_Prefabs.instance.effects.pWallObjectExplosions[defence]);
+		expObj.transform.parent = s_Level.instance.transform;
+		expObj.transform.position = new Vector3(tr.position.x, tr.position.y, 0f);
+		expObj.name = "wallExpObj";
 		if (defence <= 0)
 		{
 			base.gameObject.SetActive(false);
@@ -430,19 +428,19 @@ public class s_LevelObject : s_Object
 			AssignObject(s_Prefabs.instance.pWallObjects3[kind]);
 		}
 		s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_lavaObject_destroy);
-		s_Player.Score(100);
+		s_Player.Score((int)TScore.wallAttack);
 	}
 
 	private void KillWallsAround()
 	{
-		s_Level instance = s_Level.instance;
-		for (int i = 0; i < 4; i++)
+		s_Level level = s_Level.instance;
+		for (int i = 0; i < F.dir.Length; i++)
 		{
-			int num = pX + F.dir[i].X;
-			int num2 = pY + F.dir[i].Y;
-			if (instance.ObjectAvaliable(num, num2) && instance.Level[num, num2].type == TObjectType.Wall)
+			int x = pX + F.dir[i].X;
+			int y = pY + F.dir[i].Y;
+			if (level.ObjectAvaliable(x, y) && level.Level[x, y].type == TObjectType.Wall)
 			{
-				instance.Level[num, num2].DestroyWallObject();
+				level.Level[x, y].DestroyWallObject();
 			}
 		}
 	}
@@ -450,12 +448,12 @@ public class s_LevelObject : s_Object
 	private void KillRootedObject()
 	{
 		defence--;
-		GameObject gameObject = Object.Instantiate(s_Prefabs.instance.effects.pRootsObjectExplosion) as GameObject;
-		gameObject.transform.parent = s_Level.instance.transform;
-		gameObject.transform.position = new Vector3(tr.position.x, tr.position.y, 0f);
-		gameObject.name = "rootsExpObj";
-		gameObject.GetComponent<s_Object>().AssignObject(this);
-		gameObject.GetComponent<s_RootsExplosion>().StartKillAnimation();
+		GameObject expObj = Object.Instantiate(s_Prefabs.instance.effects.pRootsObjectExplosion);
+		expObj.transform.parent = s_Level.instance.transform;
+		expObj.transform.position = new Vector3(tr.position.x, tr.position.y, 0f);
+		expObj.name = "rootsExpObj";
+		expObj.GetComponent<s_Object>().AssignObject(this);
+		expObj.GetComponent<s_RootsExplosion>().StartKillAnimation();
 		base.gameObject.SetActive(true);
 		// Roots fall off when defence reaches zero, leaving a plain rune. With one point left, the
 		// lighter root art is shown.
@@ -468,33 +466,33 @@ public class s_LevelObject : s_Object
 			AssignObject(s_Prefabs.instance.pRooted1Objects[kind]);
 		}
 		s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_rootedObject_destroy);
-		s_Player.Score(100);
+		s_Player.Score((int)TScore.rootAttack);
 	}
 
 	private void KillFreezedObject()
 	{
-		GameObject gameObject = Object.Instantiate(s_Prefabs.instance.effects.pFreezeObjectExplosion) as GameObject;
-		gameObject.transform.parent = s_Level.instance.transform;
-		gameObject.transform.position = new Vector3(tr.position.x, tr.position.y, 0f);
-		gameObject.name = "freezeExpObj";
+		GameObject expObj = Object.Instantiate(s_Prefabs.instance.effects.pFreezeObjectExplosion);
+		expObj.transform.parent = s_Level.instance.transform;
+		expObj.transform.position = new Vector3(tr.position.x, tr.position.y, 0f);
+		expObj.name = "freezeExpObj";
 		base.gameObject.SetActive(true);
 		AssignType(TObjectType.Rune);
 		s_Level.instance.freezeObjectsCount--;
 		s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_freezedObject_destroy);
-		s_Player.Score(100);
+		s_Player.Score((int)TScore.freezedAttack);
 	}
 
 	private void KillSpiderObject()
 	{
-		GameObject gameObject = Object.Instantiate(s_Prefabs.instance.effects.pSpiderObjectKill) as GameObject;
-		gameObject.transform.parent = s_Level.instance.transform;
-		gameObject.transform.position = new Vector3(tr.position.x, tr.position.y, 0f);
-		gameObject.name = "spiderKillObj";
-		gameObject.GetComponent<s_Object>().AssignObject(this);
-		gameObject.GetComponent<s_SpiderKill>().StartKillAnimation();
+		GameObject killObj = Object.Instantiate(s_Prefabs.instance.effects.pSpiderObjectKill);
+		killObj.transform.parent = s_Level.instance.transform;
+		killObj.transform.position = new Vector3(tr.position.x, tr.position.y, 0f);
+		killObj.name = "spiderKillObj";
+		killObj.GetComponent<s_Object>().AssignObject(this);
+		killObj.GetComponent<s_SpiderKill>().StartKillAnimation();
 		s_Level.instance.spiderObjectsCount--;
 		s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_spider_kill);
-		s_Player.Score(35);
+		s_Player.Score((int)TScore.spiderKill);
 	}
 
 	private void CheckPlatform()
@@ -519,34 +517,34 @@ public class s_LevelObject : s_Object
 		{
 			return;
 		}
-		s_Level instance = s_Level.instance;
-		s_DropObject freeDropedSlot = instance.GetFreeDropedSlot();
+		s_Level level = s_Level.instance;
+		s_DropObject freeDropedSlot = level.GetFreeDropedSlot();
 		if (freeDropedSlot == null)
 		{
 			return;
 		}
-		int num = pX + F.dir[iDir].X * value;
-		int num2 = pY + F.dir[iDir].Y * value;
+		int targetX = pX + F.dir[iDir].X * value;
+		int targetY = pY + F.dir[iDir].Y * value;
 		// A drop whose target cell falls outside the board is skipped, and the piece stays
 		// visible.
-		if (num >= 0 && num < instance.width && num2 >= 0 && num2 < instance.height)
+		if (targetX >= 0 && targetX < level.width && targetY >= 0 && targetY < level.height)
 		{
 			freeDropedSlot.AssignObject(this);
-			freeDropedSlot.StartDrop(instance.Level[num, num2]);
+			freeDropedSlot.StartDrop(level.Level[targetX, targetY]);
 			base.gameObject.SetActive(false);
 		}
 	}
 
 	public void DropNew(int iDir)
 	{
-		s_Level instance = s_Level.instance;
-		s_DropObject freeDropedSlot = instance.GetFreeDropedSlot();
+		s_Level level = s_Level.instance;
+		s_DropObject freeDropedSlot = level.GetFreeDropedSlot();
 		if (freeDropedSlot == null)
 		{
 			return;
 		}
 		freeDropedSlot.AssignObject(this);
-		int randomColor = instance.GetRandomColor(null);
+		int randomColor = level.GetRandomColor(null);
 		// The random colour is assigned first so the type roll works on a valid rune. In a
 		// tutorial, a scripted colour then replaces it.
 		freeDropedSlot.AssignObject(s_Prefabs.instance.pRunes_idle[randomColor]);
