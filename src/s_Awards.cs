@@ -46,7 +46,7 @@ public class s_Awards : MonoBehaviour {
     /// </summary>
     static int CheckForAward(int iAward)
     {
-        int num = -1;
+        int stage = -1;
 
         bool onlyGoldStage = ThisAwardHasOnlyGoldStage(iAward);
 
@@ -61,13 +61,13 @@ public class s_Awards : MonoBehaviour {
                 if ((GetAwardValue(iAward) >= values[iAward, i] && iAward != 6) || (GetAwardValue(iAward) <= values[iAward, i] && iAward == 6))
                     if (s_Player.saveData.awards[iAward] <= i)
                     {
-                        num = i;
+                        stage = i;
                         break;
                     }
             }
         }
 
-        return num;
+        return stage;
     }
 
 
@@ -196,7 +196,7 @@ public class s_Awards : MonoBehaviour {
 
     void Update()
     {
-        bool isBackOver = false;
+        bool cursorOut = false;
 
         if (!isAnimating && s_Common.CheckMouseBlock(TCheckMouseBlock.Awards))
         {
@@ -207,10 +207,10 @@ public class s_Awards : MonoBehaviour {
             }
 
             mPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            // UpdateCursor returns false while the cursor is over a button; the only button
-            // handled here is Back, so any button hover closes the screen on click.
-            isBackOver = !s_Button.UpdateCursor(mPos, gameObject);
-            if (Input.GetButtonDown("Fire1") && isBackOver)
+            // UpdateCursor returns true while the cursor is over a button; the only button
+            // handled here is Back, so a click anywhere off it closes the screen.
+            cursorOut = !s_Button.UpdateCursor(mPos, gameObject);
+            if (Input.GetButtonDown("Fire1") && cursorOut)
             {
                 Close();
                 return;
@@ -229,8 +229,7 @@ public class s_Awards : MonoBehaviour {
         {
             int index = -1;
 
-            // The loop bound 11 must match the row count of values.
-            for (int i = 0; i < 11; i++)
+            for (int i = 0; i < values.GetLength(0); i++)
             {
                 index = CheckForAward(i);
                 if (index != -1)
@@ -255,10 +254,10 @@ public class s_Awards : MonoBehaviour {
     {
         s_Common.isNewAwardNow = true;
 
-        GameObject objOb = Instantiate(prefab, new Vector3(0f, 0f, 0f), Quaternion.identity);
-        objOb.name = "NewAward";
+        GameObject awardObj = Instantiate(prefab, new Vector3(0f, 0f, 0f), Quaternion.identity);
+        awardObj.name = "NewAward";
 
-        s_awardNew novOb = objOb.GetComponent<s_awardNew>();
+        s_awardNew newAward = awardObj.GetComponent<s_awardNew>();
 
         // iMedal is 1-based, so the threshold shown comes from column iMedal - 1.
         string val = values[iAward, iMedal - 1].ToString();
@@ -266,7 +265,7 @@ public class s_Awards : MonoBehaviour {
         // Recording the medal count here is what stops CheckForAward from returning the same stage
         // again; it comes before Init, which saves the profile.
         s_Player.saveData.awards[iAward] = iMedal;
-        novOb.Init(iAward, iMedal, val);
+        newAward.Init(iAward, iMedal, val);
 
     }
 
