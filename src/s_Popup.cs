@@ -147,7 +147,7 @@ public class s_Popup : MonoBehaviour
     {
         if (Visible)
         {
-            bool isMouseInWindow = false;
+            bool cursorOut = false;
             // Input is ignored while the open or close animation runs, so a click cannot start a
             // second close.
             if (s_Common.CheckMouseBlock(TCheckMouseBlock.Popup) && !isAnimating)
@@ -159,15 +159,15 @@ public class s_Popup : MonoBehaviour
                 }
 
                 mPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-                // UpdateCursor returns false when the cursor is over the window's own controls;
-                // its negation is used as isMouseInWindow for the click-to-close check below.
-                isMouseInWindow = !s_Button.UpdateCursor(mPos, gameObject);
+                // UpdateCursor returns true when the cursor is over the window's own controls;
+                // its negation is used as cursorOut for the click-to-close check below.
+                cursorOut = !s_Button.UpdateCursor(mPos, gameObject);
 
                 // During a tutorial, Cancel and clicks cannot close the pop-up; the click is
                 // passed to the tutorial instead.
                 if (Input.GetButtonDown("Fire1") && !s_Common.isTutorialNow)
                 {
-                    if (isMouseInWindow)
+                    if (cursorOut)
                     {
                         Close();
                         return;
