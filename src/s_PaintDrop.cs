@@ -82,15 +82,15 @@ public class s_PaintDrop : MonoBehaviour {
 			}
 			break;
 			case 2: //fly
-			float speed = this.speed;
+			float curSpeed = this.speed;
 			// Fast first half, slow second: speed 2 gives 3 per second for 0.167 s, then 0.8 for
 			// 0.625 s.
 			if(this.timeCounter < 0.5f){
-				speed = this.speed*1.5f;
+				curSpeed = this.speed*1.5f;
 			}else{
-				speed = this.speed/2.5f;
+				curSpeed = this.speed/2.5f;
 			}
-			this.timeCounter += Time.deltaTime*speed;
+			this.timeCounter += Time.deltaTime*curSpeed;
 			// Clamping before the curve lands exactly on C.
 			if(this.timeCounter >= 1f){
 				this.timeCounter = 1f;
@@ -164,7 +164,7 @@ public class s_PaintDrop : MonoBehaviour {
 	void Finish(){
 		sLev.Level[this.pX, this.pY].AssignKind(this.newKind);
 		s_Camera_Displacement.instance.CreateDisplacementFx (this.tr.position, "camera_displacement_bonusExplosion", TDisplacementKind.RandomRotation, 0);
-		s_Player.Score (100);
+		s_Player.Score ((int)TScore.paintDrop);
 		this.sLev.sphereBonusObjectsCount--;
 		// The last drop of the batch starts matching, so every tile is repainted first.
 		if (this.sLev.sphereBonusObjectsCount <= 0) {
@@ -182,11 +182,11 @@ public class s_PaintDrop : MonoBehaviour {
 
 	private bool ChangeTarget(){
 		bool result = false;
-		TPoint t = sLev.GetNearestObject (F.Point (this.pX, this.pY));
-		if (t.X != -1) {
-			Vector3 tPos = sLev.Level[t.X, t.Y].tr.position;
-			this.pX = t.X;
-			this.pY = t.Y;
+		TPoint nearest = sLev.GetNearestObject (F.Point (this.pX, this.pY));
+		if (nearest.X != -1) {
+			Vector3 tPos = sLev.Level[nearest.X, nearest.Y].tr.position;
+			this.pX = nearest.X;
+			this.pY = nearest.Y;
 			this.A = this.C;
 			this.C = tPos;
 			this.B = (this.A + this.C)/2f;
