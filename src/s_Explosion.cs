@@ -30,7 +30,7 @@ public class s_Explosion : MonoBehaviour {
 			int burningCount = s_Player.GetUpgradeValue (2);
 			System.Collections.Generic.List<TPoint> pointsN1 = new System.Collections.Generic.List<TPoint>();
 			System.Collections.Generic.List<TPoint> pointsN2 = new System.Collections.Generic.List<TPoint>();
-			for (int i = 0; i < 8; i++) {
+			for (int i = 0; i < F.dir8.Length; i++) {
 				if (s_Level.instance.ObjectAvaliable (iX + F.dir8[i].X, iY + F.dir8[i].Y)) {
 					pointsN1.Add(F.Point(iX + F.dir8[i].X, iY + F.dir8[i].Y));
 				}
@@ -38,7 +38,7 @@ public class s_Explosion : MonoBehaviour {
 			// The outer ring of twelve is searched only when the inner ring has too few cells.
 			int count = pointsN1.Count;
 			if (count < burningCount) {
-				for (int p = 0; p < 12; p++) {
+				for (int p = 0; p < F.dir12.Length; p++) {
 					if(s_Level.instance.ObjectAvaliable (iX + F.dir12[p].X, iY + F.dir12[p].Y)){
 						pointsN2.Add(F.Point (iX + F.dir12[p].X, iY + F.dir12[p].Y));
 					}
@@ -58,19 +58,19 @@ public class s_Explosion : MonoBehaviour {
 				KillObject(pointsN1[p].X, pointsN1[p].Y, false);
 			}
 			s_Audio.instance.PlaySfx (s_Audio.instance.sfx.sfx_levelBonus_activate [0]);
-			s_Player.Score(150);
+			s_Player.Score((int)TScore.levelBonusActivate);
 			break;
 		case TExplosionKind.HolyRune:
 			s_Game.instance.ComboDelayAfterExplosion ();
 			KillObject (iX, iY, true);
 			s_Game.instance.shake.DoShake (1f, 20f, 1.5f, 100f, 3f);
-			int holyCount = 4;
+			int holyCount = F.dir.Length;
 			for (int p = 0; p < holyCount; p++) {
 				// KillObject skips unavailable cells, so board edges need no check.
 				KillObject(iX+F.dir[p].X, iY+F.dir[p].Y, false);
 			}
 			s_Audio.instance.PlaySfx (s_Audio.instance.sfx.sfx_levelBonus_activate [1]);
-			s_Player.Score(150);
+			s_Player.Score((int)TScore.levelBonusActivate);
 			break;
 		case TExplosionKind.TimeRune:
 			KillObject (iX, iY, true);
@@ -82,7 +82,7 @@ public class s_Explosion : MonoBehaviour {
 				fxs[f].startColor = colors[iColor];
 			}
 			s_Audio.instance.PlaySfx (s_Audio.instance.sfx.sfx_levelBonus_activate [3]);
-			s_Player.Score(150);
+			s_Player.Score((int)TScore.levelBonusActivate);
 			break;
 		case TExplosionKind.SpecialRunesKiller:
 			s_Game.instance.shake.DoShake (1f, 30f, 1.5f, 100f, 1.5f);
