@@ -281,8 +281,8 @@ public class s_Message : MonoBehaviour
 		// would start frozen.
 		s_Audio.instance.Pause(false);
 		Time.timeScale = 1;
-		int gameMode = s_Player.GetLastOpenedLevel(s_Player.saveData.difficulty);
-		if (gameMode >= 1)
+		int lastOpenedLevel = s_Player.GetLastOpenedLevel(s_Player.saveData.difficulty);
+		if (lastOpenedLevel >= 1)
 		{
 			s_Fade.ChangeScene("Shop", "middle", false);
 		}
