@@ -67,9 +67,7 @@ public class s_AttackGolemImpulse : MonoBehaviour
 					break;
 				}
 
-				Vector3 pos = F.AS_BezierCurve(A, B, targetTr.position, timeCounter);
-
-				tr.position = pos;
+				tr.position = F.AS_BezierCurve(A, B, targetTr.position, timeCounter);
 
 			break;
 
@@ -104,7 +102,7 @@ public class s_AttackGolemImpulse : MonoBehaviour
 
 	void Kill()
 	{
-		GameObject expObj = Instantiate(s_Prefabs.instance.effects.pAttackGolemExplosion) as GameObject;
+		GameObject expObj = Instantiate(s_Prefabs.instance.effects.pAttackGolemExplosion);
 		expObj.transform.parent = targetTr;
 		expObj.transform.position = new Vector3(targetTr.position.x, targetTr.position.y, 0);
 		expObj.name = "expObj";

@@ -16,7 +16,6 @@ public class s_BonusOrb_fix : MonoBehaviour {
 
     void Update() {
         timeCounter += Time.deltaTime;
-        float f = Mathf.Sin(timeCounter);
-        dummyRigid.rotation = f * 3.5f;
+        dummyRigid.rotation = Mathf.Sin(timeCounter) * 3.5f;
     }
 }

@@ -15,14 +15,13 @@ public class s_DisplacementObj : MonoBehaviour {
 	public void Activate(Vector3 iPos, string iAnimName, TDisplacementKind iKind, int spriteIndex){
 		sprRend.sprite = sprites [spriteIndex];
 		this.kind = iKind;
-		// w is 1 when height/width is 0.5625; 2400 wide by 1080 high gives 0.45/0.5625 = 0.8.
+		// widthScale is 1 when height/width is 0.5625; 2400 wide by 1080 high gives 0.45/0.5625 = 0.8.
 		float ratio = (float)Screen.height/(float)Screen.width;
-		float w = ratio/0.5625f;
-		tr.position = new Vector3 (iPos.x*w, iPos.y, iPos.z)+offSet;
-		tr.localScale = new Vector3 (1f*w, 1f, 1f);
+		float widthScale = ratio/0.5625f;
+		tr.position = new Vector3 (iPos.x*widthScale, iPos.y, iPos.z)+offSet;
+		tr.localScale = new Vector3 (1f*widthScale, 1f, 1f);
 		if (kind == TDisplacementKind.RandomRotation) {
-			float rot = Random.Range (0f, 360f);
-			spriteTr.localRotation = Quaternion.Euler (0f, 0f, rot);
+			spriteTr.localRotation = Quaternion.Euler (0f, 0f, Random.Range (0f, 360f));
 		}
 		gameObject.SetActive (true);
 		anim.Play(iAnimName);
