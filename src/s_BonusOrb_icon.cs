@@ -79,15 +79,13 @@ public class s_BonusOrb_icon : MonoBehaviour {
             if (timeCounter >= 6.283f)
                 timeCounter = 0f;
 
-            float f = Mathf.Sin(timeCounter) * 0.04f;
-            ringTr.localScale = new Vector3(1f + f, 1f + f, 1f);
+            float pulse = Mathf.Sin(timeCounter) * 0.04f;
+            ringTr.localScale = new Vector3(1f + pulse, 1f + pulse, 1f);
         }
         else if (timeCounter > 0f) {
             timeCounter -= Time.deltaTime * completeAnimSpeed * 2f;
-            float f = Mathf.Sin(timeCounter) * 0.04f;
-            ringTr.localScale = new Vector3(1f + f, 1f + f, 1f);
-
-            Color col = topObj.fx_0.startColor;
+            float pulse = Mathf.Sin(timeCounter) * 0.04f;
+            ringTr.localScale = new Vector3(1f + pulse, 1f + pulse, 1f);
         }
     }
 }
