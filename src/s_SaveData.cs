@@ -261,8 +261,7 @@ public class s_SaveData : MonoBehaviour
 	/// <returns></returns>
 	public static bool CanCreateOneMoreProfile()
     {
-		int count = profiles.Count;
-		if (count >= max) return false;
+		if (profiles.Count >= max) return false;
 		return true;
 	}
 
@@ -286,9 +285,9 @@ public class s_SaveData : MonoBehaviour
 	/// <returns></returns>
 	public static bool SearchInProfileList(string value)
 	{
-		for (int i = profiles.Count, j = 0; j < i; j++)
+		for (int count = profiles.Count, i = 0; i < count; i++)
 		{
-			if (profiles[j].name == value)
+			if (profiles[i].name == value)
 			{
 				return true;
 			}
@@ -298,9 +297,7 @@ public class s_SaveData : MonoBehaviour
 
 	public static string GetCrossPlatformAppDataPath()
 	{
-		string appDataPath = string.Empty;
-		appDataPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + s_Const.appDataDir;
-        return appDataPath;
+		return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + s_Const.appDataDir;
 	}
 
 	#region Scene Loader
