@@ -115,14 +115,14 @@ public class s_TutorialObject:MonoBehaviour
 			arrowSprRends.Clear();
 			// Arrows are matched by the exact object name "arrow", among active child renderers
 			// only.
-			SpriteRenderer[] arrowRends = transform.GetComponentsInChildren<SpriteRenderer>();
-			int numArrows = arrowRends.Length;
+			SpriteRenderer[] childSprRends = transform.GetComponentsInChildren<SpriteRenderer>();
+			int childSprRendsCount = childSprRends.Length;
 			//find all sprite renderers named "arrow"
-			for (int i = 0; i < numArrows; i++)
+			for (int i = 0; i < childSprRendsCount; i++)
 			{
-				if (arrowRends[i].gameObject.name == "arrow")
+				if (childSprRends[i].gameObject.name == "arrow")
 				{
-					arrowSprRends.Add(arrowRends[i]);
+					arrowSprRends.Add(childSprRends[i]);
 				}
 			}
 			SetArrowsAlpha(0.0f);
@@ -157,7 +157,7 @@ public class s_TutorialObject:MonoBehaviour
 		return skip;
 	}
 	
-	private void SetArrowsAlpha(float a)
+	private void SetArrowsAlpha(float iAlpha)
 	{
 		int len = arrowSprRends.Count;
 		for (int i = 0; i < len; i++)
@@ -165,7 +165,7 @@ public class s_TutorialObject:MonoBehaviour
 			if (arrowSprRends[i] != null)
 			{
 				Color col = arrowSprRends[i].color;
-				arrowSprRends[i].color = new Color(col.r, col.g, col.b, a);
+				arrowSprRends[i].color = new Color(col.r, col.g, col.b, iAlpha);
 			}
 		}
 	}
