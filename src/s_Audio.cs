@@ -94,14 +94,13 @@ public class s_Audio : MonoBehaviour
 	/// </summary>
 	public void Pause( bool iPause )
 	{
-		GameObject sfxHolder = transform.Find( "Sfx" ).gameObject;
-		Transform trans = sfxHolder.transform;
+		Transform sfxTr = transform.Find( "Sfx" );
 		int childCount;
 		if( iPause )
 		{
-			childCount = trans.childCount;
+			childCount = sfxTr.childCount;
 			for( int c = 0; c < childCount; c++ )
-				trans.GetChild( c ).GetComponent< AudioSource > ().Pause();
+				sfxTr.GetChild( c ).GetComponent< AudioSource > ().Pause();
 
 			s_MusicAndAmbience musicAndAmbience = s_MusicAndAmbience.instance;
 			
@@ -110,9 +109,9 @@ public class s_Audio : MonoBehaviour
 		}
 		else
 		{
-			childCount = trans.childCount;
+			childCount = sfxTr.childCount;
 			for( int c = 0; c < childCount; c++ )
-				trans.GetChild( c ).GetComponent< AudioSource > ().UnPause();
+				sfxTr.GetChild( c ).GetComponent< AudioSource > ().UnPause();
 			
 			s_MusicAndAmbience musicAndAmbience = s_MusicAndAmbience.instance;
 			
@@ -127,13 +126,12 @@ public class s_Audio : MonoBehaviour
 	/// </summary>
 	public void StopAllLoopedSounds()
 	{
-		GameObject sfxHolder = transform.Find( "Sfx" ).gameObject;
-		Transform trans = sfxHolder.transform;
+		Transform sfxTr = transform.Find( "Sfx" );
 
-		int childCount = trans.childCount;
+		int childCount = sfxTr.childCount;
 		for( int c = 0; c < childCount; c++ )
 		{
-			AudioSource source = trans.GetChild( c ).GetComponent< AudioSource >();
+			AudioSource source = sfxTr.GetChild( c ).GetComponent< AudioSource >();
 
 			if( source.loop )
 				source.Stop();
