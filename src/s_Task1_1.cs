@@ -40,12 +40,12 @@ public class s_Task1_1 : MonoBehaviour
 
 		for (int i = hidden.Count - 1; i >= 0; i--)
 		{
-			s_LevelObject obj = level.Level[hidden[i].X, hidden[i].Y];
+			s_LevelObject levObj = level.Level[hidden[i].X, hidden[i].Y];
 
-			if (obj.isKillingNow)
+			if (levObj.isKillingNow)
 			{
 				hidden.RemoveAt(i);
-				Found(obj.tr.position);
+				Found(levObj.tr.position);
 			}
 		}
 	}
@@ -54,7 +54,7 @@ public class s_Task1_1 : MonoBehaviour
 	{
 		found++;
 
-		GameObject segObj = Instantiate(pSegment, iPos, Quaternion.identity) as GameObject;
+		GameObject segObj = Instantiate(pSegment, iPos, Quaternion.identity);
 		segObj.transform.parent = transform;
 		segObj.name = "segmentObj";
 		segObj.GetComponent<s_FlyingSegment>().StartFlying(placeTr.position);
