@@ -4,7 +4,7 @@
 /// </summary>
 public static class s_LevelsData
 {
-	public static TLevelData[,] levels = new TLevelData[60, 3];
+	public static TLevelData[,] levels = new TLevelData[s_Player.levelsCount, 3];
 
 	/// <summary>
 	/// Rune targets t, 2t, 3t grow with the level and the difficulty. Levels 4, 8 and 12 of each
@@ -15,7 +15,7 @@ public static class s_LevelsData
 	/// </summary>
 	static s_LevelsData()
 	{
-		for (int level = 0; level < 60; level++)
+		for (int level = 0; level < s_Player.levelsCount; level++)
 		{
 			int location = level / 12;
 			int local = level % 12;
