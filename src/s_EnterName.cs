@@ -28,9 +28,9 @@ public class s_EnterName : MonoBehaviour {
     public float spaceWidth = 0.1f;
     public float maxWidth = 16.2f; // world space
 
-    private List<char> ac;
+    private List<char> allowedChars;
 
-    private List<char> ac_all;
+    private List<char> allowedChars_all;
 
     private bool isAnimating = true;
 
@@ -63,8 +63,8 @@ public class s_EnterName : MonoBehaviour {
         char res = iChr;
         // allRangeInputSymbols switches between the letters-only set and the larger set that adds
         // punctuation and symbols.
-        if ((!ac.Contains(iChr) && !s_Common.allRangeInputSymbols) ||
-            (!ac_all.Contains(iChr) && s_Common.allRangeInputSymbols))
+        if ((!allowedChars.Contains(iChr) && !s_Common.allRangeInputSymbols) ||
+            (!allowedChars_all.Contains(iChr) && s_Common.allRangeInputSymbols))
             res = '\0';
 
         // Blocks a leading space and two spaces in a row, so names never start with a space or
@@ -80,12 +80,12 @@ public class s_EnterName : MonoBehaviour {
 
 
     public s_EnterName() {
-        ac = new List<char>
+        allowedChars = new List<char>
         ("1234567890- АӘБВГҐЃҒДЂЕЁЄЖЗЅИІЇЙЈКЌҚЛЉМНЊҢОӨПРСТЋУҰҮЎФХҺЦЧЏШЩЪЫЬЭЮЯ" + "аәбвгґѓғдђеёєжзѕиіїйјкќқлљмнњңоөпрстћуұүўфхһцчџшщъыьэюя" + 
          "ABCDEFGHIJKLMNOPQRSTUVWXYZÀÁÂÃÄÅÆĀĂĄÇĆĈĊČÐĎĐÈÉÊËĒĖĘĚƏĜĞĠĢĤĦÌÍÎÏĪĮİIĲĴĶĻŁÑŃŅŇÒÓÔÕÖØŐŒƠŔŘŚŜŞ" + "ȘŠÞŢŤÙÚÛÜŪŬŮŰŲƯŴÝŶŸŹŻŽabcdefghijklmnopqrstuvwxyz" +
          "àáâãäåæāăąçćĉċčðďđèéêëēėęěəĝğġģĥħìíîïīįiıĳĵķļłñńņňòóôõöøőœơŕřßśŝşșšþţťùúûüūŭůűųưŵýŷÿźżž&");
 
-        ac_all = new List<char>
+        allowedChars_all = new List<char>
         ("1234567890- +=×÷±/|¦.,;:…¡!¿?!<>[](){}˜ˆ–—_‹›«»'‘’*§#№º%‰°•†‡√¢$£€¥©®¼½¾¹²³ª¨¯´¸" + " АӘБВГҐЃҒДЂЕЁЄЖЗЅИІЇЙЈКЌҚЛЉМНЊҢОӨПРСТЋУҰҮЎФХҺЦЧЏШЩЪЫЬЭЮЯ" + "аәбвгґѓғдђеёєжзѕиіїйјкќқлљмнњңоөпрстћуұүўфхһцчџшщъыьэюя" +
          "ABCDEFGHIJKLMNOPQRSTUVWXYZÀÁÂÃÄÅÆĀĂĄÇĆĈĊČÐĎĐÈÉÊËĒĖĘĚƏĜĞĠĢĤĦÌÍÎÏĪĮİIĲĴĶĻŁÑŃŅŇÒÓÔÕÖØŐŒƠŔŘŚŜŞ" + "ȘŠÞŢŤÙÚÛÜŪŬŮŰŲƯŴÝŶŸŹŻŽabcdefghijklmnopqrstuvwxyz" + "àáâãäåæāăąçćĉċčðďđèéêëēėęěəĝğġģĥħìíîïīįiıĳĵķļłñńņňòóôõöøőœơŕřßśŝşșšþţťùúûüūŭůűųưŵýŷÿźżž&" +  "\"\\");
     }
