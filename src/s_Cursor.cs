@@ -20,9 +20,9 @@ public class s_Cursor : MonoBehaviour
 		SetVisible(s_SaveData.cursor);
 	}
 
-	public void UpdatePosition(Vector3 v)
+	public void UpdatePosition(Vector3 iPos)
 	{
-		tr.position = v;
+		tr.position = iPos;
 	}
 
 	public void SetVisible(bool value)

@@ -56,9 +56,9 @@ public static class s_Func
 	/// </summary>
 	public static void AddIntervalF(ref List<TLineF> iCol, ref float iLast, float iChance, bool iDisabled)
 	{
-		float w = iDisabled ? 0f : iChance;
-		iCol.Add(new TLineF(iLast, iLast + w));
-		iLast += w;
+		float width = iDisabled ? 0f : iChance;
+		iCol.Add(new TLineF(iLast, iLast + width));
+		iLast += width;
 	}
 
 	/// <summary>

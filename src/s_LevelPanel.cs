@@ -140,14 +140,14 @@ public class s_LevelPanel : MonoBehaviour
         s_TextData.AssignText(bestPanel_title.gameObject, s_TextData.bestPanel_title);
 
         s_TextData.AssignText(bestPanel_runes.gameObject, s_TextData.bestPanel_runes);
-        int val = s_Player.saveData.data[s_Player.saveData.difficulty].bestRunes[Level];
+        int bestRunes = s_Player.saveData.data[s_Player.saveData.difficulty].bestRunes[Level];
         // AssignText sets the caption first; the value is appended after it in rich-text colour
         // and bold.
-        bestPanel_runes.text += " <color=#D6FF89FF><b>" + val;
+        bestPanel_runes.text += " <color=#D6FF89FF><b>" + bestRunes;
 
         s_TextData.AssignText(bestPanel_score.gameObject, s_TextData.bestPanel_score);
-        int val1 = s_Player.saveData.data[s_Player.saveData.difficulty].bestScore[Level];
-        bestPanel_score.text += " <color=#D6FF89FF><b>" + val1;
+        int bestScore = s_Player.saveData.data[s_Player.saveData.difficulty].bestScore[Level];
+        bestPanel_score.text += " <color=#D6FF89FF><b>" + bestScore;
 
         anim.Play("levelPanel_open");
         s_Map.instance.lightObj.SetActive(false);

@@ -26,19 +26,19 @@ public class s_Panel : MonoBehaviour
 
     public void Shuffle()
     {
-        s_Shuffle ss = s_Shuffle.instance;
-        if (ss != null)
+        s_Shuffle currentShuffle = s_Shuffle.instance;
+        if (currentShuffle != null)
         {
-            ss.DoShuffle();
+            currentShuffle.DoShuffle();
         }
     }
 
     public void Tasks()
     {
-        s_Popup sp = s_Popup.instance;
-        if (sp != null)
+        s_Popup currentPopup = s_Popup.instance;
+        if (currentPopup != null)
         {
-            sp.Open();
+            currentPopup.Open();
         }
     }
 }

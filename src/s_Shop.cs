@@ -280,8 +280,8 @@ public class s_Shop : MonoBehaviour {
 		
 		
 		upgradesRight[0].Avaliable = upgradesRight[0].Max > 0;
-		int all2 = upgradesRight.Length;
-		for(int i=1; i<all2; i++){
+		int allRight = upgradesRight.Length;
+		for(int i=1; i<allRight; i++){
 			if(i==1 || i==6){
 				upgradesRight[i].Avaliable = upgradesRight[i].Max > 0 && upgradesRight[i-1].Level>0;
 			}else if(i==4 || i==5 ){
